@@ -1,0 +1,61 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Linq.Expressions;
+using Cosmetic.DataEntity;
+using Cosmetic.Utility;
+
+namespace Cosmetic.Logic
+{
+	public partial class ProductManager : LogicBase
+	{
+		/// <summary>
+		/// 删除精品家居
+		/// </summary>
+		/// <param name="Id"></param>
+		public void DeletePlateHouseHold(int Id)
+		{
+			// Single() throws when no entry has this Id, so deleting twice fails rather than doing
+			// nothing.
+			PlateHouseHold modifiedEntity = m_CosmeticDC.PlateHouseHolds.Where(theHouseHold => theHouseHold.Id == Id).Single();
+			m_CosmeticDC.PlateHouseHolds.DeleteOnSubmit(modifiedEntity);
+			m_CosmeticDC.SubmitChanges();
+		}
+
+		/// <summary>
+		/// 删除精品服饰
+		/// </summary>
+		/// <param name="Id"></param>
+		public void DeletePlateExcellentCloth(int Id)
+		{
+			PlateExcellentCloth modifiedEntity = m_CosmeticDC.PlateExcellentCloths.Where(theJC => theJC.Id == Id).Single();
+			m_CosmeticDC.PlateExcellentCloths.DeleteOnSubmit(modifiedEntity);
+			m_CosmeticDC.SubmitChanges();
+		}
+
+		/// <summary>
+		/// 获取精品日化
+		/// </summary>
+		/// <returns></returns>
+		public IEnumerable GetPlateJapaneseCosmetic()
+		{
+			var query = from theJC in m_CosmeticDC.PlateJapaneseCosmetics
+				    join theProductInfo in m_CosmeticDC.ProductInfos 
+				    on theJC.ProductId equals theProductInfo.ProductId
+				    orderby theJC.Sequence
+				    select new
+				    {
+					    theJC.Id,
+					    theProductInfo.ProductId,
+					    ProductName = theProductInfo.Name,
+					    theProductInfo.PictureUrl,
+					    ProductView = theProductInfo.Views,
+					    ProductComment = m_CosmeticDC.Products.Where(theProduct => theProduct.ProductId == theProductInfo.ProductId).Select(theProduct => theProduct.Comments.Count).Single()
+				    }
+			;
+			// Distinct() drops entries whose projected fields are all equal. Rows differing in Id
+			// stay separate, and the order from Sequence is not guaranteed to survive.
+			return query.Distinct();
+		}
+	}
+}

@@ -1,0 +1,188 @@
+using System;
+using System.Linq;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Configuration;
+using Cosmetic.DataEntity;
+namespace Cosmetic.Logic
+{
+    /// <summary>
+    /// Data access for articles and help entries, through the shared m_CosmeticDC context and, for
+    /// one query, a direct SQL connection.
+    /// </summary>
+    public class articleManger : LogicBase
+    {
+        public void Insert(DataEntity.article aProduct)
+        {
+
+
+            m_CosmeticDC.article.InsertOnSubmit(aProduct);
+            m_CosmeticDC.SubmitChanges();
+        }
+        public void inserts(DataEntity.help ahelp)
+        {
+            m_CosmeticDC.help.InsertOnSubmit(ahelp);
+            m_CosmeticDC.SubmitChanges();
+        }
+        public void deletes(DataEntity.help ahelp)
+        {
+            m_CosmeticDC.help.DeleteOnSubmit(ahelp);
+            m_CosmeticDC.SubmitChanges();
+        }
+        public help GetProductByIdhelp(int aProductId)
+        {
+            // Single throws when no help entry or more than one has this id; callers must handle
+            // that.
+            return m_CosmeticDC.help.Single(theProect => theProect.id == aProductId);
+        
+        }
+     
+        /// <summary>
+        /// The inner join drops help entries whose classid matches no helpclass row; no order is
+        /// applied.
+        /// </summary>
+        public IEnumerable GetAllhelp()
+        {
+            return from theActivity in m_CosmeticDC.help
+                   join thenewclass in m_CosmeticDC.helpclass
+                   on theActivity.classid equals thenewclass.id
+                  
+                  
+                   select new { 
+                        contents=theActivity.contents,
+                       name=thenewclass.classname,
+                       id=theActivity.id,
+                       title=theActivity.title
+                   
+                   };
+        }
+        public List<help> GetSubCateogoriesBySupCategory(helpclass aSupCategory)
+        {
+            // Any failure, including a null aSupCategory or a query error, is turned into a null
+            // result rather than an empty list.
+            try
+            {
+                return GetSubCateogoriesBySupCategory(aSupCategory.id);
+            }
+            catch
+            {
+                return null;
+            }
+        }
+        public List<help> GetSubCateogoriesBySupCategory(int aSupCategoryId)
+        {
+            List<help> aSubCategories;
+            aSubCategories = (from theCategory in m_CosmeticDC.help
+                              where theCategory.classid == aSupCategoryId
+                              select theCategory).ToList();
+            return aSubCategories;
+        }
+        public void Delete(DataEntity.article aProduct)
+        {
+
+
+            m_CosmeticDC.article.DeleteOnSubmit(aProduct);
+            m_CosmeticDC.SubmitChanges();
+        }
+
+        public article GetProductById(int aProductId)
+        {
+            // Single throws when no article has this id, unlike a lookup that returns null.
+            return m_CosmeticDC.article.Single(theProect => theProect.id== aProductId);
+        }
+   
+
+        /// <summary>
+        /// Articles without a matching articleclass are dropped by the join; newest createTime
+        /// comes first.
+        /// </summary>
+        public IEnumerable GetAll()
+        {
+            return from theActivity in m_CosmeticDC.article
+                   join thenewclass in m_CosmeticDC.articleclass
+                   on theActivity.classid equals thenewclass.id
+                   orderby theActivity.createTime  descending
+                   select new
+                   {
+                       contents = theActivity.contents,
+                       name = thenewclass.name,
+                       id = theActivity.id,
+                       count = theActivity.count
+                   };
+        
+        }
+        public List<DataEntity.article> getall1() { 
+            List<DataEntity.article> adf;
+            adf = (from theProduct in m_CosmeticDC.article
+                  orderby theProduct.createTime descending
+                  select theProduct).ToList();
+            return adf;
+        }
+        public IEnumerable GetAlls(int id)
+        {
+            return from theActivity in m_CosmeticDC.article
+                   where theActivity.classid == id
+                    orderby theActivity.createTime descending
+                   select theActivity;
+                
+        }
+
+        /// <summary>
+        /// Latest five articles across all classes; fewer if the table holds fewer.
+        /// </summary>
+        public IEnumerable GetALL1() { 
+            var dateTimes=from thePlate in m_CosmeticDC.article
+                          orderby thePlate.createTime descending
+                          select thePlate;
+            return dateTimes.Take(5);
+        }
+        /// <summary>
+        /// Latest six articles of one class, newest first.
+        /// </summary>
+        public IEnumerable GetAlls01(int id)
+        {
+            var dateTimes = from thePlate in m_CosmeticDC.article
+                            where thePlate.classid == id
+                            orderby thePlate.createTime descending
+                            select thePlate;
+            return dateTimes.Take(6);
+        }
+        /// <summary>
+        /// 获取某个文章信息
+        /// </summary>
+        /// <param name="aProductId">文章ID</param>
+        /// <returns>包含文章信息的datatble</returns>
+        public static DataTable GetProductInfoByIds(int aProductId)
+        {
+            string aConnectionString = ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
+            SqlConnection aConnection = new SqlConnection(aConnectionString);
+            try
+            {
+                aConnection.Open();
+                string sqlStrings = string.Empty;
+                // The id is passed as a parameter, not concatenated into the text; the column
+                // names must match the article table as spelled here.
+                sqlStrings = "select classid,contents,createTime,tilte,count from article where id=@aProductId";
+                SqlCommand aCommand = new SqlCommand(sqlStrings, aConnection);
+                aCommand.Parameters.AddWithValue("@aProductId", aProductId);
+                SqlDataAdapter anAdapter = new SqlDataAdapter(aCommand);
+                DataSet aDataSet = new DataSet();
+                anAdapter.Fill(aDataSet);
+                // The table holds zero rows when the id does not exist, and one row otherwise
+                // since the filter is on id.
+                return aDataSet.Tables[0];
+            }
+            finally
+            {
+                // Closing in finally releases the connection even when Open or Fill throws.
+                aConnection.Close();
+            }
+        }
+        public articleManger()
+        {
+        }
+    }
+   
+        }
