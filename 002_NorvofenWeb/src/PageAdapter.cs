@@ -3,6 +3,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.Caching;
 using System.IO;
+using System.Text;
 using System.Text.RegularExpressions;
 
 namespace Norvofen.Web
@@ -49,7 +50,33 @@ namespace Norvofen.Web
         }
 
         public void TransformPageTags()
-        { 
+        {
+            HttpResponse response = HttpContext.Current.Response;
+            response.Filter = new PageTagsFilter(response.Filter, response.ContentEncoding, this);
+        }
+
+        private class PageTagsFilter : MemoryStream
+        {
+            private Stream output;
+            private Encoding encoding;
+            private PageAdapter adapter;
+
+            public PageTagsFilter(Stream output, Encoding encoding, PageAdapter adapter)
+            {
+                this.output = output;
+                this.encoding = encoding;
+                this.adapter = adapter;
+            }
+
+            public override void Close()
+            {
+                string pageContent = encoding.GetString(ToArray());
+                adapter.TransformTemplateTags(ref pageContent);
+                byte[] bytes = encoding.GetBytes(pageContent);
+                output.Write(bytes, 0, bytes.Length);
+                output.Close();
+                base.Close();
+            }
         }
     }
 }

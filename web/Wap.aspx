@@ -1,0 +1,2 @@
+<%@ Page Language="C#" Inherits="Norvofen.Web.WapPage" %>
+<wml><card id="index" title="WAP"><p>手机版</p></card></wml>
