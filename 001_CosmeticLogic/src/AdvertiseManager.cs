@@ -770,6 +770,7 @@ namespace Cosmetic.Logic
             thePlateExcellentClothPlaceHolder.Link = Link;
             thePlateExcellentClothPlaceHolder.PicUrl = PicUrl;
             thePlateExcellentClothPlaceHolder.LinkAddress = LinkAddress;
+            thePlateExcellentClothPlaceHolder.Sequence = Sequence;
             // Picture slots share the table and the "LEFT" filter with text slots, so
             // GetPlateClothPlaceHolderLEFT returns both kinds. Readers tell them apart by IsPic.
             thePlateExcellentClothPlaceHolder.Position = "LEFT";
@@ -791,6 +792,7 @@ namespace Cosmetic.Logic
             thePlateJapaneseCosmeticPlaceHolder.Link = Link;
             thePlateJapaneseCosmeticPlaceHolder.PicUrl = PicUrl;
             thePlateJapaneseCosmeticPlaceHolder.LinkAddress = LinkAddress;
+            thePlateJapaneseCosmeticPlaceHolder.Sequence = Sequence;
             // This shares the "LEFT" list with the text slots of the same table; IsPic separates
             // the two kinds.
             thePlateJapaneseCosmeticPlaceHolder.Position = "LEFT";
@@ -812,6 +814,7 @@ namespace Cosmetic.Logic
             thePlateJapaneseCosmeticPlaceHolder.Link = Link;
             thePlateJapaneseCosmeticPlaceHolder.PicUrl = PicUrl;
             thePlateJapaneseCosmeticPlaceHolder.LinkAddress = LinkAddress;
+            thePlateJapaneseCosmeticPlaceHolder.Sequence = Sequence;
             // This shares the "RIGHT" list with the text slots; IsPic separates the two kinds.
             thePlateJapaneseCosmeticPlaceHolder.Position = "RIGHT";
             thePlateJapaneseCosmeticPlaceHolder.IsPic = true;
@@ -832,6 +835,7 @@ namespace Cosmetic.Logic
             thePlateHouseHoldPlaceHolder.Link = Link;
             thePlateHouseHoldPlaceHolder.PicUrl = PicUrl;
             thePlateHouseHoldPlaceHolder.LinkAddress = LinkAddress;
+            thePlateHouseHoldPlaceHolder.Sequence = Sequence;
             // This shares the "LEFT" list with the household text slots.
             thePlateHouseHoldPlaceHolder.Position = "LEFT";
             thePlateHouseHoldPlaceHolder.IsPic = true;
@@ -852,6 +856,7 @@ namespace Cosmetic.Logic
             thePlateHouseHoldPlaceHolder.Link = Link;
             thePlateHouseHoldPlaceHolder.PicUrl = PicUrl;
             thePlateHouseHoldPlaceHolder.LinkAddress = LinkAddress;
+            thePlateHouseHoldPlaceHolder.Sequence = Sequence;
             // This shares the "RIGHT" list with the household text slots.
             thePlateHouseHoldPlaceHolder.Position = "RIGHT";
             thePlateHouseHoldPlaceHolder.IsPic = true;
@@ -887,6 +892,7 @@ namespace Cosmetic.Logic
             thePlateExcellentClothPlaceHolder.Link = Link;
             thePlateExcellentClothPlaceHolder.PicUrl = PicUrl;
             thePlateExcellentClothPlaceHolder.LinkAddress = LinkAddress;
+            thePlateExcellentClothPlaceHolder.Sequence = Sequence;
             // This shares the "RIGHT" list with the text slots, and IsPic marks it as a picture
             // slot.
             thePlateExcellentClothPlaceHolder.Position = "RIGHT";

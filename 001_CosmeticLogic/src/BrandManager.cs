@@ -38,7 +38,7 @@ namespace Cosmetic.Logic
 			List<ProductSeries> allSeries = aBrand.ProductSeries.ToList();
 			foreach (ProductSeries series in allSeries)
 			{
-				m_SeriesManager.Delete(series);
+				m_SeriesManager.Delete(m_SeriesManager.GetProductSeriesById(series.ProductSeriesId));
 			}
 
 			m_CosmeticDC.Brands.DeleteOnSubmit(aBrand);

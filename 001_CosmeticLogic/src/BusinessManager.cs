@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Cosmetic.DataEntity;
-using Cosmetic.Repository;
 
 namespace Cosmetic.Logic
 {

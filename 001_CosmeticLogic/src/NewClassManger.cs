@@ -40,9 +40,9 @@ namespace Cosmetic.Logic
             // compute the same value.
             if (aCategory.Index == 0)
             {
-                // Max over an empty table throws, so the first row needs a nonzero Index supplied
-                // by the caller; with rows present, a highest Index of 7 gives 8.
-                aCategory.Index = m_CosmeticDC.newclass.Max(theCategory => theCategory.Index) + 1;
+                // The cast to int? makes Max return null on an empty table, giving 1; a highest
+                // Index of 7 gives 8.
+                aCategory.Index = (m_CosmeticDC.newclass.Max(theCategory => (int?)theCategory.Index) ?? 0) + 1;
             }
             m_CosmeticDC.newclass.InsertOnSubmit(aCategory);
             m_CosmeticDC.SubmitChanges();

@@ -9,7 +9,7 @@ using System.Data;
 
 namespace Cosmetic.Logic
 {
-    public class ProductManager : LogicBase
+    public partial class ProductManager : LogicBase
     {
         /// <summary>
         /// 添加产品到日本彩妆首选

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cosmetic.DataEntity;
 using System.Linq.Expressions;
-using Cosmetic.Utility;
 
 namespace Cosmetic.Logic
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Linq;
 using System.Linq.Expressions;
 using Cosmetic.DataEntity;
-using Cosmetic.Utility;
 
 namespace Cosmetic.Logic
 {

@@ -106,7 +106,7 @@ namespace Cosmetic.Logic
             List<Comment> vCommentList = aProduct.Comments.ToList();
             foreach (Comment vComment in vCommentList)
             {
-                m_CommentManager.Delete(vComment);
+                m_CommentManager.Delete(m_CommentManager.GetCommentById(vComment.CommentId));
             }
 
             m_CosmeticDC.Products.DeleteOnSubmit(aProduct);

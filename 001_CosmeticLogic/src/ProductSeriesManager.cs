@@ -33,7 +33,7 @@ namespace Cosmetic.Logic
             {
                 // Products are removed through m_ProductManager before the series, so no product
                 // is left pointing at a deleted series.
-                m_ProductManager.Delete(aProduct);
+                m_ProductManager.Delete(m_ProductManager.GetProductById(aProduct.ProductId));
             }
             m_CosmeticDC.ProductSeries.DeleteOnSubmit(aProductSeries);
             // The series removal is submitted here, after the product deletions issued through

@@ -130,9 +130,8 @@ namespace Cosmetic.Logic
 
         public List<Category> GetAll()
         {
-            // Compares names with the category object's ToString, not with its Name.
             Category theRoleTopCategory = m_CategoryManager.GetTopCategryByName(CategoryManager.ETopCategory.Role);
-            return m_CosmeticDC.Categories.Where(theCategory => theCategory.SupCategoryId == theRoleTopCategory.CategoryId && theCategory.Name != theRoleTopCategory.ToString()).ToList();
+            return m_CosmeticDC.Categories.Where(theCategory => theCategory.SupCategoryId == theRoleTopCategory.CategoryId && theCategory.Name != theRoleTopCategory.Name).ToList();
         }
     }
 }

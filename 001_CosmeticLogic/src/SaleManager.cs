@@ -5,7 +5,6 @@ using System.Linq;
 using Cosmetic.DataEntity;
 using System.Data;
 
-using Cosmetic.Util;
 using System.Configuration;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;

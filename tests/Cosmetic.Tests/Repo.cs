@@ -1,4 +1,6 @@
 using System;
+using System.Configuration;
+using System.Data.SqlClient;
 using System.IO;
 
 namespace Cosmetic.Tests
@@ -6,7 +8,9 @@ namespace Cosmetic.Tests
     /// <summary>Where the checkout is, found from the test assembly upwards.</summary>
     public static class Repo
     {
-        public const int DatabasePort = 14330;
+        /// <summary>The stand-in's port, from the connection string in App.config.</summary>
+        public static readonly int DatabasePort = int.Parse(new SqlConnectionStringBuilder(
+            ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString).DataSource.Split(',')[1]);
 
         public static readonly string Root = Find(AppDomain.CurrentDomain.BaseDirectory);
 

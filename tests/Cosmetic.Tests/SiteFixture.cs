@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
+using SqlServerStandIn;
 using Xunit;
 
 namespace Cosmetic.Tests
@@ -15,18 +16,28 @@ namespace Cosmetic.Tests
     public class SiteFixture : IDisposable
     {
         public const int HttpPort = 18080, FastCgiPort = 19000;
-        public readonly string WebFolder = Path.Combine(Path.GetTempPath(), "cosmetic-site-" + Guid.NewGuid().ToString("N"));
-        private readonly Process fastCgi;
+        private readonly string webFolder = Path.Combine(Path.GetTempPath(), "cosmetic-site-" + Guid.NewGuid().ToString("N"));
+        private Process fastCgi;
 
-        public SiteFixture()
+        /// <summary>The copy of web/ that the site serves; the site starts at the first use.</summary>
+        public string WebFolder
         {
-            CopyFolder(Path.Combine(Repo.Root, "web"), WebFolder);
+            get
+            {
+                if (fastCgi == null) Start();
+                return webFolder;
+            }
+        }
+
+        private void Start()
+        {
+            CopyFolder(Path.Combine(Repo.Root, "web"), webFolder);
             Patch("web.config", "127.0.0.1,1433;", "127.0.0.1," + Repo.DatabasePort + ";");
             Patch("nginx.conf", "127.0.0.1:8080", "127.0.0.1:" + HttpPort);
             Patch("nginx.conf", "127.0.0.1:9000", "127.0.0.1:" + FastCgiPort);
-            Patch("nginx.conf", "/tmp/cosmetic-nginx", Path.Combine(WebFolder, "nginx"));
+            Patch("nginx.conf", "/tmp/cosmetic-nginx", Path.Combine(webFolder, "nginx"));
             fastCgi = Process.Start(new ProcessStartInfo("fastcgi-mono-server4",
-                "/applications=/:" + WebFolder + " /socket=tcp:127.0.0.1:" + FastCgiPort) { UseShellExecute = false, RedirectStandardOutput = true });
+                "/applications=/:" + webFolder + " /socket=tcp:127.0.0.1:" + FastCgiPort) { UseShellExecute = false });
             Nginx("");
             for (int i = 0; i < 120 && Get("/hello.wml") == null; i++) Thread.Sleep(500);
         }
@@ -40,6 +51,7 @@ namespace Cosmetic.Tests
         public string Get(string path, out string contentType)
         {
             contentType = null;
+            if (fastCgi == null) Start();
             using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
             {
                 try
@@ -55,15 +67,15 @@ namespace Cosmetic.Tests
             }
         }
 
-        public void Patch(string file, string from, string to)
+        private void Patch(string file, string from, string to)
         {
-            string path = Path.Combine(WebFolder, file);
+            string path = Path.Combine(webFolder, file);
             File.WriteAllText(path, File.ReadAllText(path).Replace(from, to));
         }
 
         private void Nginx(string arguments)
         {
-            Process.Start(new ProcessStartInfo("nginx", "-p " + WebFolder + "/ -c nginx.conf " + arguments) { UseShellExecute = false });
+            Process.Start(new ProcessStartInfo("nginx", "-p " + webFolder + "/ -c nginx.conf " + arguments) { UseShellExecute = false });
         }
 
         private static void CopyFolder(string from, string to)
@@ -75,14 +87,36 @@ namespace Cosmetic.Tests
 
         public void Dispose()
         {
+            if (fastCgi == null) return;
             Nginx("-s stop");
             fastCgi.Kill();
             Thread.Sleep(500);
         }
     }
 
-    [CollectionDefinition("site")]
-    public class SiteCollection : ICollectionFixture<SiteFixture>
+    /// <summary>
+    /// The SQL Server stand-in on the tests' own port (App.config), with a fresh data folder, for the whole run.
+    /// </summary>
+    public class DatabaseFixture : IDisposable
+    {
+        private readonly TdsServer server;
+
+        public DatabaseFixture()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "cosmetic-db-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            server = new TdsServer(Repo.DatabasePort, data, Path.Combine(Repo.Root, "001_CosmeticLogic", "db"), Path.Combine(Repo.Root, "stubs", "SqlServer"));
+            server.Start();
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+        }
+    }
+
+    [CollectionDefinition("shop")]
+    public class ShopCollection : ICollectionFixture<DatabaseFixture>, ICollectionFixture<SiteFixture>
     {
     }
 }

@@ -1,11 +1,12 @@
 using System;
 using System.IO;
+using System.Threading;
 using Norvofen.Web;
 using Xunit;
 
 namespace Cosmetic.Tests
 {
-    [Collection("site")]
+    [Collection("shop")]
     public class WebTests
     {
         private readonly SiteFixture site;
@@ -25,10 +26,16 @@ namespace Cosmetic.Tests
         {
             Assert.Contains("<div id=\"header\">化妆品商城</div>", site.Get("/Default.aspx"));
             WriteHeader("<div id=\"header\">new ${year}</div>");
-            site.Get("/Default.aspx?restart=1");
+            Restart();
             Assert.Contains("<div id=\"header\">new " + DateTime.Now.Year + "</div>", site.Get("/Default.aspx"));
             WriteHeader("<div id=\"header\">${sitename}</div>\n");
+            Restart();
+        }
+
+        private void Restart()
+        {
             site.Get("/Default.aspx?restart=1");
+            Thread.Sleep(3000);
         }
 
         [Fact]
