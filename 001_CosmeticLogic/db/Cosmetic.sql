@@ -338,6 +338,8 @@ CREATE TABLE [dbo].[BottomAd] (
     [Url] NVarChar(200)
 )
 GO
+INSERT INTO [dbo].[BottomAd] ([Id], [PicUrl], [Url]) VALUES (1, '', '')
+GO
 CREATE TABLE [dbo].[ElecSubscribe] (
     [Id] UniqueIdentifier NOT NULL PRIMARY KEY,
     [Email] NVarChar(100),
@@ -485,6 +487,8 @@ CREATE TABLE [dbo].[SpecialRegular] (
     [Url] NVarChar(200),
     [Sequence] Int NOT NULL
 )
+GO
+INSERT INTO [dbo].[SpecialRegular] ([Id], [PicUrl], [Url], [Sequence]) VALUES (1, '', '', 1)
 GO
 CREATE TABLE [dbo].[TimeLimitedSale] (
     [Id] UniqueIdentifier NOT NULL DEFAULT (newid()) PRIMARY KEY,

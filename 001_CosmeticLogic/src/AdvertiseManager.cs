@@ -239,9 +239,8 @@ namespace Cosmetic.Logic
             theIssue.Url = Url;
             // The new row's Sequence is one more than the current highest, so it sorts last in
             // GetPeltenoReferenceIssue. For example, if the existing sequences are 1, 2 and 5, the
-            // new row gets 6. First throws InvalidOperationException when the table has no rows,
-            // so at least one row must already exist before this method is called.
-            PeltenoReferenceIssue theMaxIssue = m_CosmeticDC.PeltenoReferenceIssues.OrderByDescending(dd => dd.Sequence).Where(dd => true).First();
+            // new row gets 6. On an empty table the first row gets 1.
+            PeltenoReferenceIssue theMaxIssue = m_CosmeticDC.PeltenoReferenceIssues.OrderByDescending(dd => dd.Sequence).Where(dd => true).FirstOrDefault() ?? new PeltenoReferenceIssue { Sequence = 0 };
             // Two calls that run at the same time can both read the same maximum and give two rows
             // the same Sequence. Rows with equal Sequence then come back in whatever order the
             // database returns them.

@@ -81,9 +81,10 @@ namespace Cosmetic.Logic
 
         private void RebuildTag(Comment aComment)
         {
-            // Old tags are read from the stored comment and their counts are taken off before
-            // BuildTag adds the new ones. The counts stay in step only if this order is kept.
-            Comment OldComment = GetCommentById(aComment.CommentId);
+            // Old tags are read from the stored comment (the values loaded before the caller's
+            // edit) and their counts are taken off before BuildTag adds the new ones. The counts
+            // stay in step only if this order is kept.
+            Comment OldComment = m_CosmeticDC.Comments.GetOriginalEntityState(aComment) ?? GetCommentById(aComment.CommentId);
             string[] oldTagStr = OldComment.Tag.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             foreach (string onestr in oldTagStr)
             {

@@ -321,11 +321,10 @@ namespace Cosmetic.Logic
 
         public void InsertTimeLimitSales(string productId, DateTime endtime, decimal discount)
         {
-            // Finds the highest Sequence so the new offer is placed after every existing one.
-            // Single() after Take(1) throws when the table has no offers at all, so the first
-            // offer can never be added through this method. Two callers running at once can read
-            // the same last value and both write the same Sequence.
-            var last = m_CosmeticDC.TimeLimitedSales.OrderByDescending(time => time.Sequence).Take(1).Single();
+            // Finds the highest Sequence so the new offer is placed after every existing one; the
+            // first offer gets 1. Two callers running at once can read the same last value and
+            // both write the same Sequence.
+            var last = m_CosmeticDC.TimeLimitedSales.OrderByDescending(time => time.Sequence).Take(1).SingleOrDefault() ?? new TimeLimitedSale { Sequence = 0 };
             
             // Example: if the largest Sequence is 7, the new offer gets 8 and is listed last by
             // GetAllTimeLimitSales.

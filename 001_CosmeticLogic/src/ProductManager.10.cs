@@ -28,9 +28,8 @@ namespace Cosmetic.Logic
                 newpjc.CreateTime = DateTime.Now;
                 newpjc.ProductId = new Guid(productid);
                 // The new item gets the current highest Sequence plus one; for example, a maximum
-                // of 5 gives 6. Single() throws when the showcase has no rows yet, so this needs
-                // at least one existing entry.
-                newpjc.Sequence = m_CosmeticDC.PlateJapaneseCosmetics.OrderByDescending<PlateJapaneseCosmetic, int>(thepjc => thepjc.Sequence).Take(1).Single().Sequence + 1;
+                // of 5 gives 6. The first entry of an empty showcase gets 1.
+                newpjc.Sequence = (m_CosmeticDC.PlateJapaneseCosmetics.OrderByDescending<PlateJapaneseCosmetic, int>(thepjc => thepjc.Sequence).Take(1).SingleOrDefault() ?? new PlateJapaneseCosmetic { Sequence = 0 }).Sequence + 1;
                 m_CosmeticDC.PlateJapaneseCosmetics.InsertOnSubmit(newpjc);
                 m_CosmeticDC.SubmitChanges();
             }
@@ -51,7 +50,7 @@ namespace Cosmetic.Logic
                 newhh.ProductId = new Guid(productid);
                 // Sequence is nullable here. If the highest value sorted first is null, the sum is
                 // null too and the new row gets no sequence.
-                newhh.Sequence = m_CosmeticDC.PlateHouseHolds.OrderByDescending<PlateHouseHold, int?>(thephh => thephh.Sequence).Take(1).Single().Sequence + 1;
+                newhh.Sequence = (m_CosmeticDC.PlateHouseHolds.OrderByDescending<PlateHouseHold, int?>(thephh => thephh.Sequence).Take(1).SingleOrDefault() ?? new PlateHouseHold { Sequence = 0 }).Sequence + 1;
                 m_CosmeticDC.PlateHouseHolds.InsertOnSubmit(newhh);
                 m_CosmeticDC.SubmitChanges();
             }
@@ -66,7 +65,7 @@ namespace Cosmetic.Logic
                 var newpec = new PlateExcellentCloth();
                 newpec.CreateTime = DateTime.Now;
                 newpec.ProductId = new Guid(productid);
-                newpec.Sequence = m_CosmeticDC.PlateExcellentCloths.OrderByDescending<PlateExcellentCloth, int>(thepec => thepec.Sequence).Take( 1).Single().Sequence + 1;
+                newpec.Sequence = (m_CosmeticDC.PlateExcellentCloths.OrderByDescending<PlateExcellentCloth, int>(thepec => thepec.Sequence).Take( 1).SingleOrDefault() ?? new PlateExcellentCloth { Sequence = 0 }).Sequence + 1;
                 m_CosmeticDC.PlateExcellentCloths.InsertOnSubmit(newpec);
                 m_CosmeticDC.SubmitChanges();
             }

@@ -9,8 +9,38 @@ using Mono.Data.Sqlite;
 
 namespace SqlServerStandIn
 {
+    // tsql(type, value): the value as a column of that T-SQL type stores it (Col.Store), for the
+    // conversion triggers of each table and for strings compared with a typed column; T-SQL's error
+    // where it doesn't convert (an Exception returned is an SQLite error).
+    [SqliteFunction(Name = "tsql", Arguments = 2, FuncType = FunctionType.Scalar)]
+    class StoreFunction : SqliteFunction
+    {
+        public override object Invoke(object[] a)
+        {
+            var c = Col.FromDecl((string)a[0]);
+            return a[1] is DBNull ? null : c.Store(a[1]) ?? new InvalidCastException(c.Kind == 'g' ? "Conversion failed when converting from a character string to uniqueidentifier."
+                : c.Kind == 't' ? "Conversion failed when converting date and/or time from character string."
+                : c.Kind == 'd' ? "Error converting data type nvarchar to numeric."
+                : "Conversion failed when converting the nvarchar value '" + a[1] + "' to data type " + a[0] + ".");
+        }
+    }
+
+    // single(rows, value): the value of a scalar subquery, or T-SQL's error 512 where it has more rows than one.
+    [SqliteFunction(Name = "single", Arguments = 2, FuncType = FunctionType.Scalar)]
+    class SingleFunction : SqliteFunction
+    {
+        public override object Invoke(object[] a) => (long)a[0] <= 1 ? a[1] : new InvalidOperationException("Subquery returned more than 1 value. This is not permitted "
+            + "when the subquery follows =, !=, <, <= , >, >= or when the subquery is used as an expression.");
+    }
+
     class Catalog
     {
+        static Catalog()
+        {
+            SqliteFunction.RegisterFunction(typeof(StoreFunction));
+            SqliteFunction.RegisterFunction(typeof(SingleFunction));
+        }
+
         readonly string file;
         readonly Dictionary<string, (string[] Params, string Body)> procedures = new Dictionary<string, (string[], string)>(StringComparer.OrdinalIgnoreCase);
         Dictionary<string, Dictionary<string, string>> columns;   // table or view -> column -> declared type
@@ -104,11 +134,22 @@ namespace SqlServerStandIn
         // Runs each statement and, for a client (w not null), writes its result and DONE.
         void Run(SqliteConnection db, List<Tok> toks, IDictionary<string, object> args, Tds w)
         {
-            foreach (var st in TSql.Statements(toks))
+            foreach (var statement in TSql.Statements(toks))
             {
-                string first = st[0].Text.ToUpperInvariant();
+                var st = TSql.Apply(statement);
+                string first = st[0].Text.ToUpperInvariant(), output = null;
                 var sql = new TSql(st, c => ColumnType(st, c), args);
-                if (first == "CREATE" && st.Count > 1 && st[1].Is("TABLE"))
+                // INSERT ... OUTPUT INSERTED.x INTO @v VALUES (...): the INSERT, then @v gets x of the row inserted.
+                int at = first == "INSERT" ? st.FindIndex(k => k.Is("OUTPUT")) : -1;
+                if (at > 0)
+                {
+                    int into = st.FindIndex(at, k => k.Is("INTO"));
+                    output = "INSERT INTO [" + st[into + 1].Text + "] SELECT" + sql.Emit(at + 1, into) + " FROM" + sql.Emit(2, st.FindIndex(k => k.Text == "("))
+                        + " WHERE rowid = last_insert_rowid()";
+                    st = st.Take(at).Concat(st.Skip(into + 2)).ToList();
+                    sql = new TSql(st, c => ColumnType(st, c), args);
+                }
+                if ((first == "CREATE" || first == "DECLARE") && st.Count > 2 && (st[1].Is("TABLE") || st[2].Is("TABLE")))
                 {
                     foreach (string s in CreateTable(st, sql)) Exec(db, s);
                     w?.Done(Tds.More, 0, 0);
@@ -124,6 +165,7 @@ namespace SqlServerStandIn
                         continue;
                     }
                     int n = cmd.ExecuteNonQuery();
+                    if (output != null) Exec(db, output);
                     int code = first == "INSERT" ? 0xC3 : first == "DELETE" ? 0xC4 : first == "UPDATE" ? 0xC5 : 0;
                     w?.Done(code == 0 ? Tds.More : (ushort)(Tds.More | Tds.Count), code, n);
                 }
@@ -131,7 +173,7 @@ namespace SqlServerStandIn
         }
 
         // Wire types: the declared type of a direct column, else the one T-SQL gives the
-        // expression (CONVERT, COUNT, SUM/MAX/MIN/AVG of a column), else the values' own.
+        // expression (TSql.SelectTypes), else the values' own.
         static void Select(SqliteCommand cmd, TSql sql, Tds w)
         {
             using (var r = cmd.ExecuteReader())
@@ -167,13 +209,22 @@ namespace SqlServerStandIn
         }
 
         // Text and GUID columns compare without case; an IDENTITY column is filled from the rowid
-        // by a trigger, so last_insert_rowid() is SCOPE_IDENTITY().
+        // by a trigger, so last_insert_rowid() is SCOPE_IDENTITY(); triggers convert what is stored
+        // into a column of another type than text to that type (Col.Store), or fail as T-SQL does.
+        // DECLARE @v TABLE (...) is a temporary table [@v].
         static IEnumerable<string> CreateTable(List<Tok> st, TSql sql)
         {
             int open = st.FindIndex(k => k.Text == "("), close = sql.Close(open);
-            string table = st[open - 1].Name;
+            bool variable = st[0].Is("DECLARE");
+            string table = st[open - 1].Name, create = "CREATE TABLE [";
+            if (variable)
+            {
+                table = st[1].Text;
+                create = "DROP TABLE IF EXISTS temp.[" + table + "]; CREATE TEMP TABLE [";
+            }
             var defs = new List<string>();
             var triggers = new List<string>();
+            var typed = new List<(string Name, string Type)>();
             foreach (var (a, b) in sql.Parts(open + 1, close))
             {
                 if (new[] { "CONSTRAINT", "PRIMARY", "UNIQUE", "FOREIGN", "CHECK" }.Any(st[a].Is))
@@ -199,8 +250,15 @@ namespace SqlServerStandIn
                 }
                 char kind = Col.FromDecl(type).Kind;
                 defs.Add(st[a].Text + " " + type + rest + (kind == 's' || kind == 'g' ? " COLLATE NOCASE" : ""));
+                if (kind != 's' && kind != 'x') typed.Add((st[a].Name, type));
             }
-            return new[] { "CREATE TABLE [" + table + "] (" + string.Join(",", defs) + ")" }.Concat(triggers);
+            if (typed.Count > 0)
+            {
+                string body = $"UPDATE [{table}] SET " + string.Join(", ", typed.Select(c => $"[{c.Name}] = tsql('{c.Type}', [{c.Name}])")) + " WHERE rowid = new.rowid; END";
+                triggers.Add($"CREATE TRIGGER [{table}_insert_types] AFTER INSERT ON [{table}] BEGIN " + body);
+                triggers.Add($"CREATE TRIGGER [{table}_update_types] AFTER UPDATE OF " + string.Join(", ", typed.Select(c => $"[{c.Name}]")) + $" ON [{table}] BEGIN " + body);
+            }
+            return new[] { create + table + "] (" + string.Join(",", defs) + ")" }.Concat(triggers);
         }
 
         static void Exec(SqliteConnection db, string sql)

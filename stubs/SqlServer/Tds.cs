@@ -48,6 +48,32 @@ namespace SqlServerStandIn
             if (values.Count > 0 && values.All(v => v is long || v is double)) return new Col { Kind = 'f', Size = 8 };
             return new Col { Kind = values.FirstOrDefault() is byte[] ? 'x' : 's' };
         }
+
+        // A value as T-SQL stores it in a column of this type, in SQLite's form: dates and GUIDs
+        // canonical, numbers as numbers, decimals rounded to their scale; null where T-SQL fails to convert.
+        public object Store(object v)
+        {
+            var inv = CultureInfo.InvariantCulture;
+            string s = (v as string)?.Trim();
+            switch (Kind)
+            {
+                case 't': return s == "" ? Tds.Date(Tds.Epoch) : DateTime.TryParse(s, inv, DateTimeStyles.None, out var d) ? Tds.Date(d) : null;
+                case 'g': return Guid.TryParse(s, out var g) ? g.ToString() : null;
+                case 'b': return s == null ? (object)(Convert.ToDouble(v) != 0 ? 1L : 0L) : bool.TryParse(s, out var x) ? (x ? 1L : 0L)
+                        : double.TryParse(s, NumberStyles.Float, inv, out var y) ? (object)(y != 0 ? 1L : 0L) : null;
+                case 'i': return s == null ? (v is double n ? (long)n : v) : s == "" ? 0L : long.TryParse(s, NumberStyles.Integer, inv, out var l) ? (object)l : null;
+                case 'f':
+                    double f = 0;
+                    if (s != null && s != "" && !double.TryParse(s, NumberStyles.Float, inv, out f)) return null;
+                    f = s == null ? Convert.ToDouble(v) : f;
+                    return Size == 4 ? (float)f : f;   // real keeps a float's precision
+                case 'd':
+                    decimal m = 0;
+                    if (s != null && !decimal.TryParse(s, NumberStyles.Float, inv, out m)) return null;
+                    return (double)Math.Round(s == null ? Convert.ToDecimal(v) : m, Scale, MidpointRounding.AwayFromZero);
+                default: return v;
+            }
+        }
     }
 
     class Tds
@@ -55,6 +81,7 @@ namespace SqlServerStandIn
         public const ushort More = 1, Error = 2, Count = 0x10;
         public static readonly byte[] Collation = { 0x04, 0x08, 0xD0, 0x00, 0x00 };   // Chinese_PRC_CI_AS
         public static readonly DateTime Epoch = new DateTime(1900, 1, 1);
+        public static string Date(DateTime d) => d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
         readonly MemoryStream ms = new MemoryStream();
@@ -197,7 +224,7 @@ namespace SqlServerStandIn
                     b.Write((v is Guid g ? g : Guid.Parse((string)v)).ToByteArray());
                     return;
                 case 't':
-                    var d = (string)v == "" ? Epoch : DateTime.Parse((string)v, Inv);
+                    var d = DateTime.Parse((string)v, Inv);
                     b.Write((byte)8);
                     b.Write((d.Date - Epoch).Days);
                     b.Write((int)Math.Round(d.TimeOfDay.Ticks * 3 / 100000.0));

@@ -230,8 +230,6 @@ namespace SqlServerStandIn
 
         static string Chars(BinaryReader r, int count) => Encoding.Unicode.GetString(r.ReadBytes(2 * count));
 
-        static string Date(DateTime d) => d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-
         static long Little(byte[] x, int from, int count)
         {
             long v = 0;
@@ -255,8 +253,8 @@ namespace SqlServerStandIn
                     if (type == 0x6D) return n == 4 ? r.ReadSingle() : r.ReadDouble();
                     if (type == 0x6E) return (n == 4 ? r.ReadInt32() : (long)r.ReadInt32() << 32 | r.ReadUInt32()) / 10000.0;
                     if (type == 0x24) return new Guid(r.ReadBytes(16)).ToString();
-                    return n == 4 ? Date(Tds.Epoch.AddDays(r.ReadUInt16()).AddMinutes(r.ReadUInt16()))
-                        : Date(Tds.Epoch.AddDays(r.ReadInt32()).AddMilliseconds(Math.Round(r.ReadUInt32() * 10 / 3.0)));
+                    return n == 4 ? Tds.Date(Tds.Epoch.AddDays(r.ReadUInt16()).AddMinutes(r.ReadUInt16()))
+                        : Tds.Date(Tds.Epoch.AddDays(r.ReadInt32()).AddMilliseconds(Math.Round(r.ReadUInt32() * 10 / 3.0)));
                 case 0x6A: case 0x6C:   // DECIMALN NUMERICN
                     r.ReadBytes(2);
                     byte scale = r.ReadByte();
@@ -268,14 +266,14 @@ namespace SqlServerStandIn
                     return (double)new decimal(ints[0], ints[1], ints[2], !positive, scale);
                 case 0x28:   // DATEN
                     n = r.ReadByte();
-                    return n == 0 ? (object)DBNull.Value : Date(DateTime.MinValue.AddDays(Little(r.ReadBytes(3), 0, 3)));
+                    return n == 0 ? (object)DBNull.Value : Tds.Date(DateTime.MinValue.AddDays(Little(r.ReadBytes(3), 0, 3)));
                 case 0x2A:   // DATETIME2N
                     int digits = r.ReadByte();
                     n = r.ReadByte();
                     if (n == 0) return DBNull.Value;
                     byte[] x = r.ReadBytes(n);
                     long ticks = Little(x, 0, n - 3) * (long)Math.Pow(10, 7 - digits);
-                    return Date(DateTime.MinValue.AddDays(Little(x, n - 3, 3)).AddTicks(ticks));
+                    return Tds.Date(DateTime.MinValue.AddDays(Little(x, n - 3, 3)).AddTicks(ticks));
                 case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD:   // NVARCHAR NCHAR VARCHAR CHAR VARBINARY BINARY
                     int max = r.ReadUInt16();
                     byte[] collation = type == 0xA5 || type == 0xAD ? null : r.ReadBytes(5);

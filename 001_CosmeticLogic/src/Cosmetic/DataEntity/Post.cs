@@ -83,7 +83,7 @@ namespace Cosmetic.DataEntity
             }
         }
 
-        [Column(Storage="_Content", DbType="NText")]
+        [Column(Storage="_Content", DbType="NText", UpdateCheck=UpdateCheck.Never)]
         public string Content
         {
             get

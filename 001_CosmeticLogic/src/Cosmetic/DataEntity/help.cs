@@ -63,7 +63,7 @@ namespace Cosmetic.DataEntity
             }
         }
 
-        [Column(Storage="_contents", DbType="NText")]
+        [Column(Storage="_contents", DbType="NText", UpdateCheck=UpdateCheck.Never)]
         public string contents
         {
             get
