@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -296,15 +295,11 @@ namespace Cosmetic.Tests
         public void C9_Regions_ProvincesCitiesAreas()
         {
             string p = "p" + g, c1 = "c1" + g, c2 = "c2" + g;
-            using (SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString))
-            {
-                conn.Open();
-                Insert(conn, "insert into provinces (provinceid, province) values (@a, @b)", p, "省" + g);
-                Insert(conn, "insert into cities (cityid, city, provinceid) values (@a, @b, @c)", c1, "市一" + g, p);
-                Insert(conn, "insert into cities (cityid, city, provinceid) values (@a, @b, @c)", c2, "市二" + g, p);
-                Insert(conn, "insert into areas (areaid, area, cityid) values (@a, @b, @c)", "a1" + g, "区一" + g, c1);
-                Insert(conn, "insert into areas (areaid, area, cityid) values (@a, @b, @c)", "a2" + g, "区二" + g, c2);
-            }
+            Db.Sql("insert into provinces (provinceid, province) values (@p0, @p1)", p, "省" + g);
+            Db.Sql("insert into cities (cityid, city, provinceid) values (@p0, @p1, @p2)", c1, "市一" + g, p);
+            Db.Sql("insert into cities (cityid, city, provinceid) values (@p0, @p1, @p2)", c2, "市二" + g, p);
+            Db.Sql("insert into areas (areaid, area, cityid) values (@p0, @p1, @p2)", "a1" + g, "区一" + g, c1);
+            Db.Sql("insert into areas (areaid, area, cityid) values (@p0, @p1, @p2)", "a2" + g, "区二" + g, c2);
             Assert.Contains(CityManager.SelectAllProvinces().Select(), r => (string)r["provinceid"] == p && (string)r["province"] == "省" + g);
             Assert.Equal(new[] { "市一" + g, "市二" + g }, CityManager.SelectAllCityByProvinceid(p).Select().Select(r => (string)r["city"]).OrderBy(s => s));
             Assert.Equal("区二" + g, (string)Assert.Single(CityManager.SelectAllAreaByCityid(c2).Select())["area"]);
@@ -312,13 +307,6 @@ namespace Cosmetic.Tests
             Assert.Equal(2, CityManager.SelectAllArea().Select().Count(r => ((string)r["cityid"]).EndsWith(g)));
             Assert.Equal(0, CityManager.SelectAllCityByProvinceid("none" + g).Rows.Count);
             Assert.Equal(0, CityManager.SelectAllAreaByCityid(null).Rows.Count);
-        }
-
-        private static void Insert(SqlConnection conn, string sql, params string[] values)
-        {
-            SqlCommand cmd = new SqlCommand(sql, conn);
-            for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@" + (char)('a' + i), values[i]);
-            cmd.ExecuteNonQuery();
         }
 
         [Fact]

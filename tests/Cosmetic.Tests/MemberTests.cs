@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
 using Cosmetic.DataEntity;
 using Cosmetic.Logic;
@@ -17,22 +15,11 @@ namespace Cosmetic.Tests
         private static readonly Random random = new Random();
         private readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 10);
 
-        private static object Scalar(string sql, params object[] values)
-        {
-            using (SqlConnection connection = new SqlConnection(ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString))
-            {
-                connection.Open();
-                SqlCommand command = new SqlCommand(sql, connection);
-                for (int i = 0; i < values.Length; i++) command.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
-                return command.ExecuteScalar();
-            }
-        }
-
         /// <summary>A [User] row (no job here writes them: the shop's sign-up is not in the first commit).</summary>
         private static Guid NewUser(string email = null, DateTime? birthday = null, string sex = null, Guid? referee = null, string tel = null)
         {
             Guid id = Guid.NewGuid();
-            Scalar("INSERT INTO [User] (UserId, Email, Birthday, Sex, Referee, tel, Integral, MemberCard) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, 0, @p6)",
+            Db.Scalar("INSERT INTO [User] (UserId, Email, Birthday, Sex, Referee, tel, Integral, MemberCard) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, 0, @p6)",
                 id, email, birthday, sex, referee, tel, "M" + id.ToString("N").Substring(0, 8));
             return id;
         }
@@ -128,7 +115,7 @@ namespace Cosmetic.Tests
             Guid a = NewUser(mail, new DateTime(1990, 5, 1), "女");
             Guid b = NewUser("n" + tag + "@x.cn", new DateTime(1991, 6, 1), "男", a);
             Guid c = NewUser(null, null, null, a);
-            Scalar("INSERT INTO UserInfo (UserId, Address) VALUES (@p0, @p1)", a, "上海" + tag + "路");
+            Db.Scalar("INSERT INTO UserInfo (UserId, Address) VALUES (@p0, @p1)", a, "上海" + tag + "路");
             NewOrder(a, 100m, "完成");
             NewOrder(a, 50m, "完成");
             NewOrder(a, 30m, "取消");
@@ -181,7 +168,7 @@ namespace Cosmetic.Tests
             Assert.Equal(0.95, Convert.ToDouble(rules[0]["DiscountRate"]));
 
             Guid user = NewUser();
-            Func<object> level = () => Scalar("SELECT [Level] FROM [User] WHERE UserId = @p0", user);
+            Func<object> level = () => Db.Scalar("SELECT [Level] FROM [User] WHERE UserId = @p0", user);
             MemberRegulationManager.RaisLevelBySingleInvestment(user.ToString(), s + 50);
             Assert.Equal(silver, level());
             MemberRegulationManager.RaisLevelBySingleInvestment(user.ToString(), s + 150);
@@ -275,7 +262,7 @@ namespace Cosmetic.Tests
             cash.Insert(card);
             CashCardManger.UpdateInformation(card.CardNum, true, user);
             Assert.Equal(user, new CashCardManger().CheckExistes(card.CardNum).UserId);
-            Assert.Equal(true, Scalar("SELECT IsUsed FROM CashCard WHERE CardNum = @p0", card.CardNum));
+            Assert.Equal(true, Db.Scalar("SELECT IsUsed FROM CashCard WHERE CardNum = @p0", card.CardNum));
             cash = new CashCardManger();
             cash.Delete(cash.CheckExistes(card.CardNum));
             Assert.False(new CashCardManger().CheckExists(card.CardNum));
@@ -290,8 +277,8 @@ namespace Cosmetic.Tests
             Assert.Equal("C1" + tag, readCards.GetProductById(first.id).cardnumbers);
             Assert.Equal(first.id, readCards.GetCashCard("C1" + tag).id);
             CardNumbersManger.UpdateInformation(first.id, true);
-            Assert.Equal(true, Scalar("SELECT Isuserd FROM cardnumber WHERE id = @p0", first.id));
-            Assert.Equal(false, Scalar("SELECT Isuserd FROM cardnumber WHERE id = @p0", second.id));
+            Assert.Equal(true, Db.Scalar("SELECT Isuserd FROM cardnumber WHERE id = @p0", first.id));
+            Assert.Equal(false, Db.Scalar("SELECT Isuserd FROM cardnumber WHERE id = @p0", second.id));
             cards.Delete(second);
             Assert.False(new CardNumbersManger().CheckExists("C2" + tag));
 
@@ -313,7 +300,7 @@ namespace Cosmetic.Tests
             Assert.Equal(new object[] { true, user, 10m }, new object[] { updated.IsUsed, updated.userid, updated.blance });
             Guid product = Guid.NewGuid();
             numbersManger.UpdateInformations(a.id, product);
-            Assert.Equal(product, Scalar("SELECT ProductId FROM numbers WHERE id = @p0", a.id));
+            Assert.Equal(product, Db.Scalar("SELECT ProductId FROM numbers WHERE id = @p0", a.id));
             recharge.Delete(a);
             Assert.Null(new numbersManger().CheckExistes("N1" + tag));
         }

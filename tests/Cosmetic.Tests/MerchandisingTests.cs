@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Threading;
 using Cosmetic.DataEntity;
@@ -60,18 +58,6 @@ namespace Cosmetic.Tests
             return id;
         }
 
-        /// <summary>Rows and columns that nothing in the code writes.</summary>
-        private static void Sql(string sql, params object[] values)
-        {
-            using (SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString))
-            {
-                conn.Open();
-                SqlCommand cmd = new SqlCommand(sql, conn);
-                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                cmd.ExecuteNonQuery();
-            }
-        }
-
         [Fact]
         public void M1_FrontPageAdverts_SlotsSubscriptionsReferenceIssues()
         {
@@ -84,7 +70,7 @@ namespace Cosmetic.Tests
             ads.SaveSpecialRegular(1, "s" + u, "/s");
             ads.SaveRecommandProductPic("r" + u, "/r");
             int other = new Random().Next(1000, int.MaxValue);
-            Sql("INSERT INTO [dbo].[SpecialRegular] ([Id], [PicUrl], [Url], [Sequence]) VALUES (@p0, @p1, '', 0)", other, "s0" + u);
+            Db.Sql("INSERT INTO [dbo].[SpecialRegular] ([Id], [PicUrl], [Url], [Sequence]) VALUES (@p0, @p1, '', 0)", other, "s0" + u);
             AdvertiseManager read = new AdvertiseManager();
             Assert.Equal(new[] { "1" + u, "2" + u, "/3", "r" + u, "b" + u }, new[] { read.GetIndexAd01().PicUrl, read.GetIndexAd02().PicUrl, read.GetIndexAd03().Url,
                 read.GetRecommandProductPic().PicUrl, read.GetBottomAd().Single(b => b.Id == 1).PicUrl });
@@ -223,8 +209,8 @@ namespace Cosmetic.Tests
             Guid a = Product("M3a" + u), b = Product("M3b" + u);
             foreach (string table in new[] { "jiuju", "wubai", "yiqian", "sanqian", "yiwan", "fontprod" })
             {
-                Sql("INSERT INTO [dbo].[" + table + "] ([ProductId], [Sequence]) VALUES (@p0, -1)", b);
-                Sql("INSERT INTO [dbo].[" + table + "] ([ProductId], [Sequence]) VALUES (@p0, -2)", a);
+                Db.Sql("INSERT INTO [dbo].[" + table + "] ([ProductId], [Sequence]) VALUES (@p0, -1)", b);
+                Db.Sql("INSERT INTO [dbo].[" + table + "] ([ProductId], [Sequence]) VALUES (@p0, -2)", a);
             }
             PlateManager plates = new PlateManager();
             foreach (IEnumerable list in new[] { plates.GetjiujuProducts(), plates.Getwubaiproduct(), plates.Getyiqianproduct(), plates.Getsanqianproduct(), plates.Getyiwanproduct(), plates.Getfontprod() })
@@ -296,7 +282,7 @@ namespace Cosmetic.Tests
 
             // Brand and prices come from the warehouse, not from this code.
             foreach (object[] row in new[] { new object[] { small, 120, 110 }, new object[] { large, 149, 140 }, new object[] { other, 150, 150 } })
-                Sql("UPDATE [dbo].[Product] SET [品牌] = @p0, [标准价格] = @p1, [网络零售价] = @p2 WHERE [ProductId] = @p3", "B" + u, row[1], row[2], row[0]);
+                Db.Sql("UPDATE [dbo].[Product] SET [品牌] = @p0, [标准价格] = @p1, [网络零售价] = @p2 WHERE [ProductId] = @p3", "B" + u, row[1], row[2], row[0]);
             Assert.Equal(new[] { large, small }, Mine(manager.SearchProductInfo(u, "3", "-1", "-1", "PD"), small, large, other));
             Assert.Equal(new[] { small, large, other }, Mine(manager.SearchProductInfo(u, "-1", "-1", "-1", "PA"), small, large, other));
             Assert.Null(manager.SearchProductInfo(u, "", "-1", "-1", "PA"));
@@ -335,8 +321,8 @@ namespace Cosmetic.Tests
             Assert.DoesNotContain(new SaleManager().GetAll(), z => z.namejibie == "vip" + u);
 
             Guid user = Guid.NewGuid();
-            Sql("INSERT INTO [dbo].[User] ([UserId], [tel]) VALUES (@p0, @p1)", user, "t" + u);
-            Sql("INSERT INTO [dbo].[youhui] ([number], [userid], [date], [rate]) VALUES (@p0, @p1, @p2, 0.6)", "n" + u, user, DateTime.Today);
+            Db.Sql("INSERT INTO [dbo].[User] ([UserId], [tel]) VALUES (@p0, @p1)", user, "t" + u);
+            Db.Sql("INSERT INTO [dbo].[youhui] ([number], [userid], [date], [rate]) VALUES (@p0, @p1, @p2, 0.6)", "n" + u, user, DateTime.Today);
             object coupon = Rows(new SaleManager().GetAllyouhui()).Single(c => (string)P(c, "number") == "n" + u);
             Assert.Equal(new object[] { "t" + u, DateTime.Today, 0.6m, "n" + u, P(coupon, "id") }, new[] { P(coupon, "tel"), P(coupon, "date"), new SaleManager().GetDiscountRatiof1("n" + u),
                 new SaleManager().GetyouhuiById((int)P(coupon, "id")).number, new SaleManager().CheckExistes("n" + u).id });
@@ -359,7 +345,7 @@ namespace Cosmetic.Tests
 
             // A duplicated coupon number: the rate lookup takes one, the check sees none, getyouhui throws;
             // a coupon whose user is unknown is left out of the list.
-            for (int i = 0; i < 2; i++) Sql("INSERT INTO [dbo].[youhui] ([number], [userid], [rate]) VALUES (@p0, @p1, 0.5)", "dup" + u, Guid.NewGuid());
+            for (int i = 0; i < 2; i++) Db.Sql("INSERT INTO [dbo].[youhui] ([number], [userid], [rate]) VALUES (@p0, @p1, 0.5)", "dup" + u, Guid.NewGuid());
             Assert.Equal(0.5m, new SaleManager().GetDiscountRatiof1("dup" + u));
             Assert.Null(new SaleManager().CheckExistes("dup" + u));
             Assert.Throws<InvalidOperationException>(() => new SaleManager().getyouhui("dup" + u));

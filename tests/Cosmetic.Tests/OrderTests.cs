@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using System.Configuration;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
 using Cosmetic.DataEntity;
 using Cosmetic.Logic;
@@ -13,31 +11,16 @@ namespace Cosmetic.Tests
     [Collection("shop")]
     public class OrderTests
     {
-        private static readonly string Shop = ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
-        private static readonly string Warehouse = ConfigurationManager.ConnectionStrings["ShangHaiHZConnectionString"].ConnectionString;
-
-        /// <summary>Rows of tables that no order job writes (users, products, packages, regions, levels); warehouse read-backs.</summary>
-        private static DataTable Sql(string connection, string sql, params object[] values)
-        {
-            using (SqlConnection con = new SqlConnection(connection))
-            {
-                SqlCommand cmd = new SqlCommand(sql, con);
-                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                DataTable table = new DataTable();
-                new SqlDataAdapter(cmd).Fill(table);
-                return table;
-            }
-        }
 
         private static string Tag() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
         private static string Code(Guid id) { return id.ToString("N").Substring(0, 6); }
         private static string Day(int days) { return DateTime.Today.AddDays(days).ToString("yyyy-MM-dd"); }
-        private static decimal Integral(Guid user) { return Convert.ToDecimal(Sql(Shop, "SELECT Integral FROM [User] WHERE UserId = @p0", user).Rows[0][0]); }
+        private static decimal Integral(Guid user) { return Convert.ToDecimal(Db.Sql("SELECT Integral FROM [User] WHERE UserId = @p0", user).Rows[0][0]); }
 
         private static Guid NewProduct(decimal retail, int stock)
         {
             Guid id = Guid.NewGuid();
-            Sql(Shop, "INSERT INTO [Product] (ProductId, Name, PictureUrl, BrandId, CreateTime, Price, ProductCategoryId, ProductSeriesId, weight, ProductCode, [网络零售价], [在库数量], [商品条形码], [商品名], [商品日文名]) " +
+            Db.Sql("INSERT INTO [Product] (ProductId, Name, PictureUrl, BrandId, CreateTime, Price, ProductCategoryId, ProductSeriesId, weight, ProductCode, [网络零售价], [在库数量], [商品条形码], [商品名], [商品日文名]) " +
                 "VALUES (@p0, @p1, 'p.jpg', @p2, @p3, @p4, @p2, @p2, 100, @p5, @p4, @p6, @p7, @p1, @p8)", id, "Prod" + Code(id), Guid.Empty, DateTime.Now, retail, Code(id), stock, "49" + Code(id), "JP" + Code(id));
             return id;
         }
@@ -45,13 +28,13 @@ namespace Cosmetic.Tests
         private static Guid NewUser(string level, DateTime birthday)
         {
             Guid id = Guid.NewGuid();
-            Sql(Shop, "INSERT INTO [User] (UserId, UserName, Email, NickName, Birthday, Integral, [Level]) VALUES (@p0, @p1, @p2, @p1, @p3, 100, @p4)", id, "U" + Code(id), Code(id) + "@shop.test", birthday, level);
+            Db.Sql("INSERT INTO [User] (UserId, UserName, Email, NickName, Birthday, Integral, [Level]) VALUES (@p0, @p1, @p2, @p1, @p3, 100, @p4)", id, "U" + Code(id), Code(id) + "@shop.test", birthday, level);
             return id;
         }
 
         private static void NewRule(int level, decimal rate)
         {
-            Sql(Shop, "INSERT INTO MemberRegulation ([Level], SingleInvestment, Months, AccumulateInvestment, KeepTime, DiscountRate, ActivityTimeStart, ActivityTimeEnd, Balance, other) " +
+            Db.Sql("INSERT INTO MemberRegulation ([Level], SingleInvestment, Months, AccumulateInvestment, KeepTime, DiscountRate, ActivityTimeStart, ActivityTimeEnd, Balance, other) " +
                 "VALUES (@p0, 0, 0, 0, 0, @p1, @p2, @p2, 0, @p3)", "L" + level + Tag(), rate, DateTime.Now, level);
         }
 
@@ -113,7 +96,7 @@ namespace Cosmetic.Tests
         public void O1_Orders_PackagesSingleLookupsPhoneChecksRawDeletes()
         {
             Guid user = NewUser("1", new DateTime(1990, 1, 1)), p1 = NewProduct(50m, 5), p2 = NewProduct(60m, 5), p3 = NewProduct(70m, 5), package = Guid.NewGuid();
-            Sql(Shop, "INSERT INTO PackageSales (Id, ProductId1, ProductId2, ProductId3, CreateTime, CurrentPrice, ViewTimes) VALUES (@p0, @p1, @p2, @p3, @p4, 150, 0)", package, p1, p2, p3, DateTime.Now);
+            Db.Sql("INSERT INTO PackageSales (Id, ProductId1, ProductId2, ProductId3, CreateTime, CurrentPrice, ViewTimes) VALUES (@p0, @p1, @p2, @p3, @p4, 150, 0)", package, p1, p2, p3, DateTime.Now);
             OrderManager manager = new OrderManager();
             Order order = NewOrder(user, "O1p" + Tag(), DateTime.Now), other = NewOrder(user, "O1q" + Tag(), DateTime.Now);
             other.DeliveryCellPhone = order.DeliveryCellPhone;
@@ -232,12 +215,12 @@ namespace Cosmetic.Tests
             Assert.Equal(2, new OrderManager().GetOrderById(twice.OrderId).OrderDetails.Count);
             new PurchaseManager().ClearGarbage(single.OrderNum);
             Assert.Null(new OrderManager().GetOrderById(single.OrderId));
-            Assert.Equal(0, Sql(Shop, "SELECT COUNT(*) FROM OrderDetail WHERE OrderId = @p0", single.OrderId).Rows[0][0]);
+            Assert.Equal(0, Db.Sql("SELECT COUNT(*) FROM OrderDetail WHERE OrderId = @p0", single.OrderId).Rows[0][0]);
 
             // On the birthday level 5 earns triple the rate that the level's rule gives.
             Guid vip = NewUser("5", DateTime.Today.AddYears(-28));
-            if (Sql(Shop, "SELECT COUNT(*) FROM MemberRegulation WHERE other = 5").Rows[0][0].Equals(0)) NewRule(5, 0.05m);
-            decimal rate = Convert.ToDecimal(Sql(Shop, "SELECT DiscountRate FROM MemberRegulation WHERE other = 5").Rows[0][0]);
+            if (Db.Sql("SELECT COUNT(*) FROM MemberRegulation WHERE other = 5").Rows[0][0].Equals(0)) NewRule(5, 0.05m);
+            decimal rate = Convert.ToDecimal(Db.Sql("SELECT DiscountRate FROM MemberRegulation WHERE other = 5").Rows[0][0]);
             Order birthday = NewOrder(vip, "O2b" + Tag(), DateTime.Now);
             new PurchaseManager().InsertOrders(birthday);
             new PurchaseManager().AddIntegral(birthday.OrderNum);
@@ -279,7 +262,7 @@ namespace Cosmetic.Tests
 
             string pr = (90 + new Random().Next(10)).ToString();
             foreach (string code in new[] { "0000", "0100", "0101", "0200", "0201" })
-                Sql(Shop, "INSERT INTO ChinaCity (CityID, CityName, CityPostCode) VALUES (@p0, @p1, @p2)", int.Parse(pr + code), "City" + pr + code, pr + code);
+                Db.Sql("INSERT INTO ChinaCity (CityID, CityName, CityPostCode) VALUES (@p0, @p1, @p2)", int.Parse(pr + code), "City" + pr + code, pr + code);
             Assert.Contains(manager.GetProvince(), c => c.CityPostCode == pr + "0000");
             Assert.DoesNotContain(manager.GetProvince(), c => c.CityPostCode == pr + "0100");
             Assert.Equal(new[] { pr + "0100", pr + "0101" }, manager.GetCity(pr).Select(c => c.CityPostCode).OrderBy(c => c));
@@ -305,14 +288,14 @@ namespace Cosmetic.Tests
             new PurchaseManager().CreateOrderInHZ(second, "C01", "RMB", "tester");
             Assert.Equal(next(2), new PurchaseManager().CreateOrderNum());
 
-            DataRow head = Sql(Warehouse, "SELECT * FROM [出货主表] WHERE [出货单号] = @p0", first).Rows.Cast<DataRow>().Single();
+            DataRow head = Db.Warehouse("SELECT * FROM [出货主表] WHERE [出货单号] = @p0", first).Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { "Wang", 320m, 12.5m, DateTime.Today, "r", "C01" },
                 new[] { "CustomerName", "DiscountTotal", "TractMoney", "DeliveryDate", "Remark", "CustomerCode" }.Select(c => head[c]));
-            Assert.Equal("", Sql(Warehouse, "SELECT [Remark] FROM [出货主表] WHERE [出货单号] = @p0", second).Rows[0][0]);
+            Assert.Equal("", Db.Warehouse("SELECT [Remark] FROM [出货主表] WHERE [出货单号] = @p0", second).Rows[0][0]);
 
             // The package line (no product code) is not handed over.
             new PurchaseManager().CreateOrderDetailInHZ(first);
-            DataTable lines = Sql(Warehouse, "SELECT * FROM [出货明细表] WHERE [出货单号] = @p0 ORDER BY [DeliveryNumber]", first);
+            DataTable lines = Db.Warehouse("SELECT * FROM [出货明细表] WHERE [出货单号] = @p0 ORDER BY [DeliveryNumber]", first);
             Assert.Equal(2, lines.Rows.Count);
             Assert.Equal(new object[] { Code(p2), "49" + Code(p2), "JP" + Code(p2), 2, 35.5m, 71m, "M" },
                 new[] { "GoodsCode", "BarCode", "JapanName", "DeliveryNumber", "DeliveryPrice", "DeliveryTotal", "Size" }.Select(c => lines.Rows[0][c]));
@@ -348,10 +331,10 @@ namespace Cosmetic.Tests
             Assert.Empty(new AddressManager().GetAddress(null));
 
             string code = (800000 + new Random().Next(99999)).ToString();
-            Sql(Shop, "INSERT INTO ChinaCity (CityID, CityName, CityPostCode) VALUES (@p0, @p1, @p0)", code, "Name" + code);
+            Db.Sql("INSERT INTO ChinaCity (CityID, CityName, CityPostCode) VALUES (@p0, @p1, @p0)", code, "Name" + code);
             Assert.Equal("Name" + code, AddressManager.GetCityName(code));
             Assert.Throws<NullReferenceException>(() => AddressManager.GetCityName("x" + code));
-            Sql(Shop, "INSERT INTO provinces VALUES (@p0, 'P' + @p0); INSERT INTO cities VALUES (@p0, 'C' + @p0, @p0); INSERT INTO areas VALUES (@p0, 'A' + @p0, @p0)", code);
+            Db.Sql("INSERT INTO provinces VALUES (@p0, 'P' + @p0); INSERT INTO cities VALUES (@p0, 'C' + @p0, @p0); INSERT INTO areas VALUES (@p0, 'A' + @p0, @p0)", code);
             Assert.Equal(new[] { "P", "C", "A", "P" }.Select(p => p + code), new[] { "p", "c", "a", null }.Select(pca => AddressManager.GetCityName(code, pca)));
         }
     }

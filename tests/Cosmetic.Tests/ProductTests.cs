@@ -14,15 +14,9 @@ namespace Cosmetic.Tests
     [Collection("shop")]
     public class ProductTests
     {
-        private static readonly string Db = ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
+        private static readonly string Shop = ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
         private readonly string u = Guid.NewGuid().ToString("N").Substring(0, 6);
         private int minutes;
-
-        // Rows and columns that no manager writes (the warehouse's price, flags and stock, sizes, favourites) are set with SQL.
-        private static void Sql(string sql, params object[] values)
-        {
-            using (CosmeticORMDataContext dc = new CosmeticORMDataContext(Db)) dc.ExecuteCommand(sql, values);
-        }
 
         private Product New(string name, Guid brand = default(Guid), Guid category = default(Guid), Guid series = default(Guid))
         {
@@ -34,7 +28,7 @@ namespace Cosmetic.Tests
         {
             Product p = New(name, brand, category, series);
             new ProductManager().Insert(p);
-            if (price != 0) Sql("UPDATE Product SET 网络零售价 = {0}, 标准价格 = {0}, procontents = '1' WHERE ProductId = {1}", price, p.ProductId);
+            if (price != 0) Db.Sql("UPDATE Product SET 网络零售价 = @p0, 标准价格 = @p0, procontents = '1' WHERE ProductId = @p1", price, p.ProductId);
             return p;
         }
 
@@ -101,7 +95,7 @@ namespace Cosmetic.Tests
             m.Delete(m.GetProductById(a.ProductId));
             Assert.Equal(new[] { b.Name }, new ProductManager().GetProductByProductCode(u).Select(p => p.Name));
             Assert.Empty(new CommentManager().GetCommentByProduct(a.ProductId));
-            using (CosmeticORMDataContext dc = new CosmeticORMDataContext(Db)) Assert.Equal(0, dc.ProductFits.Count(f => f.ProductId == a.ProductId));
+            using (CosmeticORMDataContext dc = new CosmeticORMDataContext(Shop)) Assert.Equal(0, dc.ProductFits.Count(f => f.ProductId == a.ProductId));
         }
 
         [Fact]
@@ -147,7 +141,7 @@ namespace Cosmetic.Tests
             Assert.Equal(11.0 / 3, m.GetAverageScoreByProduct(c100.ProductId), 6);
 
             Assert.Equal(Of(c100), m.GetSimilarProductInfo(c50).Select(p => p.ProductId));
-            Sql("INSERT INTO ProductSize (GoodsCode, Size) VALUES ({0}, '50ml'), ({0}, '100ml')", u);
+            Db.Sql("INSERT INTO ProductSize (GoodsCode, Size) VALUES (@p0, '50ml'), (@p0, '100ml')", u);
             Assert.Equal(new[] { "100ml", "50ml" }, m.GetProductSize(c50.ProductId).Select(s => s.Size));
             Assert.Equal(new[] { dry }, new ProductManager().GetProductSkinFitByProduct(fit).Select(f => f.FitCategoryId));
             Assert.Equal(new[] { 2 }, new ProductManager().GetProductHairFitByProduct(fit).Select(f => f.Score));
@@ -170,8 +164,8 @@ namespace Cosmetic.Tests
         {
             Guid cat = Guid.NewGuid();
             Product water = Add("Rose Water ", 30m, default(Guid), cat), oil = Add("Rose Oil ", 120m, default(Guid), cat), lite = Add("Rose Water Lite ", 450m);
-            Sql("UPDATE Product SET 品牌 = {0}, 类型 = 'T', 功能 = 'F' WHERE ProductCode = {1}", "B" + u, u);
-            Sql("UPDATE Product SET procontents = '0' WHERE ProductId = {0}", lite.ProductId);
+            Db.Sql("UPDATE Product SET 品牌 = @p0, 类型 = 'T', 功能 = 'F' WHERE ProductCode = @p1", "B" + u, u);
+            Db.Sql("UPDATE Product SET procontents = '0' WHERE ProductId = @p0", lite.ProductId);
             ProductManager m = new ProductManager();
             Assert.Equal(Of(water, lite), m.SearchProductByName("Water " + u).Select(p => p.ProductId).OrderBy(id => id == lite.ProductId));
             Assert.Equal(Of(water), m.SearchProductInfoByName("Water " + u).Select(p => p.ProductId));
@@ -191,7 +185,7 @@ namespace Cosmetic.Tests
         public void P3_Rules_PriceBandBounds_EmptyFilterGivesNull_BadBandThrows()
         {
             Product low = Add("Band ", 0.5m), at400 = Add("Band ", 400m), over = Add("Band ", 400.5m), one = Add("Band ", 49m);
-            Sql("UPDATE Product SET 品牌 = {0} WHERE ProductCode = {0}", u);
+            Db.Sql("UPDATE Product SET 品牌 = @p0 WHERE ProductCode = @p0", u);
             ProductManager m = new ProductManager();
             Assert.Null(m.SearchProductInfo("", "-1", "-1", "-1", "PA"));
             Assert.Equal(Of(one), Pick(m.SearchProductInfo(u, "1", "-1", "-1", "PA").Tables[0].Rows, low, at400, over, one));
@@ -222,7 +216,7 @@ namespace Cosmetic.Tests
             Assert.Equal(new[] { 1, 1 }, new ProductManager().GetTagByProduct(p.ProductId).Select(t => t.Counts));
             Assert.Equal("soft and mild", new CommentManager().GetCommentById(last.CommentId).Content);
             Tag soft = new TagManager().GetTagByName("soft" + u, TagManager.ETagCategory.Product);
-            using (CosmeticORMDataContext dc = new CosmeticORMDataContext(Db))
+            using (CosmeticORMDataContext dc = new CosmeticORMDataContext(Shop))
             {
                 dc.CommentTags.InsertOnSubmit(new CommentTag { CommentId = last.CommentId, TagId = soft.TagId });
                 dc.SubmitChanges();
@@ -306,8 +300,8 @@ namespace Cosmetic.Tests
         public void P5_FlaggedLists_Recommend_Favourites_BestSellersOfTheMonthAndWeek()
         {
             Product a = Add("P5f", 20m), b = Add("P5g", 30m);
-            Sql("UPDATE Product SET Recommend = 1, Focus = 1, Point = 1, RecommendTime = {0} WHERE ProductId = {1}", DateTime.Now.AddDays(-1), a.ProductId);
-            Sql("UPDATE Product SET Recommend = 1, Focus = 1, Point = 0, RecommendTime = {0} WHERE ProductId = {1}", DateTime.Now, b.ProductId);
+            Db.Sql("UPDATE Product SET Recommend = 1, Focus = 1, Point = 1, RecommendTime = @p0 WHERE ProductId = @p1", DateTime.Now.AddDays(-1), a.ProductId);
+            Db.Sql("UPDATE Product SET Recommend = 1, Focus = 1, Point = 0, RecommendTime = @p0 WHERE ProductId = @p1", DateTime.Now, b.ProductId);
             ProductManager m = new ProductManager();
             Assert.Equal(Of(b, a), Pick(m.GetRecommandProductInfo(), a, b));
             Assert.Equal(Of(b, a), Pick(m.GetFocusProductInfo(100000), a, b));
@@ -319,7 +313,7 @@ namespace Cosmetic.Tests
             Assert.Null(new ProductManager().GetRecommendProductByProductId(b.ProductId));
 
             Guid user = Guid.NewGuid();
-            Sql("INSERT INTO Favorite (ProductId, UserId, CreateTime) VALUES ({0}, {2}, {3}), ({1}, {2}, {4})", a.ProductId, b.ProductId, user, DateTime.Now.AddHours(-1), DateTime.Now);
+            Db.Sql("INSERT INTO Favorite (ProductId, UserId, CreateTime) VALUES (@p0, @p2, @p3), (@p1, @p2, @p4)", a.ProductId, b.ProductId, user, DateTime.Now.AddHours(-1), DateTime.Now);
             Assert.Equal(Of(b, a), m.GetFavoriteProductInfo(user).Select(p => p.ProductId));
 
             OrderManager om = new OrderManager();
@@ -417,7 +411,7 @@ namespace Cosmetic.Tests
 
         private static void AddPostage(string city, decimal under500g, params decimal[] increments)
         {
-            using (CosmeticORMDataContext dc = new CosmeticORMDataContext(Db))
+            using (CosmeticORMDataContext dc = new CosmeticORMDataContext(Shop))
             {
                 foreach (decimal increment in increments) dc.Postages.InsertOnSubmit(new Postage { City = city, Under500g = under500g, Increament = increment });
                 dc.SubmitChanges();
@@ -439,7 +433,7 @@ namespace Cosmetic.Tests
 
             Category top = Child("P6top" + u, null), mid = Child("P6mid" + u, top), leaf = Child("P6leaf" + u, mid);
             Product x = Add("P6x", 0, default(Guid), leaf.CategoryId), y = Add("P6y", 0, default(Guid), mid.CategoryId);
-            Sql("UPDATE Product SET 在库数量 = 3 WHERE ProductId = {0}", x.ProductId);
+            Db.Sql("UPDATE Product SET 在库数量 = 3 WHERE ProductId = @p0", x.ProductId);
             Assert.True(m.CheckProductStock(x.ProductId));
             Assert.False(m.CheckProductStock(y.ProductId));
             Assert.True(m.CheckProductCategory(x.ProductId.ToString(), mid.Name));
