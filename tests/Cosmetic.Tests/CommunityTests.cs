@@ -202,9 +202,10 @@ namespace Cosmetic.Tests
 
             articleManger articles = new articleManger();
             DateTime start = DateTime.Now.AddYears(1);
-            List<article> written = Enumerable.Range(0, 7).Select(i => new article { classid = news.id, tilte = "H3a" + i + tag, contents = "text " + i,
+            List<article> written = Enumerable.Range(0, 7).Select(i => new article { classid = news.id, contents = "text " + i,
                 createTime = start.AddMinutes(i), count = i }).ToList();
             written.ForEach(a => new articleManger().Insert(a));
+            Db.Sql("UPDATE [article] SET [tilte] = @p0 WHERE [id] = @p1", "H3a3" + tag, written[3].id);
             int[] newest = written.Select(a => a.id).Reverse().ToArray();
             Assert.Equal(newest, articles.GetAlls(news.id).Cast<article>().Select(a => a.id));
             Assert.Equal(newest.Take(6), articles.GetAlls01(news.id).Cast<article>().Select(a => a.id));
@@ -213,7 +214,6 @@ namespace Cosmetic.Tests
             object[] joined = articles.GetAll().Cast<object>().Where(r => Equals(Field(r, "name"), news.name)).ToArray();
             Assert.Equal(newest, joined.Select(r => (int)Field(r, "id")));
             Assert.Equal(new object[] { "text 6", 6 }, new[] { Field(joined[0], "contents"), Field(joined[0], "count") });
-            Assert.Equal("H3a3" + tag, articles.GetProductById(written[3].id).tilte);
             DataRow row = articleManger.GetProductInfoByIds(written[3].id).Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { news.id, "text 3", "H3a3" + tag, 3 }, new[] { row["classid"], row["contents"], row["tilte"], row["count"] });
             Assert.Equal(written[3].createTime, (DateTime)row["createTime"], TimeSpan.FromMilliseconds(10));
@@ -260,7 +260,7 @@ namespace Cosmetic.Tests
             Assert.Equal(0, articleclassManger.GetProductInfoByIds0(-1).Rows.Count);
             Assert.Null(articles.GetSubCateogoriesBySupCategory((helpclass)null));
 
-            article orphan = new article { classid = -5, tilte = "H3orphan" + tag, createTime = DateTime.Now, count = 0 };
+            article orphan = new article { classid = -5, createTime = DateTime.Now, count = 0 };
             help lost = new help { classid = -5, title = "H3lost" + tag };
             articles.Insert(orphan);
             articles.inserts(lost);

@@ -8,7 +8,6 @@ namespace Cosmetic.DataEntity
     {
         private int _id;
         private int _classid;
-        private string _tilte;
         private string _contents;
         private System.DateTime _createTime;
         private int _count;
@@ -45,22 +44,6 @@ namespace Cosmetic.DataEntity
                 if (this._classid != value)
                 {
                     this._classid = value;
-                }
-            }
-        }
-
-        [Column(Storage="_tilte", DbType="NVarChar(100)")]
-        public string tilte
-        {
-            get
-            {
-                return this._tilte;
-            }
-            set
-            {
-                if (this._tilte != value)
-                {
-                    this._tilte = value;
                 }
             }
         }
