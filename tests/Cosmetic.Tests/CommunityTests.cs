@@ -32,12 +32,6 @@ namespace Cosmetic.Tests
             return blogs.Select(b => b.BlogId).ToList();
         }
 
-        /// <summary>A property of a row that a manager returns as an anonymous type.</summary>
-        private static object Field(object row, string name)
-        {
-            return row.GetType().GetProperty(name).GetValue(row, null);
-        }
-
         [Fact]
         public void H1_Blog_PostsByDateCategoryAndArchive_CommentsNewestFirst()
         {
@@ -211,9 +205,9 @@ namespace Cosmetic.Tests
             Assert.Equal(newest.Take(6), articles.GetAlls01(news.id).Cast<article>().Select(a => a.id));
             Assert.Equal(newest.Take(5), articles.GetALL1().Cast<article>().Select(a => a.id));
             Assert.Equal(newest, articles.getall1().Take(7).Select(a => a.id));
-            object[] joined = articles.GetAll().Cast<object>().Where(r => Equals(Field(r, "name"), news.name)).ToArray();
-            Assert.Equal(newest, joined.Select(r => (int)Field(r, "id")));
-            Assert.Equal(new object[] { "text 6", 6 }, new[] { Field(joined[0], "contents"), Field(joined[0], "count") });
+            object[] joined = articles.GetAll().Cast<object>().Where(r => Equals(Repo.Field(r, "name"), news.name)).ToArray();
+            Assert.Equal(newest, joined.Select(r => (int)Repo.Field(r, "id")));
+            Assert.Equal(new object[] { "text 6", 6 }, new[] { Repo.Field(joined[0], "contents"), Repo.Field(joined[0], "count") });
             DataRow row = articleManger.GetProductInfoByIds(written[3].id).Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { news.id, "text 3", "H3a3" + tag, 3 }, new[] { row["classid"], row["contents"], row["tilte"], row["count"] });
             Assert.Equal(written[3].createTime, (DateTime)row["createTime"], TimeSpan.FromMilliseconds(10));
@@ -224,8 +218,8 @@ namespace Cosmetic.Tests
             new articleManger().inserts(second);
             Assert.Equal(new[] { first.id, second.id }, articles.GetSubCateogoriesBySupCategory(delivery).Select(h => h.id).OrderBy(i => i));
             Assert.Equal("by courier", new articleManger().GetProductByIdhelp(second.id).contents);
-            object helpRow = new articleManger().GetAllhelp().Cast<object>().Single(r => (int)Field(r, "id") == first.id);
-            Assert.Equal(new object[] { delivery.classname, first.title, "by post" }, new[] { Field(helpRow, "name"), Field(helpRow, "title"), Field(helpRow, "contents") });
+            object helpRow = new articleManger().GetAllhelp().Cast<object>().Single(r => (int)Repo.Field(r, "id") == first.id);
+            Assert.Equal(new object[] { delivery.classname, first.title, "by post" }, new[] { Repo.Field(helpRow, "name"), Repo.Field(helpRow, "title"), Repo.Field(helpRow, "contents") });
 
             Assert.Contains(classes.GetAll(), c => c.id == news.id && c.name == news.name);
             Assert.Contains(classes.getallhelpclass(), c => c.id == delivery.id && c.classname == delivery.classname);
@@ -265,8 +259,8 @@ namespace Cosmetic.Tests
             articles.Insert(orphan);
             articles.inserts(lost);
             Assert.Contains(new articleManger().GetAlls(-5).Cast<article>(), a => a.id == orphan.id);
-            Assert.DoesNotContain(new articleManger().GetAll().Cast<object>(), r => (int)Field(r, "id") == orphan.id);
-            Assert.DoesNotContain(new articleManger().GetAllhelp().Cast<object>(), r => (int)Field(r, "id") == lost.id);
+            Assert.DoesNotContain(new articleManger().GetAll().Cast<object>(), r => (int)Repo.Field(r, "id") == orphan.id);
+            Assert.DoesNotContain(new articleManger().GetAllhelp().Cast<object>(), r => (int)Repo.Field(r, "id") == lost.id);
         }
     }
 }

@@ -31,11 +31,6 @@ namespace Cosmetic.Tests
             manager.m_CosmeticDC.SubmitChanges();
         }
 
-        private static object Get(object row, string name)
-        {
-            return row.GetType().GetProperty(name).GetValue(row, null);
-        }
-
         private static List<DataRow> Rows(DataSet set, params Guid[] users)
         {
             return set.Tables[0].Rows.Cast<DataRow>().Where(r => users.Contains((Guid)r["UserId"])).ToList();
@@ -89,7 +84,7 @@ namespace Cosmetic.Tests
             Assert.Equal(second.id, read.GetUserByEmail("b" + tag + "@x.cn").id);
             Assert.Equal("b" + tag + "@x.cn", read.GetUserByname("U2b" + tag).email);
             Assert.Equal(2, read.GetAlles10(owner).Count);
-            Assert.Equal("U2a" + tag, Get(read.GetAllnumbers().Cast<object>().Single(r => (Guid)Get(r, "id") == second.id), "tname"));
+            Assert.Equal("U2a" + tag, Repo.Field(read.GetAllnumbers().Cast<object>().Single(r => (Guid)Repo.Field(r, "id") == second.id), "tname"));
             Assert.Contains(read.GetAlles1(), u => u.id == second.id);
             xUserManager.UpdateInformations(first.id, "VIP");
             Assert.Equal("VIP", new xUserManager().GetUserById(first.id).jibie);
@@ -289,9 +284,9 @@ namespace Cosmetic.Tests
             recharge.Insert(b);
             numbersManger readNumbers = new numbersManger();
             Assert.Equal(2, readNumbers.GetAll().Count(n => n.number.EndsWith(tag)));
-            Func<IEnumerable, object> ours = rows => rows.Cast<object>().Single(r => ((string)Get(r, "number")).EndsWith(tag));
-            Assert.Equal("T" + tag, Get(ours(readNumbers.GetAllnumbers()), "tel"));
-            Assert.Equal("N1" + tag, Get(ours(new CardNumbersManger().GetAllnumbers()), "number"));
+            Func<IEnumerable, object> ours = rows => rows.Cast<object>().Single(r => ((string)Repo.Field(r, "number")).EndsWith(tag));
+            Assert.Equal("T" + tag, Repo.Field(ours(readNumbers.GetAllnumbers()), "tel"));
+            Assert.Equal("N1" + tag, Repo.Field(ours(new CardNumbersManger().GetAllnumbers()), "number"));
             Assert.Equal(b.id, readNumbers.CheckExistes("N2" + tag).id);
             Assert.Equal(a.id, readNumbers.GetnumbersByuserid("N1" + tag).id);
             Assert.Equal(b.id, readNumbers.GetnumbersByuserid1(stranger).id);
@@ -347,8 +342,8 @@ namespace Cosmetic.Tests
             manager.Insert(orphan);
             Assert.Equal(new[] { orphan.id, newer.id, older.id }, new liuyanmagers().GetAll().Where(l => l.contents.EndsWith(tag)).Select(l => l.id));
             Assert.Equal("re", new liuyanmagers().GetliuyanByid(newer.id).fucontents);
-            List<object> joined = new liuyanmagers().GetAllliuyan().Cast<object>().Where(r => ((string)Get(r, "contents")).EndsWith(tag)).ToList();
-            Assert.Equal(new[] { older.id, newer.id }, joined.Select(r => (int)Get(r, "id")).OrderBy(i => i));
+            List<object> joined = new liuyanmagers().GetAllliuyan().Cast<object>().Where(r => ((string)Repo.Field(r, "contents")).EndsWith(tag)).ToList();
+            Assert.Equal(new[] { older.id, newer.id }, joined.Select(r => (int)Repo.Field(r, "id")).OrderBy(i => i));
             manager.Delete(older);
             Assert.Throws<InvalidOperationException>(() => new liuyanmagers().GetliuyanByid(older.id));
         }
@@ -376,10 +371,10 @@ namespace Cosmetic.Tests
             Assert.Equal(3, read.GetAllbyDate(month, month.AddDays(20)).Count(o => ours.Contains(o.BusinessNo)));
             Assert.Equal(new[] { 10m, 5m }, read.GetAllByDateByBusinessNo(first.BusinessNo, month, month.AddMonths(1)).OrderBy(o => o.CreateTime).Select(o => o.OffSalePrice));
             Assert.Equal(new[] { 10m, 1m }, read.GetOffSaleByDateByLevel(first.BusinessNo, month, month.AddMonths(2), "A").OrderBy(o => o.CreateTime).Select(o => o.OffSalePrice));
-            List<object> counts = read.GetCountByMonth(month.AddDays(9)).Cast<object>().Where(r => ours.Contains((string)Get(r, "BusinessNo"))).OrderBy(r => Array.IndexOf(ours, Get(r, "BusinessNo"))).ToList();
-            Assert.Equal(new[] { 2, 1 }, counts.Select(r => (int)Get(r, "Count")));
-            Assert.Equal(new[] { 15m, 7m }, counts.Select(r => (decimal)Get(r, "OffSalePrice")));
-            Assert.Equal(new[] { 12m, 6m }, counts.Select(r => (decimal)Get(r, "DiscountPrice")));
+            List<object> counts = read.GetCountByMonth(month.AddDays(9)).Cast<object>().Where(r => ours.Contains((string)Repo.Field(r, "BusinessNo"))).OrderBy(r => Array.IndexOf(ours, Repo.Field(r, "BusinessNo"))).ToList();
+            Assert.Equal(new[] { 2, 1 }, counts.Select(r => (int)Repo.Field(r, "Count")));
+            Assert.Equal(new[] { 15m, 7m }, counts.Select(r => (decimal)Repo.Field(r, "OffSalePrice")));
+            Assert.Equal(new[] { 12m, 6m }, counts.Select(r => (decimal)Repo.Field(r, "DiscountPrice")));
 
             manager.DeleteBusinessInfo(second.UserId);
             Assert.Null(manager.GetBusinessInfoById(second.UserId));

@@ -18,11 +18,6 @@ namespace Cosmetic.Tests
             return Guid.NewGuid().ToString("N").Substring(0, 8);
         }
 
-        private static object P(object row, string name)
-        {
-            return row.GetType().GetProperty(name).GetValue(row, null);
-        }
-
         private static List<object> Rows(IEnumerable rows)
         {
             return rows.Cast<object>().ToList();
@@ -36,7 +31,7 @@ namespace Cosmetic.Tests
         /// <summary>The ids among <paramref name="ids"/> that a list of products or of rows with a ProductId shows, in its order.</summary>
         private static Guid[] Mine(IEnumerable rows, params Guid[] ids)
         {
-            return Rows(rows).Select(r => (Guid)P(r, "ProductId")).Where(ids.Contains).ToArray();
+            return Rows(rows).Select(r => (Guid)Repo.Field(r, "ProductId")).Where(ids.Contains).ToArray();
         }
 
         private static Guid[] Mine(DataSet rows, params Guid[] ids)
@@ -46,7 +41,7 @@ namespace Cosmetic.Tests
 
         private static List<object> Mine(List<object> rows, params Guid[] ids)
         {
-            return rows.Where(r => ids.Contains((Guid)P(r, "ProductId"))).ToList();
+            return rows.Where(r => ids.Contains((Guid)Repo.Field(r, "ProductId"))).ToList();
         }
 
         /// <summary>A product as the product job writes it.</summary>
@@ -79,8 +74,8 @@ namespace Cosmetic.Tests
             ads.NewSubScribe("old" + u, "");
             Thread.Sleep(20);
             ads.NewSubScribe("new" + u, Guid.NewGuid().ToString());
-            List<object> subs = Rows(new AdvertiseManager().GetSubScribe()).Where(s => ((string)P(s, "Email")).EndsWith(u)).ToList();
-            Assert.Equal(new object[] { "new" + u, true, "old" + u, false }, subs.SelectMany(s => new[] { P(s, "Email"), P(s, "IsRegistered") }));
+            List<object> subs = Rows(new AdvertiseManager().GetSubScribe()).Where(s => ((string)Repo.Field(s, "Email")).EndsWith(u)).ToList();
+            Assert.Equal(new object[] { "new" + u, true, "old" + u, false }, subs.SelectMany(s => new[] { Repo.Field(s, "Email"), Repo.Field(s, "IsRegistered") }));
 
             ads.CreatePeltenoReferenceIssue("p1" + u, "/p1");
             ads.CreatePeltenoReferenceIssue("p2" + u, "/p2");
@@ -111,7 +106,7 @@ namespace Cosmetic.Tests
             Assert.Throws<InvalidOperationException>(() => new AdvertiseManager().GetPeltenoReferById(first));
             Assert.Throws<InvalidOperationException>(() => new AdvertiseManager().SaveBottomAd(-1, "", ""));
             Assert.Throws<FormatException>(() => new AdvertiseManager().NewSubScribe("bad" + u, "not-a-guid"));
-            Assert.DoesNotContain(Rows(new AdvertiseManager().GetSubScribe()), s => (string)P(s, "Email") == "bad" + u);
+            Assert.DoesNotContain(Rows(new AdvertiseManager().GetSubScribe()), s => (string)Repo.Field(s, "Email") == "bad" + u);
         }
 
         [Fact]
@@ -138,12 +133,12 @@ namespace Cosmetic.Tests
             new ProductManager().AddProductToJapaneseProduct(a.ToString());
             new ProductManager().AddProductToJapaneseProduct(b.ToString());
             Assert.Equal(new[] { a, b }, Mine(new PlateManager().GetPlateCosmeticProducts(), a, b));
-            Assert.Equal(new object[] { "M2a" + u, "M2b" + u }, Rows(new PlateManager().GetPlateCosmeticProducts2()).Select(r => P(r, "name")).Where(n => ((string)n).EndsWith(u)));
-            List<object> plate = Mine(Rows(new ProductManager().GetPlateJapaneseCosmetic()), a, b).OrderBy(r => P(r, "ProductName")).ToList();
-            Assert.Equal(new object[] { 0, 1 }, plate.Select(r => P(r, "ProductComment")));
-            new ProductManager().DeletePlateJapaneseCosmetic((int)P(plate[0], "Id"));
+            Assert.Equal(new object[] { "M2a" + u, "M2b" + u }, Rows(new PlateManager().GetPlateCosmeticProducts2()).Select(r => Repo.Field(r, "name")).Where(n => ((string)n).EndsWith(u)));
+            List<object> plate = Mine(Rows(new ProductManager().GetPlateJapaneseCosmetic()), a, b).OrderBy(r => Repo.Field(r, "ProductName")).ToList();
+            Assert.Equal(new object[] { 0, 1 }, plate.Select(r => Repo.Field(r, "ProductComment")));
+            new ProductManager().DeletePlateJapaneseCosmetic((int)Repo.Field(plate[0], "Id"));
             PlateManager plates = new PlateManager();
-            plates.DeletePlateCosmeticProtudct(plates.GetPlateJapaneseCosmetic((int)P(plate[1], "Id")));
+            plates.DeletePlateCosmeticProtudct(plates.GetPlateJapaneseCosmetic((int)Repo.Field(plate[1], "Id")));
             Assert.Empty(Mine(new PlateManager().GetPlateCosmeticProducts(), a, b));
         }
 
@@ -169,12 +164,12 @@ namespace Cosmetic.Tests
             foreach (var plate in plates)
             {
                 for (int i = 0; i < plate.Insert.Length; i++) plate.Insert[i](names[i], u, "", i);
-                Func<int, List<object>> side = i => Rows(plate.Read[i](new AdvertiseManager())).Where(h => (string)P(h, "Link") == u).ToList();
-                Func<int, string> show = i => string.Join(",", side(i).Select(h => P(h, "PicUrl") + ((bool)P(h, "IsPic") ? "*" : "")));
+                Func<int, List<object>> side = i => Rows(plate.Read[i](new AdvertiseManager())).Where(h => (string)Repo.Field(h, "Link") == u).ToList();
+                Func<int, string> show = i => string.Join(",", side(i).Select(h => Repo.Field(h, "PicUrl") + ((bool)Repo.Field(h, "IsPic") ? "*" : "")));
                 Assert.Equal(new[] { "top", "left,leftpic*", plate.Insert.Length > 5 ? "right,rightpic*,plain" : "right,rightpic*" }, new[] { show(0), show(1), show(2) });
                 // An update changes picture, links and sequence, never the side or the picture flag.
-                plate.Update((int)P(side(1)[1], "Id"), "moved", u, "", -1);
-                plate.Delete((int)P(side(0)[0], "Id"));
+                plate.Update((int)Repo.Field(side(1)[1], "Id"), "moved", u, "", -1);
+                plate.Delete((int)Repo.Field(side(0)[0], "Id"));
                 Assert.Equal(new[] { "", "moved*,left" }, new[] { show(0), show(1) });
                 Assert.Throws<InvalidOperationException>(() => plate.Delete(-1));
             }
@@ -193,13 +188,13 @@ namespace Cosmetic.Tests
             Assert.Equal(new[] { a, b }, Mine(new PlateManager().GetPlateHouseHold(), a, b));
             Assert.Equal(new[] { a, b }, Mine(new PlateManager().GetPlateCloth(), a, b));
             List<object> household = Mine(Rows(new ProductManager().GetPlateHouseHold()), a, b), cloth = Mine(Rows(new ProductManager().GetPlateExcellentCloth()), a, b);
-            Assert.Equal(new[] { "M2c" + u, "M2c" + u, "M2d" + u, "M2d" + u }, household.Concat(cloth).Select(r => (string)P(r, "ProductName")).OrderBy(n => n));
+            Assert.Equal(new[] { "M2c" + u, "M2c" + u, "M2d" + u, "M2d" + u }, household.Concat(cloth).Select(r => (string)Repo.Field(r, "ProductName")).OrderBy(n => n));
             Assert.Throws<FormatException>(() => new ProductManager().AddProductToCloth("not-a-guid"));
-            new ProductManager().DeletePlateHouseHold((int)P(household[0], "Id"));
-            new ProductManager().DeletePlateExcellentCloth((int)P(cloth[0], "Id"));
+            new ProductManager().DeletePlateHouseHold((int)Repo.Field(household[0], "Id"));
+            new ProductManager().DeletePlateExcellentCloth((int)Repo.Field(cloth[0], "Id"));
             Assert.Equal(2, Mine(new PlateManager().GetPlateHouseHold(), a, b).Length + Mine(Rows(new ProductManager().GetPlateExcellentCloth()), a, b).Count);
-            Assert.Throws<InvalidOperationException>(() => new ProductManager().DeletePlateHouseHold((int)P(household[0], "Id")));
-            Assert.Throws<InvalidOperationException>(() => new ProductManager().DeletePlateExcellentCloth((int)P(cloth[0], "Id")));
+            Assert.Throws<InvalidOperationException>(() => new ProductManager().DeletePlateHouseHold((int)Repo.Field(household[0], "Id")));
+            Assert.Throws<InvalidOperationException>(() => new ProductManager().DeletePlateExcellentCloth((int)Repo.Field(cloth[0], "Id")));
         }
 
         [Fact]
@@ -223,8 +218,8 @@ namespace Cosmetic.Tests
             plates.Insertxinpin(new WeeklySales { ProductId = a, Sequence = -2000000000 });
             PlateManager read = new PlateManager();
             Assert.Equal(new[] { a, b, a, a, b, a }, Mine(read.Gethotpro(), a, b).Concat(Mine(read.Gethotpro1(), a, b)).Concat(Mine(read.Getxinpinpro(), a, b)).Concat(Mine(read.Getxinpinpro1(), a, b)));
-            read.Deletemonth(read.getmonth((int)P(Rows(read.Gethotpro2()).Single(r => (string)P(r, "name") == "M3b" + u), "Id")));
-            read.Deleteweek(read.getxinpin((int)P(Rows(read.Getxinpinpro2()).Single(r => (string)P(r, "name") == "M3b" + u), "Id")));
+            read.Deletemonth(read.getmonth((int)Repo.Field(Rows(read.Gethotpro2()).Single(r => (string)Repo.Field(r, "name") == "M3b" + u), "Id")));
+            read.Deleteweek(read.getxinpin((int)Repo.Field(Rows(read.Getxinpinpro2()).Single(r => (string)Repo.Field(r, "name") == "M3b" + u), "Id")));
             Assert.Equal(new[] { a, a }, Mine(new PlateManager().Gethotpro(), a, b).Concat(Mine(new PlateManager().Getxinpinpro(), a, b)));
 
             DateTime end = DateTime.Today.AddDays(7);
@@ -232,12 +227,12 @@ namespace Cosmetic.Tests
             plates.InsertTimeLimitSales(b.ToString(), end, 0.5m);
             List<object> all = Rows(new PlateManager().GetAllTimeLimitSales()), sales = Mine(all, a, b);
             Assert.Equal(new object[] { a, 0.8m, end, "M3a" + u.Substring(0, 3), b, 0.5m, end, "M3b" + u.Substring(0, 3) },
-                sales.SelectMany(r => new[] { P(r, "ProductId"), P(r, "Discount"), P(r, "EndTime"), P(r, "ProductCode") }));
-            Assert.Equal(all.Take(2).Select(r => P(r, "Id")), Rows(new PlateManager().GetTimeLimitSales()).Select(r => P(r, "Id")));
+                sales.SelectMany(r => new[] { Repo.Field(r, "ProductId"), Repo.Field(r, "Discount"), Repo.Field(r, "EndTime"), Repo.Field(r, "ProductCode") }));
+            Assert.Equal(all.Take(2).Select(r => Repo.Field(r, "Id")), Rows(new PlateManager().GetTimeLimitSales()).Select(r => Repo.Field(r, "Id")));
             // Ids come from the database; the text match ignores case; unknown ids and bad product ids throw.
-            new PlateManager().DeleteTimeLimitSales(P(sales[0], "Id").ToString().ToUpperInvariant());
+            new PlateManager().DeleteTimeLimitSales(Repo.Field(sales[0], "Id").ToString().ToUpperInvariant());
             Assert.Equal(new[] { b }, Mine(new PlateManager().GetAllTimeLimitSales(), a, b));
-            Assert.Throws<InvalidOperationException>(() => new PlateManager().DeleteTimeLimitSales(P(sales[0], "Id").ToString()));
+            Assert.Throws<InvalidOperationException>(() => new PlateManager().DeleteTimeLimitSales(Repo.Field(sales[0], "Id").ToString()));
             Assert.Throws<FormatException>(() => new PlateManager().InsertTimeLimitSales("not-a-guid", end, 0.5m));
             Assert.Equal(all.Count - 1, Rows(new PlateManager().GetAllTimeLimitSales()).Count);
             Assert.Throws<InvalidOperationException>(() => new PlateManager().getmonth(-1));
@@ -324,9 +319,9 @@ namespace Cosmetic.Tests
             Guid user = Guid.NewGuid();
             Db.Sql("INSERT INTO [dbo].[User] ([UserId], [tel]) VALUES (@p0, @p1)", user, "t" + u);
             Db.Sql("INSERT INTO [dbo].[youhui] ([number], [userid], [date], [rate]) VALUES (@p0, @p1, @p2, 0.6)", "n" + u, user, DateTime.Today);
-            object coupon = Rows(new SaleManager().GetAllyouhui()).Single(c => (string)P(c, "number") == "n" + u);
-            Assert.Equal(new object[] { "t" + u, DateTime.Today, 0.6m, "n" + u, P(coupon, "id") }, new[] { P(coupon, "tel"), P(coupon, "date"), new SaleManager().GetDiscountRatiof1("n" + u),
-                new SaleManager().GetyouhuiById((int)P(coupon, "id")).number, new SaleManager().CheckExistes("n" + u).id });
+            object coupon = Rows(new SaleManager().GetAllyouhui()).Single(c => (string)Repo.Field(c, "number") == "n" + u);
+            Assert.Equal(new object[] { "t" + u, DateTime.Today, 0.6m, "n" + u, Repo.Field(coupon, "id") }, new[] { Repo.Field(coupon, "tel"), Repo.Field(coupon, "date"), new SaleManager().GetDiscountRatiof1("n" + u),
+                new SaleManager().GetyouhuiById((int)Repo.Field(coupon, "id")).number, new SaleManager().CheckExistes("n" + u).id });
             sales.Deleteyouhui(sales.getyouhui("n" + u));
             Assert.Null(new SaleManager().CheckExistes("n" + u));
         }
@@ -350,7 +345,7 @@ namespace Cosmetic.Tests
             Assert.Equal(0.5m, new SaleManager().GetDiscountRatiof1("dup" + u));
             Assert.Null(new SaleManager().CheckExistes("dup" + u));
             Assert.Throws<InvalidOperationException>(() => new SaleManager().getyouhui("dup" + u));
-            Assert.DoesNotContain(Rows(new SaleManager().GetAllyouhui()), c => (string)P(c, "number") == "dup" + u);
+            Assert.DoesNotContain(Rows(new SaleManager().GetAllyouhui()), c => (string)Repo.Field(c, "number") == "dup" + u);
         }
 
         [Fact]

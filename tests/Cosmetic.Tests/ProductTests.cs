@@ -49,7 +49,7 @@ namespace Cosmetic.Tests
         // A column of rows that are entities, anonymous rows or DataRows.
         private static List<object> Col(IEnumerable rows, string name)
         {
-            return rows.Cast<object>().Select(r => r is DataRow ? ((DataRow)r)[name] : r.GetType().GetProperty(name).GetValue(r, null)).ToList();
+            return rows.Cast<object>().Select(r => r is DataRow ? ((DataRow)r)[name] : Repo.Field(r, name)).ToList();
         }
 
         private static Guid[] Pick(IEnumerable rows, params Product[] mine)

@@ -14,6 +14,12 @@ namespace Cosmetic.Tests
 
         public static readonly string Root = Find(AppDomain.CurrentDomain.BaseDirectory);
 
+        /// <summary>A property of a row that a manager returns as an anonymous type.</summary>
+        public static object Field(object row, string name)
+        {
+            return row.GetType().GetProperty(name).GetValue(row, null);
+        }
+
         private static string Find(string folder)
         {
             while (!File.Exists(Path.Combine(folder, "Cosmetic.sln"))) folder = Path.GetDirectoryName(folder);
