@@ -204,7 +204,9 @@ namespace Cosmetic.Logic
             theTempPost.PostId = Guid.NewGuid();
             theTempPost.Title = aTopic.Title;
             theTempPost.TopicId = aTopic.TopicId;
-            theTempPost.User = aTopic.User;
+            theTempPost.UserId = aTopic.UserId;
+            // A User loaded by another manager is read again here, so that it is not inserted as new.
+            if (aTopic.User != null) aTopic.User = m_CosmeticDC.Users.Single(theUser => theUser.UserId == aTopic.UserId);
             // Adding through the association inserts the post together with the topic in one
             // SubmitChanges.
             aTopic.Posts.Add(theTempPost);

@@ -670,12 +670,12 @@ namespace Cosmetic.Logic
             var od = m_CosmeticDC.Orders.Where(order => order.OrderNum == tradecode).Single() ;
             if (od != null)
             {
-                m_CosmeticDC.OrderDetails.DeleteOnSubmit
-                    (m_CosmeticDC.OrderDetails.Where(odt => odt.OrderId == od.OrderId).Single());
+                m_CosmeticDC.OrderDetails.DeleteAllOnSubmit
+                    (m_CosmeticDC.OrderDetails.Where(odt => odt.OrderId == od.OrderId));
 
                 m_CosmeticDC.Orders.DeleteOnSubmit(od);
 
-                // The detail row and the order are deleted in one submit, so neither goes without
+                // The detail rows and the order are deleted in one submit, so neither goes without
                 // the other.
                 m_CosmeticDC.SubmitChanges();
                 

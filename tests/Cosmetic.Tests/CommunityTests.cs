@@ -103,15 +103,20 @@ namespace Cosmetic.Tests
             Assert.True(order.IndexOf(early.ForumId) >= 0 && order.IndexOf(early.ForumId) < order.IndexOf(late.ForumId));
 
             User user = new User { UserId = Guid.NewGuid() };
+            Db.Sql("INSERT INTO [User] (UserId) VALUES (@p0)", user.UserId);
+            manager.SetFourmAdmin(early.ForumId, user.UserId);
             DateTime time = DateTime.Today.AddHours(-1);
-            Func<TopicState, int, Topic> topic = (state, minutes) =>
+            Func<TopicState, int, User, Topic> topic = (state, minutes, loaded) =>
             {
-                Topic t = new Topic { TopicId = Guid.NewGuid(), ForumId = late.ForumId, User = user, Title = "H2" + state + tag,
+                // The page sets the poster's UserId, or the User loaded by another manager.
+                Topic t = new Topic { TopicId = Guid.NewGuid(), ForumId = late.ForumId, UserId = user.UserId, Title = "H2" + state + tag,
                     TopicStateCategoryId = manager.GetTopicStateByName(state).CategoryId, CreateTime = time.AddMinutes(minutes), LastUpdateTime = time.AddMinutes(minutes) };
-                manager.InsertTopic(t, "opening " + state);
+                if (loaded != null) t.User = loaded;
+                new ForumManager().InsertTopic(t, "opening " + state);
                 return t;
             };
-            Topic normal = topic(TopicState.Normal, 0), digest = topic(TopicState.Digest, 1), closed = topic(TopicState.Close, 2);
+            Topic normal = topic(TopicState.Normal, 0, null), digest = topic(TopicState.Digest, 1, null),
+                closed = topic(TopicState.Close, 2, new ForumManager().GetForumAdmin(early.ForumId).Single());
 
             ForumManager reader = new ForumManager();
             Assert.Equal(new[] { closed.TopicId, digest.TopicId, normal.TopicId }, reader.GetTopicByForum(late.ForumId).Select(t => t.TopicId));
@@ -196,10 +201,9 @@ namespace Cosmetic.Tests
 
             articleManger articles = new articleManger();
             DateTime start = DateTime.Now.AddYears(1);
-            List<article> written = Enumerable.Range(0, 7).Select(i => new article { classid = news.id, contents = "text " + i,
+            List<article> written = Enumerable.Range(0, 7).Select(i => new article { classid = news.id, tilte = "H3a" + i + tag, contents = "text " + i,
                 createTime = start.AddMinutes(i), count = i }).ToList();
             written.ForEach(a => new articleManger().Insert(a));
-            Db.Sql("UPDATE [article] SET [tilte] = @p0 WHERE [id] = @p1", "H3a3" + tag, written[3].id);
             int[] newest = written.Select(a => a.id).Reverse().ToArray();
             Assert.Equal(newest, articles.GetAlls(news.id).Cast<article>().Select(a => a.id));
             Assert.Equal(newest.Take(6), articles.GetAlls01(news.id).Cast<article>().Select(a => a.id));
@@ -208,6 +212,7 @@ namespace Cosmetic.Tests
             object[] joined = articles.GetAll().Cast<object>().Where(r => Equals(Repo.Field(r, "name"), news.name)).ToArray();
             Assert.Equal(newest, joined.Select(r => (int)Repo.Field(r, "id")));
             Assert.Equal(new object[] { "text 6", 6 }, new[] { Repo.Field(joined[0], "contents"), Repo.Field(joined[0], "count") });
+            Assert.Equal("H3a3" + tag, articles.GetProductById(written[3].id).tilte);
             DataRow row = articleManger.GetProductInfoByIds(written[3].id).Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { news.id, "text 3", "H3a3" + tag, 3 }, new[] { row["classid"], row["contents"], row["tilte"], row["count"] });
             Assert.Equal(written[3].createTime, (DateTime)row["createTime"], TimeSpan.FromMilliseconds(10));
@@ -254,7 +259,7 @@ namespace Cosmetic.Tests
             Assert.Equal(0, articleclassManger.GetProductInfoByIds0(-1).Rows.Count);
             Assert.Null(articles.GetSubCateogoriesBySupCategory((helpclass)null));
 
-            article orphan = new article { classid = -5, createTime = DateTime.Now, count = 0 };
+            article orphan = new article { classid = -5, tilte = "H3orphan" + tag, createTime = DateTime.Now, count = 0 };
             help lost = new help { classid = -5, title = "H3lost" + tag };
             articles.Insert(orphan);
             articles.inserts(lost);

@@ -246,18 +246,18 @@ namespace Cosmetic.Tests
             new NewClassManger().Insert(category);
             int classId = new Random().Next(1000, int.MaxValue);
             NewsManger manager = new NewsManger();
-            Guid older = Guid.NewGuid(), newer = Guid.NewGuid();
-            manager.Insert(new news { newid = older, newCategoryId = category.CategoryId, classid = classId, createTime = DateTime.Now.AddDays(-1) });
-            manager.Insert(new news { newid = newer, newCategoryId = category.CategoryId, classid = classId, createTime = DateTime.Now });
-            Db.Sql("UPDATE [news] SET [title] = @p0 WHERE [newid] = @p1", "old" + u, older);
+            Guid older = Guid.NewGuid();
+            manager.Insert(new news { newid = older, title = "old" + u, contents = "c", newCategoryId = category.CategoryId, classid = classId, createTime = DateTime.Now.AddDays(-1) });
+            manager.Insert(new news { newid = Guid.NewGuid(), title = "new" + u, contents = "c", newCategoryId = category.CategoryId, classid = classId, createTime = DateTime.Now });
             NewsManger read = new NewsManger();
             foreach (List<news> list in new[] { read.GetAll(), read.GetProductByCategory_L(category.CategoryId), read.GetProductByCategory_Ls(classId),
                 read.GetProductByFirstCategory(category.CategoryId), read.GetProductByCategory_Les() })
-                Assert.Equal(new[] { newer, older }, list.Where(n => n.newid == newer || n.newid == older).Select(n => n.newid));
-            Assert.Equal("old" + u, NewsManger.GetProductInfoByIds(older).Rows[0]["title"]);
+                Assert.Equal(new[] { "new" + u, "old" + u }, list.Where(n => n.title.EndsWith(u)).Select(n => n.title));
+            DataRow row = NewsManger.GetProductInfoByIds(older).Rows[0];
+            Assert.Equal(new object[] { "old" + u, "c" }, new[] { row["title"], row["contents"] });
             manager.Delete(manager.GetProductById(older));
             Assert.Throws<InvalidOperationException>(() => new NewsManger().GetProductInfoById(older));
-            Assert.Equal(new[] { newer }, new NewsManger().GetProductByCategory_L(category.CategoryId).Select(n => n.newid));
+            Assert.Equal(new[] { "new" + u }, new NewsManger().GetProductByCategory_L(category.CategoryId).Select(n => n.title));
 
             Guid x = Product("M4x" + u), y = Product("M4y" + u);
             Assert.Equal(new[] { x, y }, new NewsManger().GetProductInfoByName(u.ToUpperInvariant()).Select(p => p.ProductId));

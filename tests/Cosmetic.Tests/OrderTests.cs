@@ -211,11 +211,11 @@ namespace Cosmetic.Tests
             new PurchaseManager().InsertOrder(single, new Hashtable { { p1.ToString(), "1" } }, null, new Hashtable());
             new PurchaseManager().InsertOrder(twice, new Hashtable { { p1.ToString(), "1" }, { p2.ToString(), "1" } }, null, new Hashtable());
             Assert.Throws<InvalidOperationException>(() => new PurchaseManager().GetValidOrderByTradeNo(single.OrderNum));
-            Assert.Throws<InvalidOperationException>(() => new PurchaseManager().ClearGarbage(twice.OrderNum));
             Assert.Equal(2, new OrderManager().GetOrderById(twice.OrderId).OrderDetails.Count);
-            new PurchaseManager().ClearGarbage(single.OrderNum);
-            Assert.Null(new OrderManager().GetOrderById(single.OrderId));
-            Assert.Equal(0, Db.Sql("SELECT COUNT(*) FROM OrderDetail WHERE OrderId = @p0", single.OrderId).Rows[0][0]);
+            new PurchaseManager().ClearGarbage(twice.OrderNum);
+            Assert.Null(new OrderManager().GetOrderById(twice.OrderId));
+            Assert.Equal(0, Db.Sql("SELECT COUNT(*) FROM OrderDetail WHERE OrderId = @p0", twice.OrderId).Rows[0][0]);
+            Assert.Single(new OrderManager().GetOrderById(single.OrderId).OrderDetails);
 
             // On the birthday level 5 earns triple the rate that the level's rule gives.
             Guid vip = NewUser("5", DateTime.Today.AddYears(-28));

@@ -8,6 +8,7 @@ namespace Cosmetic.DataEntity
     {
         private int _id;
         private int _classid;
+        private string _tilte;
         private string _contents;
         private System.DateTime _createTime;
         private int _count;
@@ -44,6 +45,22 @@ namespace Cosmetic.DataEntity
                 if (this._classid != value)
                 {
                     this._classid = value;
+                }
+            }
+        }
+
+        [Column(Storage="_tilte", DbType="NVarChar(100)")]
+        public string tilte
+        {
+            get
+            {
+                return this._tilte;
+            }
+            set
+            {
+                if (this._tilte != value)
+                {
+                    this._tilte = value;
                 }
             }
         }

@@ -7,6 +7,8 @@ namespace Cosmetic.DataEntity
     public class news
     {
         private System.Guid _newid;
+        private string _title;
+        private string _contents;
         private System.Guid _newCategoryId;
         private int _classid;
         private System.DateTime _createTime;
@@ -27,6 +29,38 @@ namespace Cosmetic.DataEntity
                 if (this._newid != value)
                 {
                     this._newid = value;
+                }
+            }
+        }
+
+        [Column(Storage="_title", DbType="NVarChar(100)")]
+        public string title
+        {
+            get
+            {
+                return this._title;
+            }
+            set
+            {
+                if (this._title != value)
+                {
+                    this._title = value;
+                }
+            }
+        }
+
+        [Column(Storage="_contents", DbType="NText", UpdateCheck=UpdateCheck.Never)]
+        public string contents
+        {
+            get
+            {
+                return this._contents;
+            }
+            set
+            {
+                if (this._contents != value)
+                {
+                    this._contents = value;
                 }
             }
         }
