@@ -13,7 +13,6 @@ namespace Cosmetic.DataEntity
         private string _Content;
         private System.DateTime _CreateTime;
         private System.DateTime _LastUpdateTime;
-        private EntityRef<User> _User;
 
         public Post()
         {
@@ -127,23 +126,6 @@ namespace Cosmetic.DataEntity
                 if (this._LastUpdateTime != value)
                 {
                     this._LastUpdateTime = value;
-                }
-            }
-        }
-
-        [Association(Storage="_User", ThisKey="UserId", OtherKey="UserId", IsForeignKey=true)]
-        public User User
-        {
-            get
-            {
-                return this._User.Entity;
-            }
-            set
-            {
-                this._User.Entity = value;
-                if (value != null)
-                {
-                    this._UserId = value.UserId;
                 }
             }
         }
