@@ -27,13 +27,23 @@ namespace Norvofen.Web
                 if (dataArray.ContainsKey(key))
                     dataArray[key] = value;
                 else
-                    dataArray.Add(key, value);
+                    Add(key, value);
             }
         }
         public  void Add(TKey key, TValue value) 
         {
             dataArray = dataArray ?? new Dictionary<TKey, TValue>(); 
             dataArray.Add(key, value);
+            // The keys stand in the base list too, so Count, enumeration, Clear and RemoveAt see the items.
+            InnerList.Add(key);
+        }
+        protected override void OnClearComplete()
+        {
+            if (dataArray != null) dataArray.Clear();
+        }
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            dataArray.Remove((TKey)value);
         }
     }
 }

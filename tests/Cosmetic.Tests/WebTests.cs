@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
 using System.Threading;
 using Norvofen.Web;
 using Xunit;
@@ -90,6 +93,24 @@ namespace Cosmetic.Tests
             string notFound = site.Get("/wap.axd?Uri=" + self + "/nothere.wml");
             Assert.Contains("您请求的网页不存在!", notFound);
             Assert.Contains("错误代码:404", notFound);
+
+            // A page of an internal host (here another port of this machine) is not fetched.
+            using (HttpListener inside = new HttpListener())
+            {
+                string address = "127.0.0.1:" + (SiteFixture.HttpPort + 1);
+                inside.Prefixes.Add("http://" + address + "/");
+                inside.Start();
+                inside.GetContextAsync().ContinueWith(t =>
+                {
+                    byte[] body = Encoding.UTF8.GetBytes("<wml><card><p>inside</p></card></wml>");
+                    t.Result.Response.ContentType = "text/vnd.wap.wml";
+                    t.Result.Response.OutputStream.Write(body, 0, body.Length);
+                    t.Result.Response.Close();
+                }, TaskContinuationOptions.OnlyOnRanToCompletion);
+                string refused = site.Get("/wap.axd?Uri=" + address + "/");
+                Assert.Contains("不能请求到你的页面!", refused);
+                Assert.DoesNotContain("inside", refused);
+            }
         }
     }
 }

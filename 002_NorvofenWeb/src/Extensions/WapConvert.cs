@@ -3,6 +3,7 @@ using System.Net;
 using System.Web;
 using System.Text.RegularExpressions;
 using System.IO;
+using System.Net.Sockets;
 
 namespace Norvofen.Web.Extensions
 {
@@ -32,7 +33,18 @@ namespace Norvofen.Web.Extensions
             }
             string exeMethod = context.Request.QueryString["method"];
             if (!exeUri.StartsWith("http")) exeUri = "http://" + exeUri;
-            WebRequest req = WebRequest.Create(exeUri);
+            Uri target;
+            // A malformed address, another scheme, or a host of this machine's or a private network (other than
+            // this site itself) is not fetched: it gets the same card as a missing address.
+            if (!Uri.TryCreate(exeUri, UriKind.Absolute, out target) || (target.Scheme != Uri.UriSchemeHttp && target.Scheme != Uri.UriSchemeHttps)
+                || IsInternal(target, context.Request))
+            {
+                context.Response.Write("<wml><card=\"出错了-掌上资讯站\">不能请求到你的页面!<Br /><a href=\"http://wap.mobileinfo.example\">掌上资讯站</a></card></wml>");
+                return;
+            }
+            WebRequest req = WebRequest.Create(target);
+            // Redirects are not followed (see remarks), so a redirect can't lead to an internal host either.
+            ((HttpWebRequest)req).AllowAutoRedirect = false;
            
             if (String.Compare("post", exeMethod, true) == 0)
             {
@@ -44,6 +56,7 @@ namespace Norvofen.Web.Extensions
                 if (!res.ContentType.ToLower().Contains("wml"))
                 {
                     context.Response.Write("<wml><card=\"出错了-掌上资讯站\">该文档不是一个有效的移动网页文档!<br /><a href=\"http://wap.mobileinfo.example\">掌上资讯站</a></card></wml>");
+                    res.Close();
                     return;
                 }
 
@@ -54,6 +67,7 @@ namespace Norvofen.Web.Extensions
             }
             catch (WebException ex)
             {
+                if (ex.Response != null) ex.Response.Close();
                 string errorCodeMsg = null;
                 int? webErrorCode = null;
                 string patternStr = @"(\D*)\((\d+)\)(\D*)";
@@ -81,6 +95,34 @@ namespace Norvofen.Web.Extensions
             }
         }
         #endregion
+
+        /// <summary>
+        /// Whether the host resolves to a loopback, private, link-local or unspecified address; this site's own
+        /// address and port (the server's local ones, not the Host header) don't count.
+        /// </summary>
+        private static bool IsInternal(Uri target, HttpRequest request)
+        {
+            IPAddress[] addresses;
+            try
+            {
+                addresses = Dns.GetHostAddresses(target.DnsSafeHost);
+            }
+            catch (SocketException)
+            {
+                return false; // an unknown host fails in the request itself, with its error card
+            }
+            foreach (IPAddress address in addresses)
+            {
+                IPAddress ip = address.IsIPv4MappedToIPv6 ? address.MapToIPv4() : address;
+                if (target.Port.ToString() == request.ServerVariables["SERVER_PORT"] && ip.ToString() == request.ServerVariables["LOCAL_ADDR"]) continue;
+                byte[] b = ip.GetAddressBytes();
+                if (IPAddress.IsLoopback(ip) || ip.IsIPv6LinkLocal || ip.IsIPv6SiteLocal || ip.Equals(IPAddress.IPv6Any) || (b.Length == 16 && (b[0] & 0xfe) == 0xfc)
+                    || (b.Length == 4 && (b[0] == 0 || b[0] == 10 || (b[0] == 172 && (b[1] & 0xf0) == 16) || (b[0] == 192 && b[1] == 168)
+                        || (b[0] == 169 && b[1] == 254) || (b[0] == 100 && (b[1] & 0xc0) == 64))))
+                    return true;
+            }
+            return false;
+        }
     }
 
 }
