@@ -43,7 +43,7 @@ namespace Cosmetic.Logic
             {
                 case EState.Progress:
                         return (from theActivity in m_CosmeticDC.Activities
-                                where DateTime.Today.Date < theActivity.EndDate.Date
+                                where DateTime.Today.Date <= theActivity.EndDate.Date
                                 orderby theActivity.StartDate descending
                                 select theActivity).ToList<Activity>();
                 case EState.Close:
@@ -66,7 +66,7 @@ namespace Cosmetic.Logic
             {
                 case EState.Progress:
                         return (from theActivity in m_CosmeticDC.Activities
-                                where DateTime.Today.Date < theActivity.EndDate.Date && theActivity.CategoryName == CategoryName && theActivity.Other == ""
+                                where DateTime.Today.Date <= theActivity.EndDate.Date && theActivity.CategoryName == CategoryName && theActivity.Other == ""
                                 orderby theActivity.StartDate descending
                                 select theActivity).ToList<Activity>();
                 case EState.Close:
@@ -94,7 +94,7 @@ namespace Cosmetic.Logic
             {
                 case EState.Progress:
                     return (from theActivity in m_CosmeticDC.Activities
-                                where DateTime.Today.Date < theActivity.EndDate.Date && theActivity.CategoryName == CategoryName && theActivity.Other==""
+                                where DateTime.Today.Date <= theActivity.EndDate.Date && theActivity.CategoryName == CategoryName && theActivity.Other==""
                                 orderby theActivity.StartDate descending
                                 select theActivity).ToList<Activity>();
                 case EState.Close:

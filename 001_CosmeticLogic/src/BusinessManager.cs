@@ -33,9 +33,9 @@ namespace Cosmetic.Logic
         /// <param name="anUserId"></param>
         public void DeleteBusinessInfo(Guid anUserId)
         {
-           // If no business has this UserId, the lookup returns null and that null is passed on to
-           // the delete.
-           DeleteBusinessInfo(GetBusinessInfoById(anUserId));
+           // If no business has this UserId, the lookup returns null and nothing is deleted.
+           BusinessInfo theBusinessInfo = GetBusinessInfoById(anUserId);
+           if (theBusinessInfo != null) DeleteBusinessInfo(theBusinessInfo);
         }
         /// <summary>
         /// 根据UserId查询企业信息

@@ -25,6 +25,8 @@ namespace Cosmetic.Logic
         {
             m_CosmeticDC.Comments.InsertOnSubmit(aComment);
             m_CosmeticDC.SubmitChanges();
+            // The comment's tags are counted, as Update and Delete take them off again.
+            if (aComment.Tag != null) BuildTag(aComment);
         }
 
         public void InsertBySql(Comment aComment)
@@ -40,9 +42,10 @@ namespace Cosmetic.Logic
         [MethodImpl(MethodImplOptions.Synchronized)]
         public void Delete(Comment aComment)
         {
-            // Tags are separated by spaces, and RemoveEmptyEntries lets repeated spaces pass.
-            // Counts are lowered before the row is removed, while ProductId is still at hand.
-            string[] tagStr = aComment.Tag.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            // Tags are separated by spaces, and RemoveEmptyEntries lets repeated spaces pass; a
+            // repeated word is taken off once, as BuildTag counted it once. Counts are lowered
+            // before the row is removed, while ProductId is still at hand.
+            string[] tagStr = aComment.Tag.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries).Distinct().ToArray();
             foreach (string onestr in tagStr)
             {
                 // Each tag word has to exist as a product tag, because its TagId is used on the
@@ -85,7 +88,7 @@ namespace Cosmetic.Logic
             // edit) and their counts are taken off before BuildTag adds the new ones. The counts
             // stay in step only if this order is kept.
             Comment OldComment = m_CosmeticDC.Comments.GetOriginalEntityState(aComment) ?? GetCommentById(aComment.CommentId);
-            string[] oldTagStr = OldComment.Tag.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            string[] oldTagStr = OldComment.Tag.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries).Distinct().ToArray();
             foreach (string onestr in oldTagStr)
             {
                 Tag theMinusTag = m_TagManager.GetTagByName(onestr, TagManager.ETagCategory.Product);

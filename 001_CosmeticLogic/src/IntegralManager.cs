@@ -146,10 +146,12 @@ namespace Cosmetic.Logic
             string CardNum = "";
             for (int i = 0; i < count;i++ )
             {
-                // Max compares CardNum as a string, not a number, and returns null when the table
-                // is empty, which makes Substring throw.
+                // The highest CardNum is the longest, and of those the greatest as a string, so
+                // "AB1000" comes after "AB999". An empty table counts as "000", so the first
+                // card gets number 1.
                 CardNum = (from cmcn in m_CosmeticDC.CashCard
-                              select cmcn).Max(c => c.CardNum);
+                              orderby cmcn.CardNum.Length descending, cmcn.CardNum descending
+                              select cmcn.CardNum).FirstOrDefault() ?? "000";
 
                 var cashCard = new CashCard();
                 // Each new number is the highest existing CardNum with its first two characters

@@ -35,7 +35,7 @@ namespace Cosmetic.Logic
             }
             catch (Exception)
             {
-                
+                throw;
             }
         }
     }

@@ -26,53 +26,60 @@ namespace Cosmetic.Logic
         {
             string conStr = ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
             SqlConnection myConnection = new SqlConnection(conStr);
-            myConnection.Open();
-            string sqlCmd = "SELECT [UserId], [UserName], [Email], [Birthday], [NickName], [Password], [Points], [Sex], [Level] , (select Address from UserInfo where [UserInfo].UserId =us1.[UserId] ) as [Address],(select count(1) from [Order] as ord1 where ord1.UserId = us1.[UserId] ) as PayCount,(select sum(Price) from [Order] as ord2 where  ord2.UserId = us1.[UserId] and ord2.State = '完成') as PayAll , (select count(1) from [User] as mu where mu.Referee = us1.[UserId]) as UserCount  ,us1.Integral FROM [User] as us1  where 1=1";
-            SqlCommand comd = new SqlCommand();
-
-            if (!string.IsNullOrEmpty(email))
+            try
             {
-                sqlCmd = sqlCmd + "  and  us1.Email =@Email";
-                comd.Parameters.AddWithValue("@Email", email);
-            }
+                myConnection.Open();
+                string sqlCmd = "SELECT [UserId], [UserName], [Email], [Birthday], [NickName], [Password], [Points], [Sex], [Level] , (select Address from UserInfo where [UserInfo].UserId =us1.[UserId] ) as [Address],(select count(1) from [Order] as ord1 where ord1.UserId = us1.[UserId] ) as PayCount,(select sum(Price) from [Order] as ord2 where  ord2.UserId = us1.[UserId] and ord2.State = '完成') as PayAll , (select count(1) from [User] as mu where mu.Referee = us1.[UserId]) as UserCount  ,us1.Integral FROM [User] as us1  where 1=1";
+                SqlCommand comd = new SqlCommand();
 
-            if (!string.IsNullOrEmpty(birthday))
+                if (!string.IsNullOrEmpty(email))
+                {
+                    sqlCmd = sqlCmd + "  and  us1.Email =@Email";
+                    comd.Parameters.AddWithValue("@Email", email);
+                }
+
+                if (!string.IsNullOrEmpty(birthday))
+                {
+                    sqlCmd = sqlCmd + " and us1.Birthday >= @BirthdayFrom and Birthday < @BirthdayTo ";
+                    comd.Parameters.AddWithValue("@BirthdayFrom", birthday);
+                    comd.Parameters.AddWithValue("@BirthdayTo", Convert.ToDateTime(birthday).AddYears(1).ToString("yyyy/MM/dd"));
+                }
+
+                if (!string.IsNullOrEmpty(sex))
+                {
+                    sqlCmd = sqlCmd + " and us1.[Sex]= @Sex ";
+                    comd.Parameters.AddWithValue("@Sex", sex);
+                }
+
+                if (Custome > 0)
+                {
+                    sqlCmd = sqlCmd + " and us1.UserId in (select UserId from [Order] as ord2 where ord2.State = '完成' group by  ord2.UserId having sum(Price)> = @Custome )";
+                    comd.Parameters.AddWithValue("@Custome", Custome);
+                }
+
+                if (!string.IsNullOrEmpty(Address))
+                {
+                    sqlCmd = sqlCmd + "  and us1.UserId in (select UserId from UserInfo as ui where ui.Address like '%'+@Address+'%') ";
+                    comd.Parameters.AddWithValue("@Address", Address);
+                }
+
+                if (FriendNum > 0)
+                {
+                    sqlCmd = sqlCmd + " and  us1.UserId in (select us2.Referee from [User] as us2 group by us2.Referee having count(us2.Referee)>= " + FriendNum + " ) ";
+                }
+
+
+                comd.CommandText = sqlCmd;
+                comd.Connection = myConnection;
+                SqlDataAdapter dad = new SqlDataAdapter(comd);
+                DataSet ds = new DataSet();
+                dad.Fill(ds);
+                return ds;
+            }
+            finally
             {
-                sqlCmd = sqlCmd + " and us1.Birthday >= @BirthdayFrom and Birthday < @BirthdayTo ";
-                comd.Parameters.AddWithValue("@BirthdayFrom", birthday);
-                comd.Parameters.AddWithValue("@BirthdayTo", Convert.ToDateTime(birthday).AddYears(1).ToString("yyyy/MM/dd"));
+                myConnection.Close();
             }
-
-            if (!string.IsNullOrEmpty(sex))
-            {
-                sqlCmd = sqlCmd + " and us1.[Sex]= @Sex ";
-                comd.Parameters.AddWithValue("@Sex", sex);
-            }
-
-            if (Custome > 0)
-            {
-                sqlCmd = sqlCmd + " and us1.UserId in (select UserId from [Order] as ord2 where ord2.State = '完成' group by  ord2.UserId having sum(Price)> = " + Custome + " )";
-            }
-
-            if (!string.IsNullOrEmpty(Address))
-            {
-                sqlCmd = sqlCmd + "  and us1.UserId in (select UserId from UserInfo as ui where ui.Address like '%'+@Address+'%') ";
-                comd.Parameters.AddWithValue("@Address", Address);
-            }
-
-            if (FriendNum > 0)
-            {
-                sqlCmd = sqlCmd + " and  us1.UserId in (select us2.Referee from [User] as us2 group by us2.Referee having count(us2.Referee)>= " + FriendNum + " ) ";
-            }
-
-
-            comd.CommandText = sqlCmd;
-            comd.Connection = myConnection;
-            SqlDataAdapter dad = new SqlDataAdapter(comd);
-            DataSet ds = new DataSet();
-            dad.Fill(ds);
-            myConnection.Close();
-            return ds;
         }
 
 
@@ -85,13 +92,19 @@ namespace Cosmetic.Logic
         {
             string conStr = ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
             SqlConnection myConnection = new SqlConnection(conStr);
-            myConnection.Open();
-            string sqlCmd = "SELECT [Level] FROM [User] where Email =@Email";
-            SqlCommand comd = new SqlCommand(sqlCmd, myConnection);
-            comd.Parameters.AddWithValue("@Email", email.Trim());
-            string Level = comd.ExecuteScalar().ToString();
-            myConnection.Close();
-            return Level;
+            try
+            {
+                myConnection.Open();
+                string sqlCmd = "SELECT [Level] FROM [User] where Email =@Email";
+                SqlCommand comd = new SqlCommand(sqlCmd, myConnection);
+                comd.Parameters.AddWithValue("@Email", email.Trim());
+                string Level = Convert.ToString(comd.ExecuteScalar());
+                return Level;
+            }
+            finally
+            {
+                myConnection.Close();
+            }
         }
 
 
@@ -103,14 +116,20 @@ namespace Cosmetic.Logic
         {
             string conStr = ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
             SqlConnection myConnection = new SqlConnection(conStr);
-            myConnection.Open();
-            string sqlCmd = "SELECT [UserId], [UserName], [Email], [Birthday], [NickName], [Balance],[Password], [Points], [Sex], [Level] , (select Address from UserInfo where [UserInfo].UserId =us1.[UserId] ) as [Address],(select count(1) from [Order] as ord1 where ord1.UserId = us1.[UserId] ) as PayCount,(select sum(Price) from [Order] as ord2 where  ord2.UserId = us1.[UserId]) as PayAll , (select count(1) from [User] as mu where mu.Referee = us1.[UserId]) as UserCount  ,us1.Integral  FROM [User] as us1 ";
-            SqlCommand comd = new SqlCommand(sqlCmd, myConnection);
-            SqlDataAdapter dad = new SqlDataAdapter(comd);
-            DataSet ds = new DataSet();
-            dad.Fill(ds);
-            myConnection.Close();
-            return ds;
+            try
+            {
+                myConnection.Open();
+                string sqlCmd = "SELECT [UserId], [UserName], [Email], [Birthday], [NickName], [Balance],[Password], [Points], [Sex], [Level] , (select Address from UserInfo where [UserInfo].UserId =us1.[UserId] ) as [Address],(select count(1) from [Order] as ord1 where ord1.UserId = us1.[UserId] ) as PayCount,(select sum(Price) from [Order] as ord2 where  ord2.UserId = us1.[UserId]) as PayAll , (select count(1) from [User] as mu where mu.Referee = us1.[UserId]) as UserCount  ,us1.Integral  FROM [User] as us1 ";
+                SqlCommand comd = new SqlCommand(sqlCmd, myConnection);
+                SqlDataAdapter dad = new SqlDataAdapter(comd);
+                DataSet ds = new DataSet();
+                dad.Fill(ds);
+                return ds;
+            }
+            finally
+            {
+                myConnection.Close();
+            }
         }
 
         /// <summary>
@@ -123,14 +142,20 @@ namespace Cosmetic.Logic
         {
             string conStr = ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
             SqlConnection myConnection = new SqlConnection(conStr);
-            myConnection.Open();
-            string sqlCmd = "update [User] set [Level]=@Level where  Email =@Email";
-            SqlCommand comd = new SqlCommand(sqlCmd, myConnection);
-            comd.Parameters.AddWithValue("@Level", level ?? string.Empty);
-            comd.Parameters.AddWithValue("@Email", email ?? string.Empty);
-            int resule = comd.ExecuteNonQuery();
-            myConnection.Close();
-            return resule;
+            try
+            {
+                myConnection.Open();
+                string sqlCmd = "update [User] set [Level]=@Level where  Email =@Email";
+                SqlCommand comd = new SqlCommand(sqlCmd, myConnection);
+                comd.Parameters.AddWithValue("@Level", level ?? string.Empty);
+                comd.Parameters.AddWithValue("@Email", email ?? string.Empty);
+                int resule = comd.ExecuteNonQuery();
+                return resule;
+            }
+            finally
+            {
+                myConnection.Close();
+            }
         }
 
 
@@ -151,7 +176,7 @@ namespace Cosmetic.Logic
                 comd.Parameters.AddWithValue("@Password", password ?? string.Empty);
                 comd.Parameters.AddWithValue("@UserId", userId ?? string.Empty);
                 int resule = comd.ExecuteNonQuery();
-                return true;
+                return resule > 0;
             }
             catch
             {
@@ -180,7 +205,7 @@ namespace Cosmetic.Logic
                 comd.Parameters.AddWithValue("@Password", password ?? string.Empty);
                 comd.Parameters.AddWithValue("@UserId", userId ?? string.Empty);
                 int resule = comd.ExecuteNonQuery();
-                return true;
+                return resule > 0;
             }
             catch
             {
@@ -208,7 +233,7 @@ namespace Cosmetic.Logic
                 SqlCommand comd = new SqlCommand(sqlCmd, myConnection);
                 comd.Parameters.AddWithValue("@UserId", userId ?? string.Empty);
                 object obj = comd.ExecuteScalar();
-                if (!string.IsNullOrEmpty(obj.ToString()))
+                if (!string.IsNullOrEmpty(Convert.ToString(obj)))
                 {
                     return obj.ToString();
                 }

@@ -98,7 +98,8 @@ namespace Cosmetic.Logic
         public List<Product> GetProductByBrandOrderComments(Guid aBrandId, DateTime aStartDate, DateTime anEndDate, int aCount)
         {
             // The join makes one row per comment in the date range, and Distinct folds them back
-            // to one row per product. Products with no comment in the range are left out. The
+            // to one row per product; the ranking comes after Distinct, which would drop an order
+            // given before it. Products with no comment in the range are left out. The
             // ranking uses the product's total comment count, not the count inside the range. Only
             // the date parts are compared, so the end day is included in full.
             return (from theProduct in m_CosmeticDC.Products
@@ -106,8 +107,7 @@ namespace Cosmetic.Logic
                     where theProduct.BrandId == aBrandId
                     && aStartDate.Date <= theComment.CreateTime.Date
                     && theComment.CreateTime.Date <= anEndDate.Date
-                    orderby theProduct.Comments.Count descending
-                    select theProduct).Distinct().Take(aCount).ToList();
+                    select theProduct).Distinct().OrderByDescending(theProduct => theProduct.Comments.Count).Take(aCount).ToList();
         }
 
         /// <summary>
@@ -125,8 +125,7 @@ namespace Cosmetic.Logic
                     where theProduct.ProductCategoryId == aCategoryId
                     && aStartDate.Date <= theComment.CreateTime.Date
                     && theComment.CreateTime.Date <= anEndDate.Date
-                    orderby theProduct.Comments.Count descending
-                    select theProduct).Distinct().Take(aCount).ToList();
+                    select theProduct).Distinct().OrderByDescending(theProduct => theProduct.Comments.Count).Take(aCount).ToList();
         }
 
         /// <summary>
@@ -634,11 +633,11 @@ namespace Cosmetic.Logic
                 {
                     if (price == "9")
                     {
-                        strSql += " and 标准价格> 400 ";
+                        strSql += " and 标准价格>= 400 ";
                     }
                     else if (price == "1")
                     {
-                        strSql += " and 标准价格>=1 and 标准价格<= 49 ";
+                        strSql += " and 标准价格>=1 and 标准价格< 50 ";
                     }
                     else
                     {
@@ -647,11 +646,11 @@ namespace Cosmetic.Logic
                         // into the SQL as text. Only the brand, type and style filters are bound
                         // as parameters.
                         int i = int.Parse(price);
-                        // Price bucket i covers ((i-1)*50) to (i*50-1); for "3" that is 100 to
-                        // 149. Bucket "1" is special-cased to start at 1, not 0, and "9" is
-                        // open-ended above 400, so the buckets never meet and 400 itself falls in
-                        // none of them.
-                        strSql += " and 标准价格 >= " + ((i - 1) * 50).ToString() + "and 标准价格 <= " + (i * 50 - 1).ToString();
+                        // Price bucket i covers ((i-1)*50) to under (i*50); for "3" that is 100 to
+                        // under 150, so 149.5 is in it. Bucket "1" is special-cased to start at 1,
+                        // not 0, and "9" is open-ended from 400, so every price from 1 up falls in
+                        // one bucket.
+                        strSql += " and 标准价格 >= " + ((i - 1) * 50).ToString() + "and 标准价格 < " + (i * 50).ToString();
                     }
                 }
                 if (type != "-1")

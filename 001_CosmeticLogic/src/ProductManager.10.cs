@@ -134,7 +134,7 @@ namespace Cosmetic.Logic
         /// <returns></returns>
         public List<ProductInfo> SearchProductInfoByPrice(decimal priceBlow, decimal priceTop, string contents)
         {
-            var products = m_CosmeticDC.ProductInfos.Where<ProductInfo>(theProductInfo => ((theProductInfo.网络零售价 >= priceBlow) && (theProductInfo.网络零售价 <= priceTop) && (theProductInfo.procontents == "1")));
+            var products = m_CosmeticDC.ProductInfos.Where<ProductInfo>(theProductInfo => ((theProductInfo.网络零售价 >= priceBlow) && (theProductInfo.网络零售价 <= priceTop) && (theProductInfo.procontents == contents)));
             return products.ToList();
         }
 

@@ -127,14 +127,13 @@ namespace Cosmetic.Logic
         {
             // Joins each product to its comments so the date range filters by comment creation
             // date, compared by calendar day, so both end dates are inclusive whatever their time
-            // of day.
+            // of day. The ranking follows Distinct, which would drop an order given before it.
             var query = (from theProduct in m_CosmeticDC.Products
                          join theComment in m_CosmeticDC.Comments on theProduct.ProductId equals theComment.ProductId
                          where
                              theProduct.BrandId == aBrandId && aStartDate.Date <= theComment.CreateTime.Date &&
                              theComment.CreateTime.Date <= anEndDate.Date
-                         orderby theProduct.Comments.Count descending
-                         select theProduct).Distinct().Take(aCount);
+                         select theProduct).Distinct().OrderByDescending(theProduct => theProduct.Comments.Count).Take(aCount);
             return query.ToList();
         }
 
@@ -156,8 +155,7 @@ namespace Cosmetic.Logic
                          where
                              theProduct.ProductCategoryId == aCategoryId && aStartDate.Date <= theComment.CreateTime.Date &&
                              theComment.CreateTime.Date <= anEndDate.Date
-                         orderby theProduct.Comments.Count descending
-                         select theProduct).Distinct().Take(aCount);
+                         select theProduct).Distinct().OrderByDescending(theProduct => theProduct.Comments.Count).Take(aCount);
             return query.ToList();
         }
 

@@ -58,21 +58,22 @@ namespace Cosmetic.Logic
                     sql+=" and 品牌 like @brand ";
                 if (price != "-1")
                 {
-                    // Band "9" is open-ended above 400, and band "1" starts at 1 rather than 0.
+                    // Band "9" is open-ended from 400, and band "1" starts at 1 rather than 0.
                     if (price == "9")
                     {
-                        sql = sql + " and 标准价格> 400 ";
+                        sql = sql + " and 标准价格>= 400 ";
                     }
                     else if (price == "1")
                     {
-                        sql = sql + " and 标准价格>=1 and 标准价格<= 49 ";
+                        sql = sql + " and 标准价格>=1 and 标准价格< 50 ";
                     }
                     else
                     {
-                        // Every other band is 50 wide: "3" gives 100 to 149, "8" gives 350 to 399.
+                        // Every other band is 50 wide: "3" gives 100 to under 150, "8" gives 350 to
+                        // under 400, so a price with cents such as 149.5 falls in a band too.
                         // A non-numeric value makes Int32.Parse throw before any query runs.
                         int val = Int32.Parse(price);
-                        sql = sql + " and 标准价格 >= " + ((val - 1) * 50).ToString() + "and 标准价格 <= " + (val * 50 - 1).ToString();
+                        sql = sql + " and 标准价格 >= " + ((val - 1) * 50).ToString() + "and 标准价格 < " + (val * 50).ToString();
                     }
                 }
                 if (type != "-1")

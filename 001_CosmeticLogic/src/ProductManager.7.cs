@@ -66,10 +66,10 @@ namespace Cosmetic.Logic
             else
             {
                 Postage post = postage.Single();
-                // Charge is a fixed 20 plus Increament for each unit of weight past the first,
-                // e.g. Increament 5 and weight 3 gives 5*2+20 = 30. Under500g is not used here.
-                // Weight 0 gives 20 minus one Increament.
-                return ( post.Increament.Value * (weight - 1) ) + 20;
+                // Charge is the city's Under500g plus Increament for each unit of weight past the
+                // first, e.g. Under500g 20, Increament 5 and weight 3 gives 5*2+20 = 30.
+                // Weight 0 gives Under500g minus one Increament.
+                return ( post.Increament.Value * (weight - 1) ) + post.Under500g.Value;
             }
         }
 

@@ -41,10 +41,10 @@ namespace Cosmetic.Logic
 			var query = from theJC in m_CosmeticDC.PlateJapaneseCosmetics
 				    join theProductInfo in m_CosmeticDC.ProductInfos 
 				    on theJC.ProductId equals theProductInfo.ProductId
-				    orderby theJC.Sequence
 				    select new
 				    {
 					    theJC.Id,
+					    theJC.Sequence,
 					    theProductInfo.ProductId,
 					    ProductName = theProductInfo.Name,
 					    theProductInfo.PictureUrl,
@@ -53,8 +53,9 @@ namespace Cosmetic.Logic
 				    }
 			;
 			// Distinct() drops entries whose projected fields are all equal. Rows differing in Id
-			// stay separate, and the order from Sequence is not guaranteed to survive.
-			return query.Distinct();
+			// stay separate. The Sequence order follows Distinct, which would drop an order given
+			// before it.
+			return query.Distinct().OrderBy(theJC => theJC.Sequence);
 		}
 	}
 }

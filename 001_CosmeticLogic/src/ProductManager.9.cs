@@ -20,18 +20,18 @@ namespace Cosmetic.Logic
             // enumeration throw.
             var all = (from theJC in m_CosmeticDC.PlateHouseHolds
                        join theProductInfo in m_CosmeticDC.ProductInfos on theJC.ProductId equals theProductInfo.ProductId
-                       orderby theJC.Sequence
                        select new
                        {
                            // Id is part of the projection, so Distinct only merges rows that match
                            // on every field, plate Id included.
                            Id = theJC.Id,
+                           Sequence = theJC.Sequence,
                            ProductId = theProductInfo.ProductId,
                            ProductName = theProductInfo.Name,
                            PictureUrl = theProductInfo.PictureUrl,
                            ProductView = theProductInfo.Views,
                            ProductComment = (from theProduct in m_CosmeticDC.Products.Where(theProduct => theProduct.ProductId == theProductInfo.ProductId) select theProduct.Comments.Count).Single()
-                       }).Distinct();
+                       }).Distinct().OrderBy(theJC => theJC.Sequence);
             // The query is deferred: it runs on m_CosmeticDC only when enumerated, so the data
             // context must still be open then.
             return all;
@@ -39,19 +39,20 @@ namespace Cosmetic.Logic
 
         public System.Collections.IEnumerable GetPlateExcellentCloth()
         {
-            // Same joins, ordering and one-Products-row rule as the household section.
+            // Same joins, ordering and one-Products-row rule as the household section. The
+            // Sequence order follows Distinct, which would drop an order given before it.
             var all = (from theJC in m_CosmeticDC.PlateExcellentCloths
                        join theProductInfo in m_CosmeticDC.ProductInfos on theJC.ProductId equals theProductInfo.ProductId
-                       orderby theJC.Sequence
                        select new
                        {
                            Id = theJC.Id,
+                           Sequence = theJC.Sequence,
                            ProductId = theProductInfo.ProductId,
                            ProductName = theProductInfo.Name,
                            PictureUrl = theProductInfo.PictureUrl,
                            ProductView = theProductInfo.Views,
                            ProductComment = (from theProduct in m_CosmeticDC.Products.Where(theProduct => theProduct.ProductId == theProductInfo.ProductId) select theProduct.Comments.Count).Single()
-                       }).Distinct();
+                       }).Distinct().OrderBy(theJC => theJC.Sequence);
             return all;
         }
     }

@@ -331,6 +331,10 @@ namespace Cosmetic.Logic
                 comm2.Connection = TestCon;
                 SqlDataAdapter sda2 = new SqlDataAdapter(comm2);
                 sda2.Fill(ds2);//存在，获得日期部分的最大值
+                // Today's orders of the shop that are not handed over yet count too, so two orders
+                // of one day never get the same number.
+                string shopMax = m_CosmeticDC.Orders.Where(od => od.OrderNum.StartsWith(yymmdd)).Max(od => od.OrderNum);
+                if (string.CompareOrdinal(shopMax, ds2.Tables[0].Rows[0][0].ToString()) > 0) ds2.Tables[0].Rows[0][0] = shopMax;
                 // A null MAX comes back as an empty string, so a length under 8 means no number
                 // exists for today yet and the sequence restarts at 5001.
                 if (ds2.Tables[0].Rows[0][0].ToString().Length < 8)
@@ -916,14 +920,14 @@ namespace Cosmetic.Logic
             {
                 con.Open();
                 // Only the first row is used; a number with no OrderInfo row makes Rows[0] throw.
-                // An empty Birthday also throws when converted.
+                // An empty Birthday gives no birthday points.
                 string strcom = "select us.UserId, us.[Birthday], us.Integral,us.[Level],oi.[总金额] from [User] as us inner join OrderInfo as oi on us.UserId = oi.UserId where oi.OrderNum=@orderNum";
                 SqlCommand cmd = new SqlCommand(strcom, con);
                 cmd.Parameters.AddWithValue("@orderNum", orderNum ?? "");
                 DataSet ds = new DataSet();
                 SqlDataAdapter ad = new SqlDataAdapter(cmd);
                 ad.Fill(ds);
-                DateTime Birthday = Convert.ToDateTime(ds.Tables[0].Rows[0]["Birthday"].ToString());
+                DateTime? Birthday = string.IsNullOrEmpty(ds.Tables[0].Rows[0]["Birthday"].ToString()) ? (DateTime?)null : Convert.ToDateTime(ds.Tables[0].Rows[0]["Birthday"].ToString());
                 string UserID = ds.Tables[0].Rows[0]["UserId"].ToString();
                 // An empty Level counts as level 1.
                 int UserLevel = Convert.ToInt32(string.IsNullOrEmpty(ds.Tables[0].Rows[0]["Level"].ToString()) ? "1" : ds.Tables[0].Rows[0]["Level"].ToString());
@@ -938,7 +942,7 @@ namespace Cosmetic.Logic
                 // On the member's birthday, levels 3 and 4 get double points and level 5 triple.
                 // Example: total 200, rate 0.05, level 5 gives 200 × 0.05 × 3 = 30. Other levels
                 // and other days get the single amount.
-                if (Birthday.Month == System.DateTime.Now.Month && Birthday.Day == System.DateTime.Now.Day) //生日积分
+                if (Birthday?.Month == System.DateTime.Now.Month && Birthday?.Day == System.DateTime.Now.Day) //生日积分
                 {
                     switch (UserLevel)
                     {

@@ -95,9 +95,8 @@ namespace Cosmetic.Logic
         {
             Category theRoleCategory = GetRoleCategoryByName(aRole);
 
-            // True only when exactly one link exists; a user linked twice to the same role reads
-            // as not holding it.
-            return m_CosmeticDC.UserRoles.Where(theUserRole => theUserRole.UserId == aUserId && theUserRole.RoleCategoryId == theRoleCategory.CategoryId).Count() == 1;
+            // True when at least one link exists, also for a user linked twice to the same role.
+            return m_CosmeticDC.UserRoles.Where(theUserRole => theUserRole.UserId == aUserId && theUserRole.RoleCategoryId == theRoleCategory.CategoryId).Count() >= 1;
         }
 
         public UserRole GetUserRoleById(Guid aUserRoleId)

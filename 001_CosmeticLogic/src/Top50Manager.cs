@@ -3,6 +3,7 @@ using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 using System.Configuration;
+using System.Runtime.CompilerServices;
 
 namespace Cosmetic.Logic
 {
@@ -13,6 +14,7 @@ namespace Cosmetic.Logic
     public class Top50Manager
     {
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void InsertToTable(string productId)
         {
             string dsn = ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
@@ -25,8 +27,8 @@ namespace Cosmetic.Logic
                 string querysql = "select count(1) from [dbo].[Top50] where  [ProductId] = @productId";
                 SqlCommand commandquery = new SqlCommand(querysql, conn);
                 commandquery.Parameters.AddWithValue("@productId", productId ?? string.Empty);
-                // Counts before writing, so two concurrent calls for a new product can both take
-                // the insert path and create duplicate rows.
+                // Counts before writing; the method is synchronized, so two concurrent calls of
+                // this process for a new product can't both take the insert path.
                 Object obj = commandquery.ExecuteScalar();
 
                 // count(1) always returns a number, so this reduces to "at least one row exists".

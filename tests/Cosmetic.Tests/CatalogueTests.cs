@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Linq;
 using System.Data.SqlClient;
 using System.Linq;
 using Cosmetic.DataEntity;
@@ -36,9 +37,11 @@ namespace Cosmetic.Tests
             Assert.Contains("<li>Product</li>", site.Get("/Default.aspx"));
         }
 
+        private static int made;
+
         private static Category NewCategory(string name, Guid parent, int index = 0, int count = 0)
         {
-            Category c = new Category { CategoryId = Guid.NewGuid(), Name = name, Index = index, count = count, CreateTime = DateTime.Now };
+            Category c = new Category { CategoryId = Guid.NewGuid(), Name = name, Index = index, count = count, CreateTime = DateTime.Now.AddMilliseconds(10 * ++made) };
             c.SupCategoryId = parent == Guid.Empty ? c.CategoryId : parent;
             new CategoryManager().Insert(c);
             return c;
@@ -221,6 +224,12 @@ namespace Cosmetic.Tests
             Assert.Equal(0, r.GetTagById(unused.TagId).Counts);
             Assert.Equal(new[] { often.TagId, once.TagId }, r.GetAllByCategory(comment).Where(t => t.Name.EndsWith(g)).Select(t => t.TagId));
             Assert.DoesNotContain(r.GetAllByCategory(TagManager.ETagCategory.Content), t => t.Name.EndsWith(g));
+            // A count that another manager saved in between is a conflict, which AddCount reports.
+            TagManager mine = new TagManager(), theirs = new TagManager();
+            Tag stale = mine.GetTagById(often.TagId);
+            theirs.AddCount(theirs.GetTagById(often.TagId));
+            Assert.Throws<ChangeConflictException>(() => mine.AddCount(stale));
+            Assert.Equal(3, new TagManager().GetTagById(often.TagId).Counts);
             Assert.True(r.CheckExists("c5once" + g, comment));
             Assert.False(r.CheckExists("c5once" + g, TagManager.ETagCategory.Product));
             Assert.Equal(once.TagId, r.GetTagByName("c5once" + g, comment).TagId);
@@ -268,14 +277,15 @@ namespace Cosmetic.Tests
             Activity running = NewActivity(cat, "", today.AddDays(-3), today.AddDays(2));
             Activity runningLater = NewActivity(cat, "", today.AddDays(-1), today.AddDays(5));
             Activity closed = NewActivity(cat, "", today.AddDays(-9), today.AddDays(-1));
-            Activity endsToday = NewActivity(cat, "", today.AddDays(-2), today.AddHours(10));
+            Activity endsToday = NewActivity(cat, "", today.AddDays(-2).AddHours(-12), today.AddHours(10));
             Activity onPage = NewActivity(cat, "page" + g, today.AddDays(-2), today.AddDays(3));
             ActivityManager m = new ActivityManager();
-            Assert.Equal(new[] { runningLater.ActivityId, running.ActivityId }, m.GetByState(ActivityManager.EState.Progress, cat).Select(a => a.ActivityId));
+            // An activity is in progress through its end date.
+            Assert.Equal(new[] { runningLater.ActivityId, endsToday.ActivityId, running.ActivityId }, m.GetByState(ActivityManager.EState.Progress, cat).Select(a => a.ActivityId));
             Assert.Equal(new[] { closed.ActivityId }, m.GetByState_CategoryName(ActivityManager.EState.Close, cat).Select(a => a.ActivityId));
             Assert.Equal(new[] { runningLater.ActivityId, endsToday.ActivityId, running.ActivityId, closed.ActivityId },
                 m.GetByState(ActivityManager.EState.All, cat).Select(a => a.ActivityId));
-            Assert.Equal(new[] { runningLater.ActivityId, onPage.ActivityId, running.ActivityId },
+            Assert.Equal(new[] { runningLater.ActivityId, onPage.ActivityId, endsToday.ActivityId, running.ActivityId },
                 m.GetByState(ActivityManager.EState.Progress).Where(a => a.CategoryName == cat).Select(a => a.ActivityId));
             Assert.Equal(onPage.ActivityId, Assert.Single(m.GetAd(cat, "page" + g)).ActivityId);
             Assert.Equal(onPage.ActivityId, Assert.Single(m.GetAd("page" + g)).ActivityId);

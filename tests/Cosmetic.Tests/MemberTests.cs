@@ -143,8 +143,8 @@ namespace Cosmetic.Tests
         public void U3_MemberErrors_UnknownEmailOrUser()
         {
             Assert.Equal(0, MemberManager.UpdateLevelByEmail("金卡", "none" + tag));
-            Assert.Throws<NullReferenceException>(() => MemberManager.SearchLevelByEmail("none" + tag));
-            Assert.Throws<NullReferenceException>(() => MemberManager.GetMemberCard(Guid.NewGuid().ToString()));
+            Assert.Equal("", MemberManager.SearchLevelByEmail("none" + tag));
+            Assert.Equal("", MemberManager.GetMemberCard(Guid.NewGuid().ToString()));
             Assert.False(MemberManager.UpdatePassword("not-a-guid", "x"));
         }
 
@@ -201,13 +201,14 @@ namespace Cosmetic.Tests
             new IntegralManager().UseDiscountCard(new Order { UsedDiscountCardId = "D1" + tag });
             Assert.Equal(new[] { "D1" + tag }, new xUserManager().GetDiscountCardByUserId(user).Where(d => d.IsUsed).Select(d => d.Id));
 
-            string seed = "ZZ1" + random.Next(100000000, 200000000);
-            new CashCardManger().Insert(new CashCard { CardNum = seed });
+            // New card numbers: the first of an empty stock is 1, and 999 is followed by 1000, not by 10 again.
+            Db.Sql("DELETE FROM CashCard");
+            new IntegralManager().InsertCashCard("ZZ", 1);
+            Assert.True(new CashCardManger().CheckExists("ZZ1"));
+            new CashCardManger().Insert(new CashCard { CardNum = "ZZ999" });
             new IntegralManager().InsertCashCard("ZZ", 2);
-            int n = int.Parse(seed.Substring(2));
-            Assert.True(new CashCardManger().CheckExists("ZZ" + (n + 1)));
-            Assert.True(new CashCardManger().CheckExists("ZZ" + (n + 2)));
-            Assert.False(new CashCardManger().CheckExists("ZZ" + (n + 3)));
+            new IntegralManager().InsertCashCard("ZZ", 1);
+            Assert.Equal(new[] { "ZZ1", "ZZ1000", "ZZ1001", "ZZ1002", "ZZ999" }, Db.Sql("SELECT CardNum FROM CashCard ORDER BY CardNum").Rows.Cast<DataRow>().Select(r => r[0]));
         }
 
         [Fact]
@@ -378,7 +379,7 @@ namespace Cosmetic.Tests
 
             manager.DeleteBusinessInfo(second.UserId);
             Assert.Null(manager.GetBusinessInfoById(second.UserId));
-            Assert.Throws<ArgumentNullException>(() => manager.DeleteBusinessInfo(second.UserId));
+            manager.DeleteBusinessInfo(second.UserId);
         }
     }
 }

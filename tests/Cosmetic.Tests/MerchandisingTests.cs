@@ -136,6 +136,9 @@ namespace Cosmetic.Tests
             Assert.Equal(new object[] { "M2a" + u, "M2b" + u }, Rows(new PlateManager().GetPlateCosmeticProducts2()).Select(r => Repo.Field(r, "name")).Where(n => ((string)n).EndsWith(u)));
             List<object> plate = Mine(Rows(new ProductManager().GetPlateJapaneseCosmetic()), a, b).OrderBy(r => Repo.Field(r, "ProductName")).ToList();
             Assert.Equal(new object[] { 0, 1 }, plate.Select(r => Repo.Field(r, "ProductComment")));
+            // The showcase lists by Sequence: reversed here, b comes first.
+            Db.Sql("UPDATE [dbo].[PlateJapaneseCosmetic] SET [Sequence] = -[Sequence] WHERE [ProductId] IN (@p0, @p1)", a, b);
+            Assert.Equal(new[] { b, a }, Mine(new ProductManager().GetPlateJapaneseCosmetic(), a, b));
             new ProductManager().DeletePlateJapaneseCosmetic((int)Repo.Field(plate[0], "Id"));
             PlateManager plates = new PlateManager();
             plates.DeletePlateCosmeticProtudct(plates.GetPlateJapaneseCosmetic((int)Repo.Field(plate[1], "Id")));
@@ -189,6 +192,11 @@ namespace Cosmetic.Tests
             Assert.Equal(new[] { a, b }, Mine(new PlateManager().GetPlateCloth(), a, b));
             List<object> household = Mine(Rows(new ProductManager().GetPlateHouseHold()), a, b), cloth = Mine(Rows(new ProductManager().GetPlateExcellentCloth()), a, b);
             Assert.Equal(new[] { "M2c" + u, "M2c" + u, "M2d" + u, "M2d" + u }, household.Concat(cloth).Select(r => (string)Repo.Field(r, "ProductName")).OrderBy(n => n));
+            // Both showcases list by Sequence: reversed here, b comes first.
+            foreach (string table in new[] { "PlateHouseHold", "PlateExcellentCloth" })
+                Db.Sql("UPDATE [dbo].[" + table + "] SET [Sequence] = -[Sequence] WHERE [ProductId] IN (@p0, @p1)", a, b);
+            Assert.Equal(new[] { b, a }, Mine(new ProductManager().GetPlateHouseHold(), a, b));
+            Assert.Equal(new[] { b, a }, Mine(new ProductManager().GetPlateExcellentCloth(), a, b));
             Assert.Throws<FormatException>(() => new ProductManager().AddProductToCloth("not-a-guid"));
             new ProductManager().DeletePlateHouseHold((int)Repo.Field(household[0], "Id"));
             new ProductManager().DeletePlateExcellentCloth((int)Repo.Field(cloth[0], "Id"));
@@ -268,7 +276,7 @@ namespace Cosmetic.Tests
         }
 
         [Fact]
-        public void M4_SimilarProducts_PriceBandSearch_AndBadPrice()
+        public void M4_SimilarProducts_PriceBandSearch_CommentRanking_AndBadPrice()
         {
             string u = U();
             Guid small = Product("S" + u + "（小）"), large = Product("S" + u + "（大）"), other = Product("S" + u + "X"), plain = Product("T" + u);
@@ -277,12 +285,23 @@ namespace Cosmetic.Tests
             Assert.Null(manager.GetSimilarProductInfo(new ProductManager().GetProductById(plain)));
 
             // Brand and prices come from the warehouse, not from this code.
-            foreach (object[] row in new[] { new object[] { small, 120, 110 }, new object[] { large, 149, 140 }, new object[] { other, 150, 150 } })
+            foreach (object[] row in new[] { new object[] { small, 120, 110 }, new object[] { large, 149.5m, 140 }, new object[] { other, 150, 150 } })
                 Db.Sql("UPDATE [dbo].[Product] SET [品牌] = @p0, [标准价格] = @p1, [网络零售价] = @p2 WHERE [ProductId] = @p3", "B" + u, row[1], row[2], row[0]);
             Assert.Equal(new[] { large, small }, Mine(manager.SearchProductInfo(u, "3", "-1", "-1", "PD"), small, large, other));
             Assert.Equal(new[] { small, large, other }, Mine(manager.SearchProductInfo(u, "-1", "-1", "-1", "PA"), small, large, other));
             Assert.Null(manager.SearchProductInfo(u, "", "-1", "-1", "PA"));
             Assert.Throws<FormatException>(() => manager.SearchProductInfo(u, "x", "-1", "-1", "PA"));
+
+            // The most commented products of a brand or a category come first, also when fewer are asked for.
+            Guid brand = Guid.NewGuid(), category = Guid.NewGuid(), few = Guid.NewGuid(), many = Guid.NewGuid();
+            foreach (Guid id in new[] { few, many })
+                new ProductManager().Insert(new Product { ProductId = id, Name = "R" + u, PictureUrl = "r", BrandId = brand, ProductCategoryId = category,
+                    ProductSeriesId = Guid.NewGuid(), CreateTime = DateTime.Now, Price = 10m, weight = 1, ProductCode = "R" + u.Substring(0, 5) });
+            foreach (Guid id in new[] { few, many, many })
+                new CommentManager().Insert(new Comment { CommentId = Guid.NewGuid(), ProductId = id, UserId = Guid.NewGuid(), Content = u, Score = 5, CreateTime = DateTime.Now,
+                    PurchaseChannelsCategoryId = Guid.NewGuid(), BigCategory = Guid.NewGuid() });
+            Assert.Equal(new[] { many }, manager.GetProductByBrandOrderComments(brand, DateTime.Today, DateTime.Today, 1).Select(p => p.ProductId));
+            Assert.Equal(new[] { many }, manager.GetProductByCategoryOrderComments(category, DateTime.Today, DateTime.Today, 1).Select(p => p.ProductId));
         }
 
         [Fact]

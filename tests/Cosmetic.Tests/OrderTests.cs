@@ -225,6 +225,13 @@ namespace Cosmetic.Tests
             new PurchaseManager().InsertOrders(birthday);
             new PurchaseManager().AddIntegral(birthday.OrderNum);
             Assert.Equal(100m + 320m * rate * 3, Integral(vip));
+            // A member without a birthday earns the plain rate.
+            Guid noBirthday = NewUser("5", DateTime.Today);
+            Db.Sql("UPDATE [User] SET Birthday = NULL WHERE UserId = @p0", noBirthday);
+            Order plain = NewOrder(noBirthday, "O2n" + Tag(), DateTime.Now);
+            new PurchaseManager().InsertOrders(plain);
+            new PurchaseManager().AddIntegral(plain.OrderNum);
+            Assert.Equal(100m + 320m * rate, Integral(noBirthday));
         }
 
         [Fact]
@@ -279,6 +286,8 @@ namespace Cosmetic.Tests
             Func<int, string> next = n => first.Substring(0, 8) + (int.Parse(first.Substring(8)) + n).ToString("000");
             Order order = NewOrder(user, first, DateTime.Now);
             manager.InsertOrder(order, new Hashtable { { p1.ToString(), "3" }, { p2.ToString(), "2" } }, new Hashtable { { Guid.NewGuid().ToString(), "1" } }, new Hashtable { { p2.ToString(), "M" } });
+            // An order of the day that is not handed over yet keeps its number from the next one.
+            Assert.Equal(next(1), new PurchaseManager().CreateOrderNum());
             manager.CreateOrderInHZ(first, "C01", "RMB", "tester");
             string second = new PurchaseManager().CreateOrderNum();
             Assert.Equal(next(1), second);

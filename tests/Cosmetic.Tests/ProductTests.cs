@@ -131,12 +131,13 @@ namespace Cosmetic.Tests
             Product fit = New("Fit", brand, sub.CategoryId);
             m.Insert(fit, new List<ProductFit> { new ProductFit { FitCategoryId = dry, Score = 4 }, new ProductFit { FitCategoryId = curly, Score = 2 } });
             CommentManager cm = new CommentManager();
-            foreach (int score in new[] { 3, 4, 4 }) cm.Insert(NewComment(c100, Guid.NewGuid(), score, DateTime.Today.AddHours(score)));
+            cm.Insert(NewComment(c50, Guid.NewGuid(), 1, DateTime.Today.AddDays(-2).AddHours(1)));
             cm.Insert(NewComment(lotion, Guid.NewGuid(), 1, DateTime.Today.AddDays(-30)));
             cm.Insert(NewComment(lotion, Guid.NewGuid(), 1, DateTime.Today));
-            cm.Insert(NewComment(c50, Guid.NewGuid(), 1, DateTime.Today.AddDays(-2).AddHours(1)));
+            foreach (int score in new[] { 3, 4, 4 }) cm.Insert(NewComment(c100, Guid.NewGuid(), score, DateTime.Today.AddHours(score)));
             cm.Insert(NewComment(fit, Guid.NewGuid(), 1, DateTime.Today.AddDays(-3).AddHours(23)));
             Assert.Equal(Of(c100, lotion, c50), m.GetProductByBrandOrderComments(brand, DateTime.Today.AddDays(-2).AddHours(12), DateTime.Today, 5).Select(p => p.ProductId));
+            Assert.Equal(Of(c100, lotion), m.GetProductByBrandOrderComments(brand, DateTime.Today.AddDays(-2), DateTime.Today, 2).Select(p => p.ProductId));
             Assert.Equal(Of(c100), m.GetProductByCategoryOrderComments(sub.CategoryId, DateTime.Today.AddDays(-2), DateTime.Today, 1).Select(p => p.ProductId));
             Assert.Equal(11.0 / 3, m.GetAverageScoreByProduct(c100.ProductId), 6);
 
@@ -171,6 +172,7 @@ namespace Cosmetic.Tests
             Assert.Equal(Of(water), m.SearchProductInfoByName("Water " + u).Select(p => p.ProductId));
             Assert.Equal(Of(water, oil), Pick(m.SearchProductInfoByPrice(30m, 120m), water, oil, lite));
             Assert.Equal(Of(oil), Pick(m.SearchProductInfoByPrice(30.01m, 450m), water, oil, lite));
+            Assert.Equal(Of(lite), Pick(m.SearchProductInfoByPrice(30m, 450m, "0"), water, oil, lite));
             Assert.Equal(Of(lite, oil, water), Pick(m.SearchProductInfo("B" + u, "-1", "T", "F", "PD").Tables[0].Rows, water, oil, lite));
             Assert.Equal(Of(oil), Pick(m.SearchProductInfo("B" + u, "3", "-1", "-1", "PA").Tables[0].Rows, water, oil, lite));
             Assert.Equal(Of(water, oil), Pick(ProductManager.SearchProductWithMultileContidion(u, "'" + cat + "', ''", "30", "120", "1").Rows, water, oil).OrderBy(id => id == oil.ProductId));
@@ -184,12 +186,14 @@ namespace Cosmetic.Tests
         [Fact]
         public void P3_Rules_PriceBandBounds_EmptyFilterGivesNull_BadBandThrows()
         {
-            Product low = Add("Band ", 0.5m), at400 = Add("Band ", 400m), over = Add("Band ", 400.5m), one = Add("Band ", 49m);
+            Product low = Add("Band ", 0.5m), at400 = Add("Band ", 400m), over = Add("Band ", 400.5m), one = Add("Band ", 49m), cents = Add("Band ", 49.5m), mid = Add("Band ", 149.5m);
             Db.Sql("UPDATE Product SET 品牌 = @p0 WHERE ProductCode = @p0", u);
             ProductManager m = new ProductManager();
             Assert.Null(m.SearchProductInfo("", "-1", "-1", "-1", "PA"));
-            Assert.Equal(Of(one), Pick(m.SearchProductInfo(u, "1", "-1", "-1", "PA").Tables[0].Rows, low, at400, over, one));
-            Assert.Equal(Of(over), Pick(m.SearchProductInfo(u, "9", "-1", "-1", "PA").Tables[0].Rows, low, at400, over, one));
+            // Every price from 1 up is in one band, those with cents and 400 itself too.
+            Assert.Equal(Of(one, cents), Pick(m.SearchProductInfo(u, "1", "-1", "-1", "PA").Tables[0].Rows, low, at400, over, one, cents, mid));
+            Assert.Equal(Of(mid), Pick(m.SearchProductInfo(u, "3", "-1", "-1", "PA").Tables[0].Rows, low, at400, over, one, cents, mid));
+            Assert.Equal(Of(at400, over), Pick(m.SearchProductInfo(u, "9", "-1", "-1", "PA").Tables[0].Rows, low, at400, over, one, cents, mid));
             Assert.Throws<FormatException>(() => m.SearchProductInfo(u, "x", "-1", "-1", "PA"));
         }
 
@@ -239,9 +243,9 @@ namespace Cosmetic.Tests
             Product p = Add("P4r");
             CommentManager cm = new CommentManager();
             Comment c = NewComment(p, Guid.NewGuid(), 3, DateTime.Now);
-            cm.Insert(c);
             c.Tag = "a" + u + " b" + u;
-            cm.Update(c);
+            cm.Insert(c);
+            Assert.Equal(new[] { 1, 1 }, new ProductManager().GetTagByProduct(p.ProductId).Select(t => t.Counts));
             c.Tag = "b" + u + " c" + u;
             cm.Update(c);
             Guid a = new TagManager().GetTagByName("a" + u, TagManager.ETagCategory.Product).TagId;
@@ -424,11 +428,11 @@ namespace Cosmetic.Tests
             AddPostage("P6" + u, 10m, 5m);
             AddPostage("P6x" + u, 8m, 3m);
             ProductManager m = new ProductManager();
-            Assert.Equal(30m, m.GetDeliveryPriceByWeightAndArea(3, "P6" + u));
-            Assert.Equal(32m, m.GetDeliveryPriceByWeightAndArea(5, "P6x" + u));
+            Assert.Equal(20m, m.GetDeliveryPriceByWeightAndArea(3, "P6" + u));
+            Assert.Equal(20m, m.GetDeliveryPriceByWeightAndArea(5, "P6x" + u));
             Assert.Equal(0m, m.GetDeliveryPriceByWeightAndArea(3, "nowhere" + u));
             m.UpdatePostage(m.GetPostageAll().Single(p => p.City == "P6" + u).Id.ToString(), "12", "7");
-            Assert.Equal(34m, new ProductManager().GetDeliveryPriceByWeightAndArea(3, "P6" + u));
+            Assert.Equal(26m, new ProductManager().GetDeliveryPriceByWeightAndArea(3, "P6" + u));
             Assert.Equal(12m, new ProductManager().GetPostageAll().Single(p => p.City == "P6" + u).Under500g);
 
             Category top = Child("P6top" + u, null), mid = Child("P6mid" + u, top), leaf = Child("P6leaf" + u, mid);
