@@ -333,11 +333,12 @@ namespace Cosmetic.Logic
                 sda2.Fill(ds2);//存在，获得日期部分的最大值
                 // Today's orders of the shop that are not handed over yet count too, so two orders
                 // of one day never get the same number.
+                string todayMax = ds2.Tables[0].Rows[0][0].ToString();
                 string shopMax = m_CosmeticDC.Orders.Where(od => od.OrderNum.StartsWith(yymmdd)).Max(od => od.OrderNum);
-                if (string.CompareOrdinal(shopMax, ds2.Tables[0].Rows[0][0].ToString()) > 0) ds2.Tables[0].Rows[0][0] = shopMax;
+                if (string.CompareOrdinal(shopMax, todayMax) > 0) todayMax = shopMax;
                 // A null MAX comes back as an empty string, so a length under 8 means no number
                 // exists for today yet and the sequence restarts at 5001.
-                if (ds2.Tables[0].Rows[0][0].ToString().Length < 8)
+                if (todayMax.Length < 8)
                 {
                     return (yymmdd + "5001");//若不存在则为订单第一次被插入数据库
                 }
@@ -346,7 +347,7 @@ namespace Cosmetic.Logic
                 // format "5000" writes a literal 5 and then three digits. Example: max D2403155007
                 // gives 7+1 = 8, so the result is D2403155008. Position 7 is always the literal 5,
                 // so it is skipped.
-                return (yymmdd + (Convert.ToInt32((ds2.Tables[0].Rows[0][0].ToString()).Substring(8, 3)) + 1).ToString("5000"));//获得后几位数据并加1输出
+                return (yymmdd + (Convert.ToInt32(todayMax.Substring(8, 3)) + 1).ToString("5000"));//获得后几位数据并加1输出
             }
         }
 
@@ -927,7 +928,8 @@ namespace Cosmetic.Logic
                 DataSet ds = new DataSet();
                 SqlDataAdapter ad = new SqlDataAdapter(cmd);
                 ad.Fill(ds);
-                DateTime? Birthday = string.IsNullOrEmpty(ds.Tables[0].Rows[0]["Birthday"].ToString()) ? (DateTime?)null : Convert.ToDateTime(ds.Tables[0].Rows[0]["Birthday"].ToString());
+                string birthdayText = ds.Tables[0].Rows[0]["Birthday"].ToString();
+                DateTime? Birthday = birthdayText == "" ? (DateTime?)null : Convert.ToDateTime(birthdayText);
                 string UserID = ds.Tables[0].Rows[0]["UserId"].ToString();
                 // An empty Level counts as level 1.
                 int UserLevel = Convert.ToInt32(string.IsNullOrEmpty(ds.Tables[0].Rows[0]["Level"].ToString()) ? "1" : ds.Tables[0].Rows[0]["Level"].ToString());

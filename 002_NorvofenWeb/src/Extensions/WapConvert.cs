@@ -15,6 +15,9 @@ namespace Norvofen.Web.Extensions
     /// </remarks>
     public class WapConvert : IHttpHandler
     {
+        /// <summary>The card for a request whose page can't be fetched (no address, or one that is not fetched).</summary>
+        private const string NoPageCard = "<wml><card=\"出错了-掌上资讯站\">不能请求到你的页面!<Br /><a href=\"http://wap.mobileinfo.example\">掌上资讯站</a></card></wml>";
+
         #region IHttpHandler 成员
 
         public bool IsReusable
@@ -28,7 +31,7 @@ namespace Norvofen.Web.Extensions
             string exeUri = context.Request.QueryString["Uri"];
             if (exeUri == null)
             {
-                context.Response.Write("<wml><card=\"出错了-掌上资讯站\">不能请求到你的页面!<Br /><a href=\"http://wap.mobileinfo.example\">掌上资讯站</a></card></wml>");
+                context.Response.Write(NoPageCard);
                 return;
             }
             string exeMethod = context.Request.QueryString["method"];
@@ -39,7 +42,7 @@ namespace Norvofen.Web.Extensions
             if (!Uri.TryCreate(exeUri, UriKind.Absolute, out target) || (target.Scheme != Uri.UriSchemeHttp && target.Scheme != Uri.UriSchemeHttps)
                 || IsInternal(target, context.Request))
             {
-                context.Response.Write("<wml><card=\"出错了-掌上资讯站\">不能请求到你的页面!<Br /><a href=\"http://wap.mobileinfo.example\">掌上资讯站</a></card></wml>");
+                context.Response.Write(NoPageCard);
                 return;
             }
             WebRequest req = WebRequest.Create(target);
