@@ -95,9 +95,9 @@ namespace Cosmetic.Logic
         /// </summary>
         public Address LoginValidate(Guid? aUserId)
         {
-            List<Address> tAddress = (from theUser in m_CosmeticDC.Address
-                                      where theUser.UserId == aUserId && theUser.Mark == true
-                                      select theUser).ToList<Address>();
+            List<Address> tAddress = (from theAddress in m_CosmeticDC.Address
+                                      where theAddress.UserId == aUserId && theAddress.Mark == true
+                                      select theAddress).ToList<Address>();
             if (tAddress.Count < 1)
                 return null;
             else

@@ -338,9 +338,9 @@ namespace Cosmetic.Logic
         {
             // Both flags are replaced on the single background row of the PlateJapaneseCosmetic
             // table.
-            PlateJapaneseCosmeticBigPic theHouseHoldBigPic = m_CosmeticDC.PlateJapaneseCosmeticBigPics.First();
-            theHouseHoldBigPic.IsLeftPositionPic = IsLeftPic;
-            theHouseHoldBigPic.IsRightPositionPic = IsRightPic;
+            PlateJapaneseCosmeticBigPic theCosmeticBigPic = m_CosmeticDC.PlateJapaneseCosmeticBigPics.First();
+            theCosmeticBigPic.IsLeftPositionPic = IsLeftPic;
+            theCosmeticBigPic.IsRightPositionPic = IsRightPic;
             m_CosmeticDC.SubmitChanges();
         }
 

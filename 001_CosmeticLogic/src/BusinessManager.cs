@@ -9,7 +9,7 @@ namespace Cosmetic.Logic
     public class BusinessManager : LogicBase
     {
         /// <summary>
-        /// 往DBContext里插入企业信息
+        /// 往DataContext里插入企业信息
         /// </summary>
         /// <param name="anBusinessInfo"></param>
         public void InsertBusinessInfo(BusinessInfo anBusinessInfo)
@@ -19,7 +19,7 @@ namespace Cosmetic.Logic
             m_CosmeticDC.SubmitChanges(); 
         }
         /// <summary>
-        /// 往DBContext里删除指定企业信息
+        /// 往DataContext里删除指定企业信息
         /// </summary>
         /// <param name="anBusinessInfo"></param>
         public void DeleteBusinessInfo(BusinessInfo anBusinessInfo)

@@ -31,27 +31,27 @@ namespace Cosmetic.Logic
         public List<cardnumber> GetAll()
         {
             IQueryable<cardnumber> query =
-                    from theActivity in m_CosmeticDC.cardnumber
-                    select theActivity;
+                    from theCard in m_CosmeticDC.cardnumber
+                    select theCard;
             return query.ToList();
         }
         public IEnumerable GetAllnumbers()
         {
             // Deferred query tied to the shared context; it runs when enumerated, and only numbers
             // whose userid matches a user are returned.
-            var items = from theFocus in m_CosmeticDC.numbers join theProduct in m_CosmeticDC.Users on theFocus.userid equals theProduct.UserId select new { theFocus.id, isuserd = theFocus.IsUsed, theFocus.number, theFocus.ynumber };
+            var items = from theCard in m_CosmeticDC.numbers join theUser in m_CosmeticDC.Users on theCard.userid equals theUser.UserId select new { theCard.id, isuserd = theCard.IsUsed, theCard.number, theCard.ynumber };
             return items;
         }
         public bool CheckExists(string uername)
         {
             // True for any number of matches, including duplicates.
-            List<cardnumber> list = (from theProduct in m_CosmeticDC.cardnumber where theProduct.cardnumbers.Equals(uername) select theProduct).ToList<cardnumber>();
+            List<cardnumber> list = (from theCard in m_CosmeticDC.cardnumber where theCard.cardnumbers.Equals(uername) select theCard).ToList<cardnumber>();
             return list.Count > 0;
 
         }
         public cardnumber CheckExistes(string uername)
         {
-            List<cardnumber> list = (from theProduct in m_CosmeticDC.cardnumber where theProduct.cardnumbers.Equals(uername) select theProduct).ToList<cardnumber>();
+            List<cardnumber> list = (from theCard in m_CosmeticDC.cardnumber where theCard.cardnumbers.Equals(uername) select theCard).ToList<cardnumber>();
             // Null covers both no match and duplicate matches.
             if (list.Count == 1)
             {

@@ -32,7 +32,7 @@ namespace Cosmetic.Logic
         }
         public CashCard CheckExistes(string uername)
         {
-            List<CashCard> list = (from theProduct in m_CosmeticDC.CashCard where theProduct.CardNum.Equals(uername) select theProduct).ToList<CashCard>();
+            List<CashCard> list = (from theCard in m_CosmeticDC.CashCard where theCard.CardNum.Equals(uername) select theCard).ToList<CashCard>();
             // A card number matching two or more rows returns null just like no match, so callers
             // cannot tell a duplicate from an absent card.
             if (list.Count == 1)
@@ -45,7 +45,7 @@ namespace Cosmetic.Logic
         }
         public bool CheckExists(string uername)
         {
-            List<CashCard> list = (from theProduct in m_CosmeticDC.CashCard where theProduct.CardNum.Equals(uername) select theProduct).ToList<CashCard>();
+            List<CashCard> list = (from theCard in m_CosmeticDC.CashCard where theCard.CardNum.Equals(uername) select theCard).ToList<CashCard>();
             // True for any match count, including duplicates that CheckExistes would reject.
             return list.Count > 0;
 

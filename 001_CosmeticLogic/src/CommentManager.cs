@@ -17,8 +17,8 @@ namespace Cosmetic.Logic
         [MethodImpl(MethodImplOptions.Synchronized)]
         public List<Comment> GetAllCommentByProduct(Product aProduct)
         {
-            List<Comment> theComment = GetCommentByProduct(aProduct).ToList();
-            return theComment;
+            List<Comment> comments = GetCommentByProduct(aProduct).ToList();
+            return comments;
         }
 
         public void Insert(Comment aComment)
@@ -109,23 +109,23 @@ namespace Cosmetic.Logic
         public List<Comment> GetCommentByProduct(Product aProduct, int Count)
         {
             // The list is newest first, so this keeps the latest Count comments.
-            List<Comment> theComment = GetCommentByProduct(aProduct).Take(Count).ToList();
-            return theComment;
+            List<Comment> comments = GetCommentByProduct(aProduct).Take(Count).ToList();
+            return comments;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public List<Comment> GetCommentByProduct(Product aProduct)
         {
-            List<Comment> theComment = GetCommentByProduct(aProduct.ProductId);
-            return theComment;
+            List<Comment> comments = GetCommentByProduct(aProduct.ProductId);
+            return comments;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public List<Comment> GetCommentByProduct(Guid aProductId)
         {
-            List<Comment> theComment =
+            List<Comment> comments =
                 m_CosmeticDC.Comments.Where(theComment => theComment.ProductId == aProductId).OrderByDescending(theComment => theComment.CreateTime).ToList();
-            return theComment;
+            return comments;
         }
 
         /// <summary>
@@ -136,12 +136,12 @@ namespace Cosmetic.Logic
         {
 
             // A comment is returned once for each CommentTag row that links it to this tag.
-            var theHaveTagComment = from Comment in m_CosmeticDC.Comments
+            var theHaveTagComment = from theComment in m_CosmeticDC.Comments
                                     join
-                                    CommentTag in m_CosmeticDC.CommentTags
-                                    on Comment.CommentId equals CommentTag.CommentId
-                                    where CommentTag.TagId == aTag.TagId
-                                    select Comment;
+                                    theCommentTag in m_CosmeticDC.CommentTags
+                                    on theComment.CommentId equals theCommentTag.CommentId
+                                    where theCommentTag.TagId == aTag.TagId
+                                    select theComment;
             return theHaveTagComment.ToList();
         }
 
@@ -154,7 +154,7 @@ namespace Cosmetic.Logic
         [MethodImpl(MethodImplOptions.Synchronized)]
         public List<Category> GetBigCategoryList()
         {
-            string TopCategoryString = "Category_L";
+            string TopCategoryString = CategoryManager.ETopCategory.Category_L.ToString();
             // Single throws unless exactly one category has this name.
             Guid supCategory = m_CosmeticDC.Categories.Where(theCategory => theCategory.Name == TopCategoryString).Select(theCategory => theCategory.CategoryId).Single();
             // The root row is its own parent, so it is left out and only its direct children are

@@ -27,8 +27,8 @@ namespace Cosmetic.Logic
 
         public List<DiscountCard> GetAll()
         {
-            var query = from theActivity in base.m_CosmeticDC.DiscountCards
-                        select theActivity;
+            var query = from theCard in base.m_CosmeticDC.DiscountCards
+                        select theCard;
             // Loads every card into memory at once.
             return query.ToList<DiscountCard>();
         }

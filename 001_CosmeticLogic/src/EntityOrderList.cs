@@ -12,7 +12,7 @@ namespace Cosmetic.Logic
         /// </summary>
         private DateTime o_CreateTime;
         private decimal o_DeliveryPrice;
-        private string o_DeliveryType;
+        private string o_DeliveryAddress;
         private string o_OrderNum;
         private string o_OrderState;
         private decimal o_Price;
@@ -77,19 +77,15 @@ namespace Cosmetic.Logic
             }
         }
 
-        /// <summary>
-        /// Backed by o_DeliveryType. That field holds the address, and no member exposes a delivery
-        /// type.
-        /// </summary>
         public string DeliveryAddress
         {
             get
             {
-                return this.o_DeliveryType;
+                return this.o_DeliveryAddress;
             }
             set
             {
-                this.o_DeliveryType = value;
+                this.o_DeliveryAddress = value;
             }
         }
     }

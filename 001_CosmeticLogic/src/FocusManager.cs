@@ -27,7 +27,7 @@ namespace Cosmetic.Logic
                                     select theFocus).Single<FocusProduct>();
             // Only this row changes, and other rows keep their Sequence, so equal values can
             // occur.
-            product.Sequence = new int?(Sequence);
+            product.Sequence = Sequence;
             base.m_CosmeticDC.SubmitChanges();
         }
 
@@ -44,8 +44,8 @@ namespace Cosmetic.Logic
         public void InsertFocusProduct(string ProductId)
         {
             FocusProduct entity = new FocusProduct {
-                CreateTime = new DateTime?(DateTime.Now),
-                ProductId = new Guid?(new Guid(ProductId))
+                CreateTime = DateTime.Now,
+                ProductId = new Guid(ProductId)
             };
             // A new entry goes after the current highest Sequence, and an empty table starts at 0.
             // For example, sequences 0 and 3 give the new entry 4.
@@ -53,7 +53,7 @@ namespace Cosmetic.Logic
                  orderby theMax.Sequence descending
                  select theMax).Count<FocusProduct>() == 0)
             {
-                entity.Sequence = new int?(0);
+                entity.Sequence = 0;
             }
             else
             {

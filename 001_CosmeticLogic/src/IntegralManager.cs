@@ -14,9 +14,9 @@ namespace Cosmetic.Logic
         public System.Collections.IEnumerable GetIntegralLog()
         {
 
-            var super = from integral in m_CosmeticDC.IntegralSettings
+            var settings = from integral in m_CosmeticDC.IntegralSettings
                         select integral;
-            return super;
+            return settings;
 
         }
 

@@ -66,15 +66,15 @@ namespace Cosmetic.Logic
             // Every enum member name becomes a top-level category name, so renaming a member
             // creates a new category and leaves the old row in place.
             Type allTopCategries = typeof(ETopCategory);
-            foreach (var aCategory in Enum.GetNames(allTopCategries))
+            foreach (var categoryName in Enum.GetNames(allTopCategries))
             {
-                ETopCategory name = (ETopCategory)Enum.Parse(typeof(ETopCategory), aCategory);
+                ETopCategory topCategory = (ETopCategory)Enum.Parse(typeof(ETopCategory), categoryName);
                 // GetTopCategryByName inserts any missing top-level category itself and never
                 // returns null, so this branch is not reached with the shown code.
-                if (GetTopCategryByName(name) == null)
+                if (GetTopCategryByName(topCategory) == null)
                 {
                     newclass category = new newclass();
-                    category.Name = aCategory;
+                    category.Name = categoryName;
                     category.CategoryId = Guid.NewGuid();
                     // Pointing SupCategoryId at its own id marks the row as top-level;
                     // GetAllTopCategory and GetTopCategryByName rely on this self-reference.
@@ -196,17 +196,16 @@ namespace Cosmetic.Logic
             }
             catch
             {
-                string aa = "";
-                return aa;
+                return "";
             }
             
         }
         public string GetCategoryIdByName(string CategoryName)
         {
-            var categoryid = m_CosmeticDC.newclass.Where(cate => cate.Name == CategoryName);
+            var matchingCategories = m_CosmeticDC.newclass.Where(cate => cate.Name == CategoryName);
             // First throws when no category has the name; with duplicates the row picked is not
             // defined by an ordering.
-            return categoryid.First().CategoryId.ToString();
+            return matchingCategories.First().CategoryId.ToString();
         }
 
         /// <summary>
@@ -297,8 +296,8 @@ namespace Cosmetic.Logic
         {
             // The connection string is read from the application configuration under this key; a
             // missing entry throws before any connection is opened.
-            string CosmeticConnectionString = ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
-            SqlConnection conn = new SqlConnection(CosmeticConnectionString);
+            string connectionString = ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
+            SqlConnection conn = new SqlConnection(connectionString);
             try
             {
                 conn.Open();
@@ -336,12 +335,12 @@ namespace Cosmetic.Logic
             // recursion, so the result is never null.
             if (newClass.Count == 0)
             {
-                newclass newSupCategory = new newclass();
-                newSupCategory.Name = aCategoryName;
-                newSupCategory.CategoryId = System.Guid.NewGuid();
-                newSupCategory.CreateTime = DateTime.Now;
-                newSupCategory.SupCategoryId = theTopCategory.CategoryId;
-                Insert(newSupCategory);
+                newclass newSecondCategory = new newclass();
+                newSecondCategory.Name = aCategoryName;
+                newSecondCategory.CategoryId = System.Guid.NewGuid();
+                newSecondCategory.CreateTime = DateTime.Now;
+                newSecondCategory.SupCategoryId = theTopCategory.CategoryId;
+                Insert(newSecondCategory);
                 return GetSecondCategoryByName(aCategoryName, aTopCategory);
             }
             else

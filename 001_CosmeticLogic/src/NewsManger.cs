@@ -189,11 +189,11 @@ namespace Cosmetic.Logic
             // The inner join leaves out articles whose category is missing from newclass.
             // GetProductByCategory_Les returns them as well.
             return (
-                     from theActivity in m_CosmeticDC.news
+                     from theNews in m_CosmeticDC.news
                      join thenewclass in m_CosmeticDC.newclass
-                         on theActivity.newCategoryId equals thenewclass.CategoryId
-                     orderby theActivity.createTime descending
-                     select theActivity
+                         on theNews.newCategoryId equals thenewclass.CategoryId
+                     orderby theNews.createTime descending
+                     select theNews
                     ).ToList();
         }
 
@@ -421,9 +421,9 @@ namespace Cosmetic.Logic
                                where theOrder.CreateTime.Month == DateTime.Today.Month
                                && theOrder.CreateTime.Year == DateTime.Today.Year
                                select theOrderDetail
-                              ).GroupBy(theItem => theItem.ProductId).Select(g => new { g.Key, TotalPrice = g.Count() });
+                              ).GroupBy(theItem => theItem.ProductId).Select(g => new { g.Key, OrderLineCount = g.Count() });
             var theProducts1 = from item in theProducts
-                               orderby item.TotalPrice descending
+                               orderby item.OrderLineCount descending
                                select new { key = item.Key.ToString() };
             // The product ids are matched as strings because the grouped keys were turned into
             // text above. Take runs after the join, so products with no ProductInfo row do not use
@@ -446,9 +446,9 @@ namespace Cosmetic.Logic
                                on theOrderDetail.OrderId equals theOrder.OrderId
                                where theOrder.CreateTime >= DateTime.Today.AddDays(-3) && theOrder.CreateTime <= DateTime.Today.AddDays(+3)
                                select theOrderDetail
-                              ).GroupBy(theItem => theItem.ProductId).Select(g => new { g.Key, TotalPrice = g.Count() });
+                              ).GroupBy(theItem => theItem.ProductId).Select(g => new { g.Key, OrderLineCount = g.Count() });
             var theProducts1 = from item in theProducts
-                               orderby item.TotalPrice descending
+                               orderby item.OrderLineCount descending
                                select new { key = item.Key.ToString() };
             return (from it in theProducts1
                     join dd in m_CosmeticDC.ProductInfos on
@@ -539,20 +539,20 @@ namespace Cosmetic.Logic
         /// <returns></returns>
         public List<news> GetProductByCategory_Ls(int aCategoryId)
         {
-            var theProducts = (from theProduct in m_CosmeticDC.news where theProduct.classid == aCategoryId orderby theProduct.createTime descending select theProduct);
-            return theProducts.ToList();
+            var newsList = (from theNews in m_CosmeticDC.news where theNews.classid == aCategoryId orderby theNews.createTime descending select theNews);
+            return newsList.ToList();
         }
         public List<news> GetProductByCategory_Les()
         {
-            var theProducts = (from theProduct in m_CosmeticDC.news orderby theProduct.createTime descending select theProduct);
-            return theProducts.ToList();
+            var newsList = (from theNews in m_CosmeticDC.news orderby theNews.createTime descending select theNews);
+            return newsList.ToList();
         }
         public IEnumerable GetProductByCategory_Les1()
         {
-            var theProduct = (from thePlate in m_CosmeticDC.news orderby thePlate.createTime descending select thePlate);
+            var newsList = (from theNews in m_CosmeticDC.news orderby theNews.createTime descending select theNews);
             // Returns the six newest articles as a deferred query. It runs each time it is
             // enumerated.
-            return theProduct.Take(6);
+            return newsList.Take(6);
         }
         #endregion
 

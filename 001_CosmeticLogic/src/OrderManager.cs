@@ -131,16 +131,16 @@ namespace Cosmetic.Logic
         {
             //数据库连接配置
             string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
-            SqlConnection sqlConnectionString = new SqlConnection(connectionString);
+            SqlConnection sqlConnection = new SqlConnection(connectionString);
             try
             {
-                sqlConnectionString.Open();
+                sqlConnection.Open();
 
                 // The result holds at most one row, because the query filters on the OrderDetailId
                 // key.
                 string sqlCommandString = "select [OrderDetailId] ,[OrderId],[ProductId],[Count]  from dbo.OrderDetail where OrderDetailId=@OrderDetailId";    //查询的数据表及条件
                 
-                SqlCommand  sqlCommdSql = new SqlCommand(sqlCommandString, sqlConnectionString);
+                SqlCommand  sqlCommdSql = new SqlCommand(sqlCommandString, sqlConnection);
                 sqlCommdSql.Parameters.AddWithValue("@OrderDetailId", orderDetailId);
                 DataSet cx = new DataSet();
 
@@ -153,7 +153,7 @@ namespace Cosmetic.Logic
             }
             finally
             {
-                sqlConnectionString.Close(); //数据连接关闭
+                sqlConnection.Close(); //数据连接关闭
             }
         }
         /// <summary>
@@ -163,15 +163,15 @@ namespace Cosmetic.Logic
         public static void DeleteSaleProduct(Guid ProductId)
         {
             string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
-            SqlConnection sqlConnectionString = new SqlConnection(connectionString);
+            SqlConnection sqlConnection = new SqlConnection(connectionString);
             try
             {
-                sqlConnectionString.Open();
+                sqlConnection.Open();
 
 
                 string sqlCommandString = "delete from dbo.OrderDetail where OrderDetailId = @OrderDetailId";    //查询的数据表及条件
                 
-                SqlCommand sqlCommdSql= new SqlCommand(sqlCommandString, sqlConnectionString);
+                SqlCommand sqlCommdSql= new SqlCommand(sqlCommandString, sqlConnection);
                 // The value is matched against OrderDetailId, so only that one detail line is
                 // removed, whatever the parameter name says.
                 sqlCommdSql.Parameters.AddWithValue("@OrderDetailId", ProductId);
@@ -181,7 +181,7 @@ namespace Cosmetic.Logic
             }
             finally
             {
-                sqlConnectionString.Close(); //数据连接关闭
+                sqlConnection.Close(); //数据连接关闭
             }
         }
         /// <summary>
@@ -191,15 +191,15 @@ namespace Cosmetic.Logic
         public static void DeleteSaleProducts(Guid ProductId)
         {
             string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
-            SqlConnection sqlConnectionString = new SqlConnection(connectionString);
+            SqlConnection sqlConnection = new SqlConnection(connectionString);
             try
             {
-                sqlConnectionString.Open();
+                sqlConnection.Open();
 
 
                 string sqlCommandString = "delete from [Order] where OrderId = @OrderId";    //查询的数据表及条件
                 
-                SqlCommand sqlCommdSql= new SqlCommand(sqlCommandString, sqlConnectionString);
+                SqlCommand sqlCommdSql= new SqlCommand(sqlCommandString, sqlConnection);
                 // Only the [Order] row is deleted here, and its OrderDetail rows are not touched
                 // by this statement.
                 sqlCommdSql.Parameters.AddWithValue("@OrderId", ProductId);
@@ -209,7 +209,7 @@ namespace Cosmetic.Logic
             }
             finally
             {
-                sqlConnectionString.Close(); //数据连接关闭
+                sqlConnection.Close(); //数据连接关闭
             }
         }
 
@@ -253,10 +253,10 @@ namespace Cosmetic.Logic
             // result, so the total never drops below it. For example, a base of 1000 and 250 sold
             // units returns 1250.
             string baseNumber = System.Configuration.ConfigurationManager.AppSettings["baseNumber"].ToString();
-            SqlConnection sqlConnectionString = new SqlConnection(connectionString);
+            SqlConnection sqlConnection = new SqlConnection(connectionString);
             // The connection is opened before the try, so a failed Open throws without reaching
             // the Close in finally.
-            sqlConnectionString.Open();
+            sqlConnection.Open();
             try
             {
                 // Only details whose OrderId still appears in [Order] are summed, so lines left
@@ -265,7 +265,7 @@ namespace Cosmetic.Logic
                 // is returned.
                 string sqlCommandString = "SELECT  SUM(Count) AS Num FROM  OrderDetail WHERE  (OrderId IN   (SELECT  OrderId  FROM  [Order]))";    //查询的数据表及条件
 
-                SqlCommand sqlCommdSql = new SqlCommand(sqlCommandString, sqlConnectionString);
+                SqlCommand sqlCommdSql = new SqlCommand(sqlCommandString, sqlConnection);
 
                 object buyRecord = sqlCommdSql.ExecuteScalar();
                 string record = buyRecord.ToString();
@@ -277,7 +277,7 @@ namespace Cosmetic.Logic
             }
             finally
             {
-                sqlConnectionString.Close(); //数据连接关闭
+                sqlConnection.Close(); //数据连接关闭
             }
         }
         /// <summary>
@@ -287,25 +287,25 @@ namespace Cosmetic.Logic
         public static void CancelOrder(string OrderNum)
         {
             string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
-            SqlConnection sqlConnectionString = new SqlConnection(connectionString);
-            sqlConnectionString.Open();
+            SqlConnection sqlConnection = new SqlConnection(connectionString);
+            sqlConnection.Open();
             try
             {
                 // Every order with this number is set to '取消'. Orders in that state no longer
                 // match the '完成' filter used by the purchase lists.
                 string sqlCommandString = "update dbo.[Order] set State='取消' where OrderNum=@OrderNum";    //查询的数据表及条件
 
-                SqlCommand sqlCommdSql = new SqlCommand(sqlCommandString, sqlConnectionString);
+                SqlCommand sqlCommdSql = new SqlCommand(sqlCommandString, sqlConnection);
                 // A null number becomes an empty string, so it only updates orders whose OrderNum
                 // is empty.
-                sqlCommdSql.Parameters.AddWithValue("@OrderNum", (object)OrderNum ?? string.Empty);
+                sqlCommdSql.Parameters.AddWithValue("@OrderNum", OrderNum ?? string.Empty);
 
 
                 sqlCommdSql.ExecuteNonQuery(); //执行SQL语句
             }
             finally
             {
-                sqlConnectionString.Close(); //数据连接关闭
+                sqlConnection.Close(); //数据连接关闭
             }
         }
 
@@ -317,8 +317,8 @@ namespace Cosmetic.Logic
         public static List<EntityBuyRecord> SelectIsNullPackageProduct(string userId, string dateStart, string dateEnd)
         {
             string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
-            SqlConnection sqlConnectionString = new SqlConnection(connectionString);
-            sqlConnectionString.Open();
+            SqlConnection sqlConnection = new SqlConnection(connectionString);
+            sqlConnection.Open();
             try
             {
                 // Only lines without a package are returned, and only from orders whose State is
@@ -327,13 +327,13 @@ namespace Cosmetic.Logic
                 // line of that order.
                 string sqlCommandString = "SELECT [t2].[Name] AS [ProductName], [t0].[CreateTime] AS [PurchaseDate], [t0].[Price] AS [PurchaseAmount], [t1].[ProductCode] FROM [dbo].[Order] AS [t0] INNER JOIN [dbo].[OrderDetail] AS [t1] ON [t0].[OrderId] = [t1].[OrderId] and [t1].[PackageId] is null INNER JOIN [dbo].[Product] AS [t2] ON [t2].[ProductId] = [t1].[ProductId]  WHERE ([t0].[State] = '完成') AND ([t0].[UserId] = @UserId) AND ([t0].[CreateTime] < @DateEnd) AND ([t0].[CreateTime] > @DateStart)";    //查询的数据表及条件
 
-                SqlCommand cmd = new SqlCommand(sqlCommandString, sqlConnectionString);
-                cmd.Parameters.AddWithValue("@UserId", (object)userId ?? string.Empty);
+                SqlCommand cmd = new SqlCommand(sqlCommandString, sqlConnection);
+                cmd.Parameters.AddWithValue("@UserId", userId ?? string.Empty);
                 // The dates arrive as strings, and SQL Server converts them when it compares them
                 // with CreateTime, so they must be in a format the server can parse. A null
                 // becomes an empty string rather than DBNull.
-                cmd.Parameters.AddWithValue("@DateEnd", (object)dateEnd ?? string.Empty);
-                cmd.Parameters.AddWithValue("@DateStart", (object)dateStart ?? string.Empty);
+                cmd.Parameters.AddWithValue("@DateEnd", dateEnd ?? string.Empty);
+                cmd.Parameters.AddWithValue("@DateStart", dateStart ?? string.Empty);
 
                 DataSet ds = new DataSet();
                 SqlDataAdapter dataAdapter = new SqlDataAdapter(cmd);
@@ -358,7 +358,7 @@ namespace Cosmetic.Logic
             }
             finally
             {
-                sqlConnectionString.Close(); //数据连接关闭
+                sqlConnection.Close(); //数据连接关闭
             }
         }
         /// <summary>
@@ -371,8 +371,8 @@ namespace Cosmetic.Logic
         public static List<EntityBuyRecord> SelectNotNullPackageProduct(string userId, string dateStart, string dateEnd)
         {
             string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
-            SqlConnection sqlConnectionString = new SqlConnection(connectionString);
-            sqlConnectionString.Open();
+            SqlConnection sqlConnection = new SqlConnection(connectionString);
+            sqlConnection.Open();
             try
             {
                 // Each package order line yields one row carrying the three product ids of its
@@ -380,10 +380,10 @@ namespace Cosmetic.Logic
                 // because the amounts come from ProductInfo.
                 string sqlCommandString = "SELECT [t3].[ProductId1],[t3].[ProductId2],[t3].[ProductId3],  [t0].[CreateTime] AS [PurchaseDate], [t0].[Price] AS [PurchaseAmount] FROM [dbo].[Order] AS [t0] INNER JOIN [dbo].[OrderDetail] AS [t1] ON [t0].[OrderId] = [t1].[OrderId] and [t1].[PackageId] is not null INNER JOIN [dbo].[Product] AS [t2] ON [t2].[ProductId] = [t1].[ProductId] inner join [dbo].[PackageSales] AS [t3] on [t3].[Id] = [t1].[PackageId] WHERE ([t0].[State] = '完成') AND ([t0].[UserId] = @UserId) AND ([t0].[CreateTime] < @DateEnd) AND ([t0].[CreateTime] > @DateStart)";    //查询的数据表及条件
 
-                SqlCommand cmd = new SqlCommand(sqlCommandString, sqlConnectionString);
-                cmd.Parameters.AddWithValue("@UserId", (object)userId ?? string.Empty);
-                cmd.Parameters.AddWithValue("@DateEnd", (object)dateEnd ?? string.Empty);
-                cmd.Parameters.AddWithValue("@DateStart", (object)dateStart ?? string.Empty);
+                SqlCommand cmd = new SqlCommand(sqlCommandString, sqlConnection);
+                cmd.Parameters.AddWithValue("@UserId", userId ?? string.Empty);
+                cmd.Parameters.AddWithValue("@DateEnd", dateEnd ?? string.Empty);
+                cmd.Parameters.AddWithValue("@DateStart", dateStart ?? string.Empty);
 
                 DataSet ds = new DataSet();
                 SqlDataAdapter dataAdapter = new SqlDataAdapter(cmd);
@@ -427,7 +427,7 @@ namespace Cosmetic.Logic
             }
             finally
             {
-                sqlConnectionString.Close(); //数据连接关闭
+                sqlConnection.Close(); //数据连接关闭
             }
         }
 
@@ -440,15 +440,15 @@ namespace Cosmetic.Logic
         {
             //数据库连接配置
             string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
-            SqlConnection sqlConnectionString = new SqlConnection(connectionString);
-            sqlConnectionString.Open();
+            SqlConnection sqlConnection = new SqlConnection(connectionString);
+            sqlConnection.Open();
             try
             {
 
                 string sqlCommandString = "select [Name],[网络零售价],[ProductCode] from [ProductInfo] where [ProductId] = @ProductId";  //查询的数据表及条件
 
-                SqlCommand cmd = new SqlCommand(sqlCommandString, sqlConnectionString);
-                cmd.Parameters.AddWithValue("@ProductId", (object)productId ?? string.Empty);
+                SqlCommand cmd = new SqlCommand(sqlCommandString, sqlConnection);
+                cmd.Parameters.AddWithValue("@ProductId", productId ?? string.Empty);
 
                 DataSet ds = new DataSet();
                 SqlDataAdapter dataAdapter = new SqlDataAdapter(cmd);
@@ -458,7 +458,7 @@ namespace Cosmetic.Logic
             }
             finally
             {
-                sqlConnectionString.Close(); //数据连接关闭
+                sqlConnection.Close(); //数据连接关闭
             }
         }
 
@@ -468,7 +468,7 @@ namespace Cosmetic.Logic
         {
             // The list is materialized, so it can be used after the data context is gone. It is
             // sorted with the newest CreateTime first.
-            List<Order> list = m_CosmeticDC.Orders.OrderByDescending(theProduct => theProduct.CreateTime).ToList();
+            List<Order> list = m_CosmeticDC.Orders.OrderByDescending(theOrder => theOrder.CreateTime).ToList();
             return list;
         }
 
@@ -476,10 +476,10 @@ namespace Cosmetic.Logic
         {
             // This anonymous-type query is also deferred, and it joins Products, so a detail whose
             // product row is missing is dropped from the result.
-            var list = from theFocus in m_CosmeticDC.OrderDetails
-                       join theProduct in m_CosmeticDC.Products on theFocus.ProductId equals theProduct.ProductId
-                       where theFocus.OrderId == orderid
-                       select new { theFocus.ProductCode,theProduct.Name, theFocus.Count, theFocus.OrderDetailId };
+            var list = from theDetail in m_CosmeticDC.OrderDetails
+                       join theProduct in m_CosmeticDC.Products on theDetail.ProductId equals theProduct.ProductId
+                       where theDetail.OrderId == orderid
+                       select new { theDetail.ProductCode,theProduct.Name, theDetail.Count, theDetail.OrderDetailId };
             return list;
 
         }
@@ -490,10 +490,10 @@ namespace Cosmetic.Logic
 
             //数据库连接配置
             string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
-            SqlConnection sqlConnectionString = new SqlConnection(connectionString);
+            SqlConnection sqlConnection = new SqlConnection(connectionString);
             try
             {
-                sqlConnectionString.Open();
+                sqlConnection.Open();
 
                 String sqlCommandString = string.Empty;
                 // All four columns are overwritten together, so callers must pass the current
@@ -502,10 +502,10 @@ namespace Cosmetic.Logic
                     + ",[Price] = @Price,[Valid]=@Valid WHERE OrderId=@OrderId";
 
                 //执行sql语句
-                SqlCommand sqlCommdSql = new SqlCommand(sqlCommandString, sqlConnectionString);
+                SqlCommand sqlCommdSql = new SqlCommand(sqlCommandString, sqlConnection);
                 // The decimal given as Deliverycompany is written into the DeliveryType column.
                 sqlCommdSql.Parameters.AddWithValue("@DeliveryType", Deliverycompany);
-                sqlCommdSql.Parameters.AddWithValue("@State", (object)status ?? string.Empty);
+                sqlCommdSql.Parameters.AddWithValue("@State", status ?? string.Empty);
                 sqlCommdSql.Parameters.AddWithValue("@Price", price);
                 sqlCommdSql.Parameters.AddWithValue("@Valid", valid);
                 sqlCommdSql.Parameters.AddWithValue("@OrderId", orderid);
@@ -515,7 +515,7 @@ namespace Cosmetic.Logic
             }
             finally
             {
-                sqlConnectionString.Close(); //数据连接关闭
+                sqlConnection.Close(); //数据连接关闭
             }
        }
 
@@ -528,10 +528,10 @@ namespace Cosmetic.Logic
         {
             //数据库连接配置
             string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["CosmeticConnectionString"].ConnectionString;
-            SqlConnection sqlConnectionString = new SqlConnection(connectionString);
+            SqlConnection sqlConnection = new SqlConnection(connectionString);
             try
             {
-                sqlConnectionString.Open();
+                sqlConnection.Open();
 
                 String sqlCommandString = string.Empty;
                 // The string is matched against the OrderId column, so it must be a valid GUID
@@ -539,8 +539,8 @@ namespace Cosmetic.Logic
                 sqlCommandString = "select * from [Order] where OrderId=@OrderId";
 
                 //执行sql语句
-                SqlCommand sqlCommdSql = new SqlCommand(sqlCommandString, sqlConnectionString);
-                sqlCommdSql.Parameters.AddWithValue("@OrderId", (object)PictureSeat ?? string.Empty);
+                SqlCommand sqlCommdSql = new SqlCommand(sqlCommandString, sqlConnection);
+                sqlCommdSql.Parameters.AddWithValue("@OrderId", PictureSeat ?? string.Empty);
 
                 SqlDataAdapter dataAdapter = new SqlDataAdapter(sqlCommdSql);
                 DataSet ds = new DataSet(); // 创建数据集 
@@ -551,13 +551,13 @@ namespace Cosmetic.Logic
             }
             finally
             {
-                sqlConnectionString.Close(); //数据连接关闭
+                sqlConnection.Close(); //数据连接关闭
             }
         }
 
         public Order CheckExistes(string tel)
         {
-            List<Order> list = m_CosmeticDC.Orders.Where(theProduct => theProduct.DeliveryCellPhone == tel).ToList();
+            List<Order> list = m_CosmeticDC.Orders.Where(theOrder => theOrder.DeliveryCellPhone == tel).ToList();
             // An order is returned only when exactly one order carries this phone number. Zero
             // matches or several matches both give null.
             if(list.Count==1)
@@ -570,7 +570,7 @@ namespace Cosmetic.Logic
 
         public Order CheckExistemail(Guid userid)
         {
-            List<Order> list = m_CosmeticDC.Orders.Where(theProduct => theProduct.UserId == userid).ToList();
+            List<Order> list = m_CosmeticDC.Orders.Where(theOrder => theOrder.UserId == userid).ToList();
             // Any number of matches returns the first one loaded. No ordering is applied, so which
             // order that is depends on the database.
             if (list.Count >= 1)

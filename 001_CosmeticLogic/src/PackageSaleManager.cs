@@ -45,18 +45,18 @@ namespace Cosmetic.Logic
         {
             // Only the keys are used and each must be a Guid string, otherwise new Guid throws
             // FormatException. An empty table gives an empty list.
-            Guid[] pp = new Guid[ht.Count];
+            Guid[] packageIds = new Guid[ht.Count];
             int i = 0;
             foreach (DictionaryEntry de in ht)
             {
-                pp[i] = new Guid(de.Key.ToString());
+                packageIds[i] = new Guid(de.Key.ToString());
                 i++;
             }
             // The array turns into an SQL IN list, and a very large table can go over SQL Server's
             // parameter limit.
-            var results = from gpt in m_CosmeticDC.PackageSales
-                          where pp.Contains(gpt.Id)
-                          select gpt;
+            var results = from thePackageSale in m_CosmeticDC.PackageSales
+                          where packageIds.Contains(thePackageSale.Id)
+                          select thePackageSale;
             List<PackageSale> list = results.ToList<PackageSale>();
             return list;
         }

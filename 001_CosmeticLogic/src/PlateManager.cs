@@ -324,7 +324,7 @@ namespace Cosmetic.Logic
             // Finds the highest Sequence so the new offer is placed after every existing one; the
             // first offer gets 1. Two callers running at once can read the same last value and
             // both write the same Sequence.
-            var last = m_CosmeticDC.TimeLimitedSales.OrderByDescending(time => time.Sequence).Take(1).SingleOrDefault() ?? new TimeLimitedSale { Sequence = 0 };
+            var last = m_CosmeticDC.TimeLimitedSales.OrderByDescending(theLimitSale => theLimitSale.Sequence).Take(1).SingleOrDefault() ?? new TimeLimitedSale { Sequence = 0 };
             
             // Example: if the largest Sequence is 7, the new offer gets 8 and is listed last by
             // GetAllTimeLimitSales.
@@ -343,9 +343,9 @@ namespace Cosmetic.Logic
             // The match is on the Guid rendered as text, so Id must be in the same form the
             // database produces for the conversion. Single() throws if no row matches, so an
             // unknown or already deleted Id raises an exception instead of doing nothing.
-            var adel = m_CosmeticDC.TimeLimitedSales.Single(tt => tt.Id.ToString() == Id);
+            var limitSale = m_CosmeticDC.TimeLimitedSales.Single(theLimitSale => theLimitSale.Id.ToString() == Id);
 
-            m_CosmeticDC.TimeLimitedSales.DeleteOnSubmit(adel);
+            m_CosmeticDC.TimeLimitedSales.DeleteOnSubmit(limitSale);
             m_CosmeticDC.SubmitChanges();
         }
 

@@ -11,21 +11,21 @@ namespace Cosmetic.Logic
         {
             // This is an inner join, so a favourite whose product row is gone is dropped. A
             // product favourited twice by the same user appears twice.
-            var DCList = from theProductInfo in m_CosmeticDC.Products
+            var productFavorites = from theProduct in m_CosmeticDC.Products
                          join theFavorite in m_CosmeticDC.Favorites
-                         on theProductInfo.ProductId equals theFavorite.ProductId
+                         on theProduct.ProductId equals theFavorite.ProductId
                          select new
                          {
-                             theProductInfo,
+                             theProduct,
                              theFavorite
                          };
             // Both queries are composed into one SQL statement that runs only at ToList, so the
             // user filter and the ordering happen in the database.
-            var DC = from h in DCList
-                     where h.theFavorite.UserId == aUserId
-                     orderby h.theFavorite.CreateTime descending
-                     select h.theProductInfo;
-            return DC.ToList<Product>();
+            var favoriteProducts = from pair in productFavorites
+                     where pair.theFavorite.UserId == aUserId
+                     orderby pair.theFavorite.CreateTime descending
+                     select pair.theProduct;
+            return favoriteProducts.ToList<Product>();
         }
 
         /// <summary>
@@ -34,24 +34,24 @@ namespace Cosmetic.Logic
         /// </summary>
         public List<ProductInfo> GetProductInfoByBrand(Product aProduct)
         {
-            var DCList = m_CosmeticDC.ProductInfos.Where(theProductInfo => theProductInfo.BrandId == aProduct.BrandId && theProductInfo.ProductId != aProduct.ProductId).OrderByDescending(theProductInfo => theProductInfo.CreateTime).ToList<ProductInfo>();
-            return DCList;
+            var products = m_CosmeticDC.ProductInfos.Where(theProductInfo => theProductInfo.BrandId == aProduct.BrandId && theProductInfo.ProductId != aProduct.ProductId).OrderByDescending(theProductInfo => theProductInfo.CreateTime).ToList<ProductInfo>();
+            return products;
         }
 
         public List<ProductInfo> GetProductInfoByCategoryId(Guid aCategoryId,int count)
         {
             // Most viewed first, capped at count. A count of zero gives an empty list. Products
             // with equal Views come in no fixed order.
-            var DCList = m_CosmeticDC.ProductInfos.Where(theProduct => theProduct.ProductCategoryId == aCategoryId).OrderByDescending(theProduct => theProduct.Views).Take(count);
+            var products = m_CosmeticDC.ProductInfos.Where(theProduct => theProduct.ProductCategoryId == aCategoryId).OrderByDescending(theProduct => theProduct.Views).Take(count);
       
-            return DCList.ToList<ProductInfo>();
+            return products.ToList<ProductInfo>();
         }
 
         public List<ProductInfo> GetProductInfoBySupCategoryId(Guid aCategoryId, int count)
         {
             // Matches only products whose own category's SupCategoryId is aCategoryId, so products
             // filed straight under aCategoryId, or under deeper levels, are left out.
-            var DCList = from theProduct in m_CosmeticDC.ProductInfos
+            var productCategories = from theProduct in m_CosmeticDC.ProductInfos
                          join theCategory in m_CosmeticDC.Categories
                         on theProduct.ProductCategoryId equals theCategory.CategoryId
                         select new
@@ -59,33 +59,33 @@ namespace Cosmetic.Logic
                             theProduct,
                             theCategory
                         };
-            var DC = (from h in DCList
+            var products = (from h in productCategories
                       where h.theCategory.SupCategoryId == aCategoryId
                       orderby h.theProduct.Views descending
                       select h.theProduct).Take(count);
 
-            return DC.ToList<ProductInfo>();
+            return products.ToList<ProductInfo>();
         }
         /// <summary>
         /// Unlike the Product overload, no product is excluded here.
         /// </summary>
         public List<ProductInfo> GetProductInfoByBrand(Brand aBrand)
         {
-            var DCList = m_CosmeticDC.ProductInfos.Where(theProductInfo => theProductInfo.BrandId == aBrand.BrandId).OrderByDescending(theProductInfo => theProductInfo.CreateTime).ToList<ProductInfo>();
-            return DCList;
+            var products = m_CosmeticDC.ProductInfos.Where(theProductInfo => theProductInfo.BrandId == aBrand.BrandId).OrderByDescending(theProductInfo => theProductInfo.CreateTime).ToList<ProductInfo>();
+            return products;
         }
 
 
         public List<ProductInfo> GetProductByCategory_L(Guid aCategoryId)
         { 
-           var DCList = m_CosmeticDC.ProductInfos.Where(theProduct => theProduct.ProductCategoryId == aCategoryId).OrderByDescending(theProduct => theProduct.CreateTime).ToList();
-                return DCList;
+           var products = m_CosmeticDC.ProductInfos.Where(theProduct => theProduct.ProductCategoryId == aCategoryId).OrderByDescending(theProduct => theProduct.CreateTime).ToList();
+                return products;
         }
 
         public List<ProductInfo> GetProductInfoByFirstCategory(Category aCategory)
         {
 
-            var DCList = from theProduct in m_CosmeticDC.ProductInfos
+            var productCategories = from theProduct in m_CosmeticDC.ProductInfos
                          join theCategory in m_CosmeticDC.Categories
                         on theProduct.ProductCategoryId equals theCategory.CategoryId
                         select new
@@ -95,17 +95,17 @@ namespace Cosmetic.Logic
                         };
             // The parent is compared as an entity rather than by SupCategoryId, unlike the Guid
             // overload below.
-            var DC = (from h in DCList
+            var products = (from h in productCategories
                      where h.theCategory.SupCategory == aCategory
                      orderby h.theProduct.CreateTime descending
                      select h.theProduct);
-            return DC.ToList();
+            return products.ToList();
         }
 
         public List<ProductInfo> GetProductInfoByFirstCategory(Guid aCategoryId)
         {
 
-            var DCList = from theProduct in m_CosmeticDC.ProductInfos
+            var productCategories = from theProduct in m_CosmeticDC.ProductInfos
                          join theCategory in m_CosmeticDC.Categories
                         on theProduct.ProductCategoryId equals theCategory.CategoryId
                         select new
@@ -113,11 +113,11 @@ namespace Cosmetic.Logic
                             theProduct,
                             theCategory
                         };
-            var DC = (from h in DCList
+            var products = (from h in productCategories
                       where h.theCategory.SupCategoryId == aCategoryId
                       orderby h.theProduct.CreateTime descending
                       select h.theProduct);
-            return DC.ToList();
+            return products.ToList();
         }
 
         public List<ProductInfo> GetProductInfoByFirstCategorys(int count)
@@ -125,7 +125,7 @@ namespace Cosmetic.Logic
             // Joining on counts = Index repeats a product once per category sharing that Index and
             // drops products whose counts matches no category's Index. The join only filters and
             // duplicates rows; no category data is returned.
-            var DCList = from theProduct in m_CosmeticDC.ProductInfos
+            var productCategories = from theProduct in m_CosmeticDC.ProductInfos
                          join theCategory in m_CosmeticDC.Categories
                         on theProduct.counts equals theCategory.Index
                         select new
@@ -133,12 +133,12 @@ namespace Cosmetic.Logic
                             theProduct,
                             theCategory
                         };
-            var DC = (from h in DCList
+            var products = (from h in productCategories
                       where h.theProduct.counts == count
                       orderby h.theProduct.CreateTime descending
                       select h.theProduct);
 
-            return DC.ToList();
+            return products.ToList();
         }
     }
 }

@@ -42,8 +42,8 @@ namespace Cosmetic.Logic
                          where
                              theOrder.CreateTime.Month == DateTime.Today.Month && theOrder.CreateTime.Year == DateTime.Today.Year
                          select theOrderDetail).GroupBy(theItem => theItem.ProductId)
-                         .Select(g => new { Key = g.Key, TotalPrice = g.Count() })
-                         .OrderByDescending(item => item.TotalPrice).Select(it => new { key = it.Key.ToString() });
+                         .Select(g => new { Key = g.Key, OrderLineCount = g.Count() })
+                         .OrderByDescending(item => item.OrderLineCount).Select(it => new { key = it.Key.ToString() });
 
             // Both sides are matched on the string form of ProductId, because the grouped keys
             // were already converted with ToString.
@@ -67,8 +67,8 @@ namespace Cosmetic.Logic
                          where
                              theOrder.CreateTime >= DateTime.Today.AddDays(-3) && theOrder.CreateTime <= DateTime.Today.AddDays(3)
                          select theOrderDetail).GroupBy(theItem => theItem.ProductId)
-                         .Select(g => new { Key = g.Key, TotalPrice = g.Count() })
-                         .OrderByDescending(item => item.TotalPrice).Select(it => new { key = it.Key.ToString() });
+                         .Select(g => new { Key = g.Key, OrderLineCount = g.Count() })
+                         .OrderByDescending(item => item.OrderLineCount).Select(it => new { key = it.Key.ToString() });
 
             var result =
                 items.Join(

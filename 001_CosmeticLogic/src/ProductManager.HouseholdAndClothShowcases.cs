@@ -18,14 +18,14 @@ namespace Cosmetic.Logic
         {
             // Single() requires exactly one Products row per ProductId; none or several makes
             // enumeration throw.
-            var all = (from theJC in m_CosmeticDC.PlateHouseHolds
-                       join theProductInfo in m_CosmeticDC.ProductInfos on theJC.ProductId equals theProductInfo.ProductId
+            var all = (from theHouseHold in m_CosmeticDC.PlateHouseHolds
+                       join theProductInfo in m_CosmeticDC.ProductInfos on theHouseHold.ProductId equals theProductInfo.ProductId
                        select new
                        {
                            // Id is part of the projection, so Distinct only merges rows that match
                            // on every field, plate Id included.
-                           Id = theJC.Id,
-                           Sequence = theJC.Sequence,
+                           Id = theHouseHold.Id,
+                           Sequence = theHouseHold.Sequence,
                            ProductId = theProductInfo.ProductId,
                            ProductName = theProductInfo.Name,
                            PictureUrl = theProductInfo.PictureUrl,
@@ -41,12 +41,12 @@ namespace Cosmetic.Logic
         {
             // Same joins, ordering and one-Products-row rule as the household section. The
             // Sequence order follows Distinct, which would drop an order given before it.
-            var all = (from theJC in m_CosmeticDC.PlateExcellentCloths
-                       join theProductInfo in m_CosmeticDC.ProductInfos on theJC.ProductId equals theProductInfo.ProductId
+            var all = (from theCloth in m_CosmeticDC.PlateExcellentCloths
+                       join theProductInfo in m_CosmeticDC.ProductInfos on theCloth.ProductId equals theProductInfo.ProductId
                        select new
                        {
-                           Id = theJC.Id,
-                           Sequence = theJC.Sequence,
+                           Id = theCloth.Id,
+                           Sequence = theCloth.Sequence,
                            ProductId = theProductInfo.ProductId,
                            ProductName = theProductInfo.Name,
                            PictureUrl = theProductInfo.PictureUrl,

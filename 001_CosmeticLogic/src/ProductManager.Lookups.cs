@@ -53,12 +53,12 @@ namespace Cosmetic.Logic
         /// <returns></returns>
         public List<ProductInfo> GetProductInfoByProductCode(string aProductCode)
         {
-            var theProductCode = from theProduct in m_CosmeticDC.ProductInfos
+            var products = from theProduct in m_CosmeticDC.ProductInfos
                                  where theProduct.ProductCode == aProductCode
                                  orderby theProduct.Name descending
                                  select theProduct;
 
-            List<ProductInfo> theProductResult = theProductCode.ToList<ProductInfo>();
+            List<ProductInfo> theProductResult = products.ToList<ProductInfo>();
             return theProductResult;
         }
 
@@ -72,20 +72,20 @@ namespace Cosmetic.Logic
 
             // Joins each product with the category it belongs to, keeping only products whose name
             // equals Name exactly.
-            var theProducts = from theFocus in m_CosmeticDC.Products
-                              join theProduct in m_CosmeticDC.Categories on theFocus.ProductCategoryId equals theProduct.CategoryId
-                              where theFocus.Name == Name
-                              select new { theFocus, theProduct };
+            var productCategories = from theProduct in m_CosmeticDC.Products
+                              join theCategory in m_CosmeticDC.Categories on theProduct.ProductCategoryId equals theCategory.CategoryId
+                              where theProduct.Name == Name
+                              select new { theProduct, theCategory };
 
             // Each row carries the category's ids and names, plus the name of its parent category,
             // which is reached through ProductCategory.SupCategory.
-            theRet = from theProduct in theProducts
+            theRet = from pair in productCategories
                      select new
                      {
-                         SupCategoryId = theProduct.theProduct.SupCategoryId,
-                         CategoryId = theProduct.theProduct.CategoryId,
-                         Name = theProduct.theFocus.ProductCategory.SupCategory.Name,
-                         Names = theProduct.theFocus.ProductCategory.Name
+                         SupCategoryId = pair.theCategory.SupCategoryId,
+                         CategoryId = pair.theCategory.CategoryId,
+                         Name = pair.theProduct.ProductCategory.SupCategory.Name,
+                         Names = pair.theProduct.ProductCategory.Name
                      };
             // The query is returned unexecuted, so it runs against the data context each time the
             // caller enumerates it.
@@ -169,14 +169,14 @@ namespace Cosmetic.Logic
         public Product GetProductByNames(string aProductName)
         {
             // Compares names case-insensitively by lowering both sides.
-            List<Product> theProduct = (from theUser in m_CosmeticDC.Products
-                                        where theUser.Name.ToLower() == aProductName.ToLower()
-                                        select theUser).ToList();
+            List<Product> matches = (from theProduct in m_CosmeticDC.Products
+                                        where theProduct.Name.ToLower() == aProductName.ToLower()
+                                        select theProduct).ToList();
             // Returns a product only when exactly one name matches; zero matches or several
             // matches both give null.
-            if (theProduct.Count == 1)
+            if (matches.Count == 1)
             {
-                return theProduct[0];
+                return matches[0];
             }
             else
                 return null;

@@ -30,8 +30,8 @@ namespace Cosmetic.Logic
             List<ProductInfo> productInfoList = new List<ProductInfo>();
             // Ids that match no PackageSale are skipped without error, and an empty table gives an
             // empty list.
-            List<PackageSale> Ptags = m_CosmeticDC.PackageSales.Where(gpt => gids.Contains(gpt.Id)).ToList();
-            foreach (var item in Ptags)
+            List<PackageSale> packageSales = m_CosmeticDC.PackageSales.Where(thePackage => gids.Contains(thePackage.Id)).ToList();
+            foreach (var item in packageSales)
             {
                 // Every bundle row must point at three existing products, or Single() throws. The
                 // list gets three entries for each bundle, in slot order, so a product shared by

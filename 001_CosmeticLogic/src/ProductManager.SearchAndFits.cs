@@ -151,10 +151,10 @@ namespace Cosmetic.Logic
         /// <param name="aProductInfos">所有的产品信息</param>
         public IQueryable<Product> SearchProductByName(IQueryable<Product> aProductInfos, string aName)
         {
-            var atickProduct = from theProductInfo in aProductInfos
+            var matchingProducts = from theProductInfo in aProductInfos
                                where theProductInfo.Name.Contains(aName)
                                select theProductInfo;
-            return atickProduct;
+            return matchingProducts;
         }
         /// <summary>
         /// 搜索产品信息
@@ -189,11 +189,11 @@ namespace Cosmetic.Logic
         /// </summary>
         public void IncreaseKeyWord(string content)
         {
-            var productQueryable = from theHotkey in m_CosmeticDC.HotKeyWord where theHotkey.HotKeyWord1 == content select theHotkey;
+            var storedKeywords = from theHotkey in m_CosmeticDC.HotKeyWord where theHotkey.HotKeyWord1 == content select theHotkey;
 
             // A keyword not seen before is inserted with a count of 1. A keyword already stored
             // gets one added to its count.
-            if (productQueryable.Count() == 0)
+            if (storedKeywords.Count() == 0)
             {
                 HotKeyWord aHotKeyWord = new HotKeyWord();
                 aHotKeyWord.HotKeyWord1 = content;
@@ -205,7 +205,7 @@ namespace Cosmetic.Logic
             else
             {
                 // Single throws if more than one row holds the same keyword text.
-                HotKeyWord aHotKeyWord = productQueryable.Single();
+                HotKeyWord aHotKeyWord = storedKeywords.Single();
                 aHotKeyWord.ViewTimes = aHotKeyWord.ViewTimes + 1;
             }
             // One SubmitChanges call saves either the insert or the updated count.
@@ -218,10 +218,10 @@ namespace Cosmetic.Logic
         /// <param name="aProductInfos">所有的产品信息</param>
         public IQueryable<ProductInfo> SearchProductInfoByName(IQueryable<ProductInfo> aProductInfos, string aName)
         {
-            var atickProduct = from theProductInfo in aProductInfos
+            var matchingProductInfos = from theProductInfo in aProductInfos
                                where theProductInfo.Name.Contains(aName) && theProductInfo.procontents == "1"
                                select theProductInfo;
-            return atickProduct;
+            return matchingProductInfos;
         }
 
         #endregion
@@ -256,19 +256,17 @@ namespace Cosmetic.Logic
         {
             // Only the Hashtable keys are used, and each one must be a Guid string, otherwise new
             // Guid throws. The values are ignored. An empty table gives an empty list.
-            Guid[] pp=new Guid[ht.Count];
+            Guid[] productIds=new Guid[ht.Count];
             int i=0;
-            foreach (DictionaryEntry de in ht)
+            foreach (DictionaryEntry entry in ht)
             {
-                pp[i] = new Guid(de.Key.ToString());
+                productIds[i] = new Guid(entry.Key.ToString());
                 i = i + 1;
             }
             // Contains on the id array becomes an IN filter in SQL. The price is returned as a
             // string.
-            var GPT = from gpt in m_CosmeticDC.ProductInfos where pp.Contains(gpt.ProductId) select new { gpt.ProductId, ProductName = gpt.Name, ProductUnitPrice = gpt.网络零售价.ToString(), gpt.PictureUrl, ProductWeight = gpt.weight };
-            IList il;
-            il = GPT.ToList();
-            return il;
+            var rows = from theProduct in m_CosmeticDC.ProductInfos where productIds.Contains(theProduct.ProductId) select new { theProduct.ProductId, ProductName = theProduct.Name, ProductUnitPrice = theProduct.网络零售价.ToString(), theProduct.PictureUrl, ProductWeight = theProduct.weight };
+            return rows.ToList();
         }
         /// <summary>
         /// The same key handling as GetProducts, but it reads from Products and also returns market
@@ -276,17 +274,15 @@ namespace Cosmetic.Logic
         /// </summary>
         public IList GetProducts_Cos(Hashtable ht)
         {
-            Guid[] pp = new Guid[ht.Count];
+            Guid[] productIds = new Guid[ht.Count];
             int i = 0;
-            foreach (DictionaryEntry de in ht)
+            foreach (DictionaryEntry entry in ht)
             {
-                pp[i] = new Guid(de.Key.ToString());
+                productIds[i] = new Guid(entry.Key.ToString());
                 i = i + 1;
             }
-            var GPT = from gpt in m_CosmeticDC.Products where pp.Contains(gpt.ProductId) select new { gpt.ProductId, ProductName = gpt.Name, ProductUnitPrice = gpt.eprice.ToString(), ProductMarketPrice = gpt.Price.ToString(), ProductRate = gpt.coefficient.ToString(), gpt.PictureUrl, ProductWeight = gpt.weight };
-            IList il;
-            il = GPT.ToList();
-            return il;
+            var rows = from theProduct in m_CosmeticDC.Products where productIds.Contains(theProduct.ProductId) select new { theProduct.ProductId, ProductName = theProduct.Name, ProductUnitPrice = theProduct.eprice.ToString(), ProductMarketPrice = theProduct.Price.ToString(), ProductRate = theProduct.coefficient.ToString(), theProduct.PictureUrl, ProductWeight = theProduct.weight };
+            return rows.ToList();
         }
     }
 }

@@ -147,12 +147,12 @@ namespace Cosmetic.Logic
         {
 
 
-            var relatedProducts = from theProductInfo in m_CosmeticDC.ProductInfos
+            var recommendedProducts = from theProductInfo in m_CosmeticDC.ProductInfos
                                   where theProductInfo.Recommend.GetValueOrDefault() == true
                                   orderby theProductInfo.RecommendTime descending
                                   select theProductInfo;
 
-            return relatedProducts.ToList<ProductInfo>();
+            return recommendedProducts.ToList<ProductInfo>();
         }
         /// <summary>
         /// 焦点
@@ -160,12 +160,12 @@ namespace Cosmetic.Logic
         public List<ProductInfo> GetFocusProductInfo(int count)
         {
 
-            var relatedProducts = (from theProductInfo in m_CosmeticDC.ProductInfos
+            var focusProducts = (from theProductInfo in m_CosmeticDC.ProductInfos
                                    where theProductInfo.Focus.GetValueOrDefault() == true
                                    orderby theProductInfo.RecommendTime descending
                                    select theProductInfo).Take(count);
 
-            return relatedProducts.ToList<ProductInfo>();
+            return focusProducts.ToList<ProductInfo>();
         }
 
         /// <summary>

@@ -16,8 +16,8 @@ namespace Cosmetic.Logic
 		{
 			// Single() throws when no entry has this Id, so deleting twice fails rather than doing
 			// nothing.
-			PlateHouseHold modifiedEntity = m_CosmeticDC.PlateHouseHolds.Where(theHouseHold => theHouseHold.Id == Id).Single();
-			m_CosmeticDC.PlateHouseHolds.DeleteOnSubmit(modifiedEntity);
+			PlateHouseHold houseHold = m_CosmeticDC.PlateHouseHolds.Where(theHouseHold => theHouseHold.Id == Id).Single();
+			m_CosmeticDC.PlateHouseHolds.DeleteOnSubmit(houseHold);
 			m_CosmeticDC.SubmitChanges();
 		}
 
@@ -27,8 +27,8 @@ namespace Cosmetic.Logic
 		/// <param name="Id"></param>
 		public void DeletePlateExcellentCloth(int Id)
 		{
-			PlateExcellentCloth modifiedEntity = m_CosmeticDC.PlateExcellentCloths.Where(theJC => theJC.Id == Id).Single();
-			m_CosmeticDC.PlateExcellentCloths.DeleteOnSubmit(modifiedEntity);
+			PlateExcellentCloth cloth = m_CosmeticDC.PlateExcellentCloths.Where(theCloth => theCloth.Id == Id).Single();
+			m_CosmeticDC.PlateExcellentCloths.DeleteOnSubmit(cloth);
 			m_CosmeticDC.SubmitChanges();
 		}
 

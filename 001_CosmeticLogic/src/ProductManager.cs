@@ -33,7 +33,7 @@ namespace Cosmetic.Logic
         {
             // Rows come back in ascending sequence order. A new-arrival row whose product has no
             // matching product info row is left out by the inner join.
-            var Nvs = from theNewArrival in m_CosmeticDC.NewArrivalProducts
+            var newArrivals = from theNewArrival in m_CosmeticDC.NewArrivalProducts
                       join theProduct in m_CosmeticDC.ProductInfos on theNewArrival.ProductId equals theProduct.ProductId
                       orderby theNewArrival.Sequence
                       select new
@@ -47,7 +47,7 @@ namespace Cosmetic.Logic
                           Price = theProduct.网络零售价,
                           Description = theProduct.Description
                       };
-            return (Nvs);
+            return newArrivals;
         }
 
         //在NewArrivalProduct插入一串Product

@@ -76,7 +76,7 @@ namespace Cosmetic.Logic
         /// <param name="DeliveryPostCode">送货人的邮编</param>
         /// <param name="DeliveryTel">送获人的电话</param>
         /// <param name="DeliveryCellPhone">送货人的手机</param>
-        /// <param name="ProductIds">含有商品对象的HasTable类型变量</param>
+        /// <param name="ProductIds">含有商品对象的Hashtable类型变量</param>
         /// <returns>订单编号</returns>
         public Guid InsertOrder(string Remark, User user, string DeliveryType,
             DateTime SendDate, string DeliveryTime, string PayType,
@@ -302,7 +302,7 @@ namespace Cosmetic.Logic
         public string CreateOrderNum()
         {
             //数据库连接字符串 from web.config
-            SqlConnection TestCon = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["ShangHaiHZConnectionString"].ConnectionString);
+            SqlConnection hzConnection = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["ShangHaiHZConnectionString"].ConnectionString);
 
             // Prefix is "D" plus two-digit year, month and day, seven characters in all; it
             // matches substring(出货单号,1,7) in both queries. Example: 15 March 2024 gives D240315.
@@ -312,8 +312,8 @@ namespace Cosmetic.Logic
             // The prefix is built only from the date, so concatenating it into the SQL involves no
             // caller input.
             comm1.CommandText = "select count(*) from 出货主表 where  substring(出货单号,1,7) = '" + yymmdd + "'";
-            comm1.Connection = TestCon;
-            // SqlDataAdapter.Fill opens and closes TestCon itself, so this method never opens the
+            comm1.Connection = hzConnection;
+            // SqlDataAdapter.Fill opens and closes hzConnection itself, so this method never opens the
             // connection explicitly.
             SqlDataAdapter sda1 = new SqlDataAdapter(comm1);
             sda1.Fill(ds1);//获得记录数
@@ -328,7 +328,7 @@ namespace Cosmetic.Logic
                 DataSet ds2 = new DataSet();
                 SqlCommand comm2 = new SqlCommand();
                 comm2.CommandText = "select max(出货单号) from 出货主表 where substring(出货单号,1,7) = '" + yymmdd + "'";
-                comm2.Connection = TestCon;
+                comm2.Connection = hzConnection;
                 SqlDataAdapter sda2 = new SqlDataAdapter(comm2);
                 sda2.Fill(ds2);//存在，获得日期部分的最大值
                 // Today's orders of the shop that are not handed over yet count too, so two orders
@@ -366,13 +366,13 @@ namespace Cosmetic.Logic
 
             //连接仓储数据库 from web.config
 
-            string TestConStr = System.Configuration.ConfigurationManager.ConnectionStrings["ShangHaiHZConnectionString"].ConnectionString;
-            SqlConnection TestCon = new SqlConnection(TestConStr);
-            TestCon.Open();
+            string hzConnectionString = System.Configuration.ConfigurationManager.ConnectionStrings["ShangHaiHZConnectionString"].ConnectionString;
+            SqlConnection hzConnection = new SqlConnection(hzConnectionString);
+            hzConnection.Open();
             try
             {
                 string StoredProcedure = "P_Delivery";
-                SqlCommand SCMD = new SqlCommand(StoredProcedure, TestCon);
+                SqlCommand SCMD = new SqlCommand(StoredProcedure, hzConnection);
                 SCMD.CommandType = CommandType.StoredProcedure;
 
                 // @DeliveryId is declared InputOutput, but its returned value is never read back.
@@ -430,7 +430,7 @@ namespace Cosmetic.Logic
             }
             finally 
             { 
-                TestCon.Close(); 
+                hzConnection.Close(); 
             }
         }
 
@@ -466,9 +466,9 @@ namespace Cosmetic.Logic
             // does not run while that connection is held.
             List<ProductDetail> p = theOrderDetail.ToList();
 
-            string TestConStr = System.Configuration.ConfigurationManager.ConnectionStrings["ShangHaiHZConnectionString"].ConnectionString;
-            SqlConnection TestCon = new SqlConnection(TestConStr);
-            TestCon.Open();
+            string hzConnectionString = System.Configuration.ConfigurationManager.ConnectionStrings["ShangHaiHZConnectionString"].ConnectionString;
+            SqlConnection hzConnection = new SqlConnection(hzConnectionString);
+            hzConnection.Open();
             try
             {
                 foreach (var detail in p)
@@ -476,7 +476,7 @@ namespace Cosmetic.Logic
                     // Calls the procedure once per line, with no transaction, so a failure partway
                     // leaves the earlier lines in the warehouse.
                     string StoredProcedure = "P_DeliveryList";
-                    SqlCommand SCMD = new SqlCommand(StoredProcedure, TestCon);
+                    SqlCommand SCMD = new SqlCommand(StoredProcedure, hzConnection);
                     SCMD.CommandType = CommandType.StoredProcedure;
 
                     SCMD.Parameters.Add("@ID", SqlDbType.NVarChar);
@@ -528,7 +528,7 @@ namespace Cosmetic.Logic
                     SCMD.ExecuteNonQuery();
                 }
             }
-            finally { TestCon.Close(); }
+            finally { hzConnection.Close(); }
         }
         #region Express相关
 
@@ -720,14 +720,14 @@ namespace Cosmetic.Logic
             //在库商品的List<T>
             var inventoryCounts_b = inventoryCounts.ToList();
 
-            foreach (var count in inventoryCounts_b)
+            foreach (var stock in inventoryCounts_b)
             {
                 // The requested quantity is looked up by the product-id string and must parse as a
                 // number. Only the first product short of stock is named; an empty result means
                 // all are in stock.
-                if (count.ProductCount < Convert.ToSingle(ht[count.ProductId.ToString()]))
+                if (stock.ProductCount < Convert.ToSingle(ht[stock.ProductId.ToString()]))
                 {
-                    resultstring = count.ProductName;
+                    resultstring = stock.ProductName;
                     break;
                 }
             }

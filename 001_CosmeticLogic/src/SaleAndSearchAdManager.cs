@@ -36,10 +36,10 @@ namespace Cosmetic.Logic
                 // The parameter is added even when the query has no @ID; the server ignores it in
                 // that case.
                 cmd.Parameters.AddWithValue("@ID", id);
-                DataSet dt = new DataSet();
+                DataSet ds = new DataSet();
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
-                da.Fill(dt);
-                return dt;
+                da.Fill(ds);
+                return ds;
             }
             finally
             {
@@ -70,9 +70,9 @@ namespace Cosmetic.Logic
                 // empty, never rows with a NULL seat.
                 cmd.Parameters.AddWithValue("@PictureSeat", PictureSeat ?? string.Empty);
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
-                DataSet dt = new DataSet();
-                da.Fill(dt);
-                return dt.Tables[0];
+                DataSet ds = new DataSet();
+                da.Fill(ds);
+                return ds.Tables[0];
             }
             finally
             {

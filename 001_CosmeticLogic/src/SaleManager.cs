@@ -247,16 +247,16 @@ namespace Cosmetic.Logic
 
         public Boolean CheckSaleProduct(string  productId)
         {
-            List<Sale> Mycarlist;
+            List<Sale> sales;
 
             // new Guid throws FormatException on a malformed id and ArgumentNullException on null.
             // The whole matching set is loaded just to count it.
-            Mycarlist = (from sale in m_CosmeticDC.Sales
+            sales = (from sale in m_CosmeticDC.Sales
                          where sale.ProductId == new Guid(productId)
                          select sale).ToList();
 
             //促销表中是否有该产品
-            if (Mycarlist.Count > 0)
+            if (sales.Count > 0)
             {
                 return true;
             }
@@ -354,15 +354,15 @@ namespace Cosmetic.Logic
             // Inner join, so coupons whose userid has no matching user are left out. The result is
             // a deferred query of anonymous objects; it runs when enumerated, and the data context
             // must still be alive then.
-            var youhui = from theFocus in m_CosmeticDC.youhui
-                         join theProduct in m_CosmeticDC.Users
-                             on theFocus.userid equals theProduct.UserId
+            var youhui = from theCoupon in m_CosmeticDC.youhui
+                         join theUser in m_CosmeticDC.Users
+                             on theCoupon.userid equals theUser.UserId
                          select new
                          {
-                             theFocus.id,
-                             theProduct.tel,
-                             theFocus.number,
-                             theFocus.date
+                             theCoupon.id,
+                             theUser.tel,
+                             theCoupon.number,
+                             theCoupon.date
                          };
             return youhui;
         }
@@ -381,27 +381,27 @@ namespace Cosmetic.Logic
         {
             // First picks one row even if the number is duplicated, but throws when the coupon
             // number does not exist.
-            DataEntity.youhui curSaleRatio = (from saleratio in m_CosmeticDC.youhui
-                                              where saleratio.number == number
-                                              select saleratio).First();
+            DataEntity.youhui coupon = (from theCoupon in m_CosmeticDC.youhui
+                                              where theCoupon.number == number
+                                              select theCoupon).First();
 
-            return curSaleRatio.rate.Value;
+            return coupon.rate.Value;
 
         }
         //判断一个优惠码是否已经存在
         public youhui CheckExistes(string uername)
         {
-            List<youhui> Myproductlist;
+            List<youhui> coupons;
 
-            Myproductlist = (from theProduct in m_CosmeticDC.youhui
-                             where theProduct.number == uername
-                             select theProduct).ToList();
+            coupons = (from theCoupon in m_CosmeticDC.youhui
+                             where theCoupon.number == uername
+                             select theCoupon).ToList();
 
             // Returns the coupon only when exactly one row has this number; no match and duplicate
             // numbers both give null.
-            if (Myproductlist.Count == 1)
+            if (coupons.Count == 1)
             {
-                return Myproductlist[0];
+                return coupons[0];
 
             }
 

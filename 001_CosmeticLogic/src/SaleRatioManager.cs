@@ -17,8 +17,8 @@ namespace Cosmetic.Logic
         /// </summary>
         public SaleRatio GetSaleRatio()
         {
-            SaleRatio aProduct = (from sale in m_CosmeticDC.SaleRatios select sale).First();
-            return aProduct;
+            SaleRatio saleRatio = (from sale in m_CosmeticDC.SaleRatios select sale).First();
+            return saleRatio;
         }
 
         public void SetSaleRatio(Decimal ratio)

@@ -45,16 +45,16 @@ namespace Cosmetic.Logic
         /// </summary>
         public IEnumerable GetAllhelp()
         {
-            return from theActivity in m_CosmeticDC.help
-                   join thenewclass in m_CosmeticDC.helpclass
-                   on theActivity.classid equals thenewclass.id
+            return from theHelp in m_CosmeticDC.help
+                   join theHelpClass in m_CosmeticDC.helpclass
+                   on theHelp.classid equals theHelpClass.id
                   
                   
                    select new { 
-                        contents=theActivity.contents,
-                       name=thenewclass.classname,
-                       id=theActivity.id,
-                       title=theActivity.title
+                        contents=theHelp.contents,
+                       name=theHelpClass.classname,
+                       id=theHelp.id,
+                       title=theHelp.title
                    
                    };
         }
@@ -100,32 +100,32 @@ namespace Cosmetic.Logic
         /// </summary>
         public IEnumerable GetAll()
         {
-            return from theActivity in m_CosmeticDC.article
-                   join thenewclass in m_CosmeticDC.articleclass
-                   on theActivity.classid equals thenewclass.id
-                   orderby theActivity.createTime  descending
+            return from theArticle in m_CosmeticDC.article
+                   join theArticleClass in m_CosmeticDC.articleclass
+                   on theArticle.classid equals theArticleClass.id
+                   orderby theArticle.createTime  descending
                    select new
                    {
-                       contents = theActivity.contents,
-                       name = thenewclass.name,
-                       id = theActivity.id,
-                       count = theActivity.count
+                       contents = theArticle.contents,
+                       name = theArticleClass.name,
+                       id = theArticle.id,
+                       count = theArticle.count
                    };
         
         }
         public List<DataEntity.article> getall1() { 
-            List<DataEntity.article> adf;
-            adf = (from theProduct in m_CosmeticDC.article
-                  orderby theProduct.createTime descending
-                  select theProduct).ToList();
-            return adf;
+            List<DataEntity.article> articles;
+            articles = (from theArticle in m_CosmeticDC.article
+                  orderby theArticle.createTime descending
+                  select theArticle).ToList();
+            return articles;
         }
         public IEnumerable GetAlls(int id)
         {
-            return from theActivity in m_CosmeticDC.article
-                   where theActivity.classid == id
-                    orderby theActivity.createTime descending
-                   select theActivity;
+            return from theArticle in m_CosmeticDC.article
+                   where theArticle.classid == id
+                    orderby theArticle.createTime descending
+                   select theArticle;
                 
         }
 
@@ -133,21 +133,21 @@ namespace Cosmetic.Logic
         /// Latest five articles across all classes; fewer if the table holds fewer.
         /// </summary>
         public IEnumerable GetALL1() { 
-            var dateTimes=from thePlate in m_CosmeticDC.article
-                          orderby thePlate.createTime descending
-                          select thePlate;
-            return dateTimes.Take(5);
+            var latestArticles=from theArticle in m_CosmeticDC.article
+                          orderby theArticle.createTime descending
+                          select theArticle;
+            return latestArticles.Take(5);
         }
         /// <summary>
         /// Latest six articles of one class, newest first.
         /// </summary>
         public IEnumerable GetAlls01(int id)
         {
-            var dateTimes = from thePlate in m_CosmeticDC.article
-                            where thePlate.classid == id
-                            orderby thePlate.createTime descending
-                            select thePlate;
-            return dateTimes.Take(6);
+            var latestArticles = from theArticle in m_CosmeticDC.article
+                            where theArticle.classid == id
+                            orderby theArticle.createTime descending
+                            select theArticle;
+            return latestArticles.Take(6);
         }
         /// <summary>
         /// 获取某个文章信息

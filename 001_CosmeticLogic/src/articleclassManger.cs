@@ -49,8 +49,8 @@ namespace Cosmetic.Logic
         /// <returns>的部门</returns>
         public List<helpclass> getallhelpclass()
         {
-            var results = from theActivity in m_CosmeticDC.helpclass
-                          select theActivity;
+            var results = from theClass in m_CosmeticDC.helpclass
+                          select theClass;
             return results.ToList();
         }
 
@@ -118,8 +118,8 @@ namespace Cosmetic.Logic
         /// <returns>的类别</returns>
         public List<articleclass> GetAll()
         {
-            var results = from theActivity in m_CosmeticDC.articleclass
-                          select theActivity;
+            var results = from theClass in m_CosmeticDC.articleclass
+                          select theClass;
             return results.ToList();
         }
         /// <summary>

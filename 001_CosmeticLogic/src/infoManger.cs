@@ -17,20 +17,20 @@ namespace Cosmetic.Logic
         {
             // Loads every row whose tel equals the argument; more than one match is treated the
             // same as none, so duplicate phone numbers make the customer unfindable.
-            List<infor> s = (from theProduct in m_CosmeticDC.infor.Where(p => p.tel == uername) select theProduct).ToList<infor>();
-            if (s.Count == 1)
+            List<infor> matches = (from theProduct in m_CosmeticDC.infor.Where(p => p.tel == uername) select theProduct).ToList<infor>();
+            if (matches.Count == 1)
             {
-                return s[0];
+                return matches[0];
             }
             return null;
         }
         public infor CheckExistemail(string uername)
         {
             // Same rule as the phone lookup: exactly one email match returns it, otherwise null.
-            List<infor> s = (from theProduct in m_CosmeticDC.infor.Where(p => p.email == uername) select theProduct).ToList<infor>();
-            if (s.Count == 1)
+            List<infor> matches = (from theProduct in m_CosmeticDC.infor.Where(p => p.email == uername) select theProduct).ToList<infor>();
+            if (matches.Count == 1)
             {
-                return s[0];
+                return matches[0];
             }
             return null;
         }

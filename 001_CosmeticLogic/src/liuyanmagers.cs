@@ -24,7 +24,7 @@ namespace Cosmetic.Logic
         }
         public List<liuyan> GetAll()
         {
-            return m_CosmeticDC.liuyan.OrderByDescending(theActivity => theActivity.creattime).ToList<liuyan>();
+            return m_CosmeticDC.liuyan.OrderByDescending(theMessage => theMessage.creattime).ToList<liuyan>();
         }
         public liuyan GetliuyanByid(int id)
         {
@@ -33,10 +33,10 @@ namespace Cosmetic.Logic
         }
         public System.Collections.IEnumerable GetAllliuyan()
         {
-            var results = from theFocus in m_CosmeticDC.liuyan
-                          join theProduct in m_CosmeticDC.Users
-                              on theFocus.useid equals theProduct.UserId
-                          select new { theFocus.id, theFocus.creattime, theFocus.contents,theFocus.fucontents };
+            var results = from theMessage in m_CosmeticDC.liuyan
+                          join theUser in m_CosmeticDC.Users
+                              on theMessage.useid equals theUser.UserId
+                          select new { theMessage.id, theMessage.creattime, theMessage.contents,theMessage.fucontents };
             // The query is deferred: it runs against the database each time the result is
             // enumerated, so the data context must still be open then. The inner join drops
             // messages whose useid matches no user.

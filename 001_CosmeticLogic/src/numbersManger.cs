@@ -45,8 +45,8 @@ namespace Cosmetic.Logic
         public List<numbers> GetAll()
         {
 
-            var results = from theActivity in m_CosmeticDC.numbers
-                      select theActivity;
+            var results = from theCard in m_CosmeticDC.numbers
+                      select theCard;
             return results.ToList();
         }
 
@@ -60,23 +60,23 @@ namespace Cosmetic.Logic
 
             // Inner join, so a card whose userid matches no row in Users is left out of the
             // result.
-            var SellingPrices = from theFocus in m_CosmeticDC.numbers
-                                    join theProduct in m_CosmeticDC.Users on theFocus.userid equals theProduct.UserId 
+            var cards = from theCard in m_CosmeticDC.numbers
+                                    join theUser in m_CosmeticDC.Users on theCard.userid equals theUser.UserId 
                                     select new
                                     {
                                         // The result is an anonymous-type query that runs only
                                         // when enumerated, and the context must still be open at
                                         // that time.
-                                        id = theFocus.id,
-                                        number = theFocus.number,
-                                        blances = theFocus.blances,
-                                        isuserd = theFocus.IsUsed,
-                                        ynumber = theFocus.ynumber,
-                                        blance = theFocus.blance,
-                                       tel=theProduct.tel 
+                                        id = theCard.id,
+                                        number = theCard.number,
+                                        blances = theCard.blances,
+                                        isuserd = theCard.IsUsed,
+                                        ynumber = theCard.ynumber,
+                                        blance = theCard.blance,
+                                       tel=theUser.tel 
                                     };
 
-            return SellingPrices;
+            return cards;
 
         }
 
@@ -87,12 +87,12 @@ namespace Cosmetic.Logic
         public bool CheckExists(string uername)
         {
             // Matches on the card number, not on a user name.
-            var results = from theProduct in m_CosmeticDC.numbers
-                          where theProduct.number == uername
-                          select theProduct.number;
-            List<string> aProductList = results.ToList<string>();
+            var results = from theCard in m_CosmeticDC.numbers
+                          where theCard.number == uername
+                          select theCard.number;
+            List<string> cards = results.ToList<string>();
 
-            return aProductList.Count > 0;
+            return cards.Count > 0;
         }
 
 
@@ -102,16 +102,16 @@ namespace Cosmetic.Logic
         /// <returns></returns>
         public numbers CheckExistes(string uername)
         {
-            var results = from theProduct in m_CosmeticDC.numbers
-                          where theProduct.number == uername
-                          select theProduct;
+            var results = from theCard in m_CosmeticDC.numbers
+                          where theCard.number == uername
+                          select theCard;
 
-            List<numbers> aProductList = results.ToList<numbers>();
+            List<numbers> cards = results.ToList<numbers>();
 
             // Returns null when no card matches, and also when two or more share the number.
-            if (aProductList.Count == 1)
+            if (cards.Count == 1)
             {
-                return aProductList[0];
+                return cards[0];
             }
             else
                 return null;
@@ -136,9 +136,9 @@ namespace Cosmetic.Logic
         /// <returns>充值卡DateEnetity</returns>
         public numbers GetnumbersByuserid(string userid)
         {
-            var results = from theUser in m_CosmeticDC.numbers
-                          where theUser.number == userid
-                          select theUser;
+            var results = from theCard in m_CosmeticDC.numbers
+                          where theCard.number == userid
+                          select theCard;
             List<numbers> aallnumbers = results.ToList<numbers>();
             // Null unless exactly one card has this number, so duplicates read as "not found".
             if (aallnumbers.Count == 1)
@@ -153,9 +153,9 @@ namespace Cosmetic.Logic
         /// <returns>电、充值卡信息DateEnetity</returns>
         public numbers GetnumbersByuserid1(Guid userid)
         {
-            var results = from theUser in m_CosmeticDC.numbers
-                          where theUser.userid == userid
-                          select theUser;
+            var results = from theCard in m_CosmeticDC.numbers
+                          where theCard.userid == userid
+                          select theCard;
             List<numbers> aallnumbers = results.ToList<numbers>();
             // A user may own several cards; only the first one returned is used and the order is
             // not specified.

@@ -24,7 +24,7 @@ namespace Cosmetic.Logic
         public List<Cosmetic.DataEntity.xuser> GetAlles(string aTel)
         {
 
-            var query = this.m_CosmeticDC.xuser.Where(theActivity => theActivity.tel == aTel).OrderByDescending(theActivity => theActivity.time).ToList();
+            var query = this.m_CosmeticDC.xuser.Where(theUser => theUser.tel == aTel).OrderByDescending(theUser => theUser.time).ToList();
             return query;
         }
         public Cosmetic.DataEntity.xuser GetUserById(Guid aUserId)
@@ -74,35 +74,35 @@ namespace Cosmetic.Logic
         }
         public List<DiscountCard> GetDiscountCardByUserId(Guid UserId)
         {
-            List<Cosmetic.DataEntity.DiscountCard> aUser = this.m_CosmeticDC.DiscountCards.Where(dis=>dis.UserId==UserId).ToList();
-            return aUser;
+            List<Cosmetic.DataEntity.DiscountCard> discountCards = this.m_CosmeticDC.DiscountCards.Where(dis=>dis.UserId==UserId).ToList();
+            return discountCards;
         }
         public Cosmetic.DataEntity.DiscountCard GetDiscountCardById(string Id)
         {
-            Cosmetic.DataEntity.DiscountCard aUser = this.m_CosmeticDC.DiscountCards.Where(dis => dis.Id ==Id).Single();
-            return aUser;
+            Cosmetic.DataEntity.DiscountCard discountCard = this.m_CosmeticDC.DiscountCards.Where(dis => dis.Id ==Id).Single();
+            return discountCard;
         }
 
         public decimal GetAccConsume(Guid UserId)
         {
-            List<Cosmetic.DataEntity.Order> Order = this.m_CosmeticDC.Orders.Where(ord=>ord.UserId==UserId).ToList();
+            List<Cosmetic.DataEntity.Order> orders = this.m_CosmeticDC.Orders.Where(ord=>ord.UserId==UserId).ToList();
             decimal sum=0;
 
-            for (int i = 0; i < Order.Count; i++)
+            for (int i = 0; i < orders.Count; i++)
             {
-                sum += Order[i].Price;
+                sum += orders[i].Price;
             }
           
             return sum;
         }
         public decimal GetAccBack(Guid UserId)
         {
-            List<Cosmetic.DataEntity.Order> Order = this.m_CosmeticDC.Orders.Where(ord => ord.UserId == UserId&&ord.State=="取消").ToList();
+            List<Cosmetic.DataEntity.Order> orders = this.m_CosmeticDC.Orders.Where(ord => ord.UserId == UserId&&ord.State=="取消").ToList();
             decimal sum = 0;
 
-            for (int i = 0; i < Order.Count; i++)
+            for (int i = 0; i < orders.Count; i++)
             {
-                sum += Order[i].Price;
+                sum += orders[i].Price;
             }
 
             return sum;
@@ -112,16 +112,16 @@ namespace Cosmetic.Logic
         public List<xuser> GetAlles1()
         {
 
-            var query = this.m_CosmeticDC.xuser.OrderByDescending(theActivity => theActivity.time).ToList();
+            var query = this.m_CosmeticDC.xuser.OrderByDescending(theUser => theUser.time).ToList();
             return query;
         }
         public System.Collections.IEnumerable GetAllnumbers()
         {
-            var numbers = from theFocus in this.m_CosmeticDC.xuser
+            var users = from theUser in this.m_CosmeticDC.xuser
                           join thexuser in this.m_CosmeticDC.xuser
-                          on theFocus.tuserid equals thexuser.id                         
-                          select new { id = theFocus.id, name = theFocus.name, email = theFocus.email, mima = theFocus.mima, jibie = theFocus.jibie, tel = theFocus.tel, type = theFocus.type, time = theFocus.time, vlause = theFocus.vlause, tname = thexuser.name };
-            return numbers;
+                          on theUser.tuserid equals thexuser.id                         
+                          select new { id = theUser.id, name = theUser.name, email = theUser.email, mima = theUser.mima, jibie = theUser.jibie, tel = theUser.tel, type = theUser.type, time = theUser.time, vlause = theUser.vlause, tname = thexuser.name };
+            return users;
         }
 
         #region 修改接口
@@ -135,7 +135,7 @@ namespace Cosmetic.Logic
                 string SelectSql = string.Empty;
                 SelectSql = "UPDATE [xuser]  SET [jibie]=@jibie  WHERE id=@id";
                 SqlCommand cmd = new SqlCommand(SelectSql, conn);
-                cmd.Parameters.AddWithValue("@jibie", (object)aLevel ?? string.Empty);
+                cmd.Parameters.AddWithValue("@jibie", aLevel ?? string.Empty);
                 cmd.Parameters.AddWithValue("@id", id);
                 cmd.ExecuteNonQuery();
             }
@@ -149,7 +149,7 @@ namespace Cosmetic.Logic
 
         public List<Cosmetic.DataEntity.xuser> GetAlles10(Guid userid)
         {
-            var query = this.m_CosmeticDC.xuser.Where(theActivity => theActivity.tuserid == userid).OrderByDescending(theActivity => theActivity.time).ToList();
+            var query = this.m_CosmeticDC.xuser.Where(theUser => theUser.tuserid == userid).OrderByDescending(theUser => theUser.time).ToList();
              return query;
         }
 
