@@ -105,7 +105,7 @@ namespace Cosmetic.Tests
         {
             string data = Path.Combine(Path.GetTempPath(), "cosmetic-db-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(data);
-            server = new TdsServer(Repo.DatabasePort, data, Path.Combine(Repo.Root, "001_CosmeticLogic", "db"), Path.Combine(Repo.Root, "stubs", "SqlServer"));
+            server = new TdsServer(Repo.DatabasePort, data, Path.Combine(Repo.Root, "CosmeticLogic", "db"), Path.Combine(Repo.Root, "stubs", "SqlServer"));
             server.Start();
         }
 
