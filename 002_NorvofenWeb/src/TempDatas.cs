@@ -11,39 +11,39 @@ namespace Norvofen.Web
     /// </remarks>
     public class TempDatas<TKey, TValue>:System.Collections.CollectionBase
     {
-        private Dictionary<TKey, TValue> dataArray;
+        private Dictionary<TKey, TValue> dataDictionary;
         
         public TValue this[TKey key]
         {
             get
             {
-                if (dataArray != null && dataArray.ContainsKey(key))
-                    return dataArray[key];
+                if (dataDictionary != null && dataDictionary.ContainsKey(key))
+                    return dataDictionary[key];
                 else
                     throw new ArgumentException("未添加此数据项进入该集合!", "TKey");
             }
             set {
-                dataArray = dataArray ?? new Dictionary<TKey, TValue>();
-                if (dataArray.ContainsKey(key))
-                    dataArray[key] = value;
+                dataDictionary = dataDictionary ?? new Dictionary<TKey, TValue>();
+                if (dataDictionary.ContainsKey(key))
+                    dataDictionary[key] = value;
                 else
                     Add(key, value);
             }
         }
         public  void Add(TKey key, TValue value) 
         {
-            dataArray = dataArray ?? new Dictionary<TKey, TValue>(); 
-            dataArray.Add(key, value);
+            dataDictionary = dataDictionary ?? new Dictionary<TKey, TValue>(); 
+            dataDictionary.Add(key, value);
             // The keys stand in the base list too, so Count, enumeration, Clear and RemoveAt see the items.
             InnerList.Add(key);
         }
         protected override void OnClearComplete()
         {
-            if (dataArray != null) dataArray.Clear();
+            if (dataDictionary != null) dataDictionary.Clear();
         }
         protected override void OnRemoveComplete(int index, object value)
         {
-            dataArray.Remove((TKey)value);
+            dataDictionary.Remove((TKey)value);
         }
     }
 }

@@ -76,7 +76,7 @@ namespace Norvofen.Web.Extensions
                 string patternStr = @"(\D*)\((\d+)\)(\D*)";
                 if (Regex.IsMatch(ex.Message, patternStr))
                 {
-                    webErrorCode = int.Parse(Regex.Replace(ex.Message, @"(\D*)\((\d+)\)(\D*)", "$2", RegexOptions.IgnoreCase));
+                    webErrorCode = int.Parse(Regex.Replace(ex.Message, patternStr, "$2", RegexOptions.IgnoreCase));
                     switch (webErrorCode.GetValueOrDefault())
                     {
                         case 403:
